@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EnemySet : MonoBehaviour
+{
+    public Enemy[] enemies;
+    public float rarity;
+}

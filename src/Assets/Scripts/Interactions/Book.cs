@@ -1,0 +1,35 @@
+using UnityEngine;
+using NsGear;
+using NsGUI;
+namespace NsMap
+{
+    [System.Serializable]
+    public class Book : InteractableObject
+    {
+        #region Attributes
+        #endregion
+        public DialogPrefab dialog;
+        #region Functions
+        #region Interaction
+        public override void Interact(Entity interactor)
+        {
+            Singleton<DialogC>.inst.StartDialog(dialog.dialogText);
+        }
+        public override bool CanBeInteractedWith
+        {
+            get
+            {
+                return !GameC.inCombat;
+            }
+        }
+        public override string interactText
+        {
+            get
+            {
+                return pressInteractHotkeyText + interactionText;
+            }
+        }
+        #endregion
+        #endregion
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class TESTDialogStarter : MonoBehaviour 
+{
+	public DialogPrefab dialoggggie;
+	
+	void Update()
+	{
+		if(Input.GetKeyDown(KeyCode.P))
+		{	
+			DialogC.inst.StartDialog(dialoggggie.dialogText);
+		}
+		if(Input.GetButtonDown("Map"))
+		{
+			FloatingScreenText.Create("Map", Player.inst.pos, 16);
+		} 
+		if(Input.GetButtonDown("Inventory"))
+		{
+			FloatingScreenText.Create("Inventory", Player.inst.pos, 16);
+		}
+	}	
+}

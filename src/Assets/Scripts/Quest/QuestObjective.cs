@@ -1,0 +1,12 @@
+using UnityEngine;
+using NsMap;
+
+namespace NsQuest
+{
+	public abstract class QOWithRooms : QuestObjective
+	{
+		[HideInInspector]
+		public Room[] createdQuestRooms;
+		public Room[] questRoomPrefabs;	
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class SpawnOnDeath : MonoBehaviour
+{
+    Entity ent;
+    public GameObject objectToSpawn;
+    bool used;
+
+    void Start()
+    {
+        ent = GetComponent<Entity>();
+    }
+    void Update()
+    {
+        if (!used && !ent.alive)
+        {
+            used = true;
+            GameObject.Instantiate(objectToSpawn);
+        }
+    }
+}

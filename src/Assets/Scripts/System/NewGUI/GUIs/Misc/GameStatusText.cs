@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace NsGUI {
+    [RequireComponent(typeof(Text))]
+    public class GameStatusText : MonoBehaviour {
+        private Text textComponent;
+
+        void Awake() {
+            textComponent = GetComponent<Text>();
+        }
+
+        void Update() {
+            if (GameC.isBattleScene) {
+                string t = string.Format("Chapter {0} - Part {1}\n{2}\nScore: {3}", Singleton<GameC>.inst.chapterIndex, Singleton<GameC>.inst.nextLevelIndex, Singleton<SettingManager>.inst.settings.difficulty, Singleton<GameC>.inst.score);
+                textComponent.text = t;
+            }
+        }
+    }
+}

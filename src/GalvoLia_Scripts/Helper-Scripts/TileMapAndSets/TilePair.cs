@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TilePair : MonoBehaviour {
+
+    public GameObject floor;
+    public GameObject wall;
+
+    public float pathPreference;
+    
+}

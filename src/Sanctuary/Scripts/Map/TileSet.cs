@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+
+public class TileSet : MonoBehaviour {
+	public TilePair[] tiles;
+	public GameObject[] props;
+	
+	public GameObject lightingPrefab;
+
+
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using System.Linq;
+using UnityEngine.UI;
+
+public class DefeatWindow : MonoBehaviour
+{
+
+    public Button restartButton; //set not interactable depending on difficulty
+
+    public Text scoreText;
+
+
+    void Start()
+    {
+        if (restartButton && Singleton<GameC>.inst.hardCoreMode)
+        {
+            restartButton.interactable = false;
+        }
+
+        scoreText.text = string.Format("Chapter {0} - Part {1}\nScore: {2}",
+            Singleton<GameC>.inst.chapterIndex, Singleton<GameC>.inst.nextLevelIndex, Singleton<GameC>.inst.score);
+
+        try {
+            GameObject firstChild = GetComponentsInChildren<Selectable>().First().gameObject;
+            EventSystem.current.SetSelectedGameObject(firstChild);
+        }
+        catch
+        {
+            Debug.Log("Failed to activate a button from submenu");
+        }
+    }
+
+    void Update()
+    {
+    }
+
+    public void GoToMenu()
+    {
+        Singleton<GameC>.inst.GoToMainMenu();
+    }
+
+    public void RestartLevel()
+    {
+        Singleton<GameC>.inst.RestartLevel();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DestroyAtStart : MonoBehaviour
+{
+
+	void Start ()
+    {
+        Destroy(this.gameObject);
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DemoEnabler : MonoBehaviour
+{
+
+    public bool enableIfDemo;
+
+	void Awake()
+	{
+		bool enable = Singleton<GameC>.inst.isDemoVersion ? enableIfDemo : !enableIfDemo;
+        gameObject.SetActive(enable);
+    }
+
+}

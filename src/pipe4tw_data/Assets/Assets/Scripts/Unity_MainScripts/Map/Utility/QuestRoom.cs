@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace NsMap
+{
+	public class QuestRoom : NsMap.Room
+	{
+		public Entity[] targetEntities;
+	}
+}
