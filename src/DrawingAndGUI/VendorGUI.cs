@@ -20,7 +20,7 @@ public class ShopGUI : ShopGUI_Base<Vendor> {
         {
             backGround = Singleton<DefaultStuff>.inst.defaultBgImages.shopBg;
         }
-		itemsForSale = vendor.itemList;
+		itemsForSale = lp.itemList;
         base.Init();
     }
 

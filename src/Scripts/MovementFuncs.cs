@@ -25,7 +25,7 @@ public static class MovementFuncs
         Move(ent, dir, speed, true, rotSpeed, true, true, useTime);
     }
 
-    public static void RotateToPoint(Entity ent, Vector3 target, bool useTime = false, float rotSpeed = 0.3f)
+    public static void RotateToPoint(this Entity ent, Vector3 target, bool useTime = false, float rotSpeed = 0.3f)
     {
         var dir = target - ent.pos;
         dir.y = 0;

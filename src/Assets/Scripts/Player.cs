@@ -356,7 +356,7 @@ public class Player : Entity
     public override void TakeDamage(Hit hit)
     {
         base.TakeDamage(hit);
-        if (hit.attackType == enAttackType.melle || hit.attackType == enAttackType.ranged)
+        if (hit.attackType == enAttackType.melee || hit.attackType == enAttackType.ranged)
         {
             if (CharacterMenuNew.inst.toggledOn)
             {
@@ -437,7 +437,7 @@ public class Player : Entity
         if (targeting.selectedTarget)
         {
             SoundManager.PlayASound(this.targeting.targetChangeSound, pos);
-            Effect.Create(targeting.targetChangeEffect, targeting.selectedTarget.pos, angle: 0, silent: true);
+            Effect.Create(targeting.targetChangeEffect, targeting.selectedTarget.pos, 0, true);
         }
     }
     protected void ClearTarget()

@@ -28,7 +28,7 @@ namespace NsSkill
 
             power = 1;
 
-            if (animId == enAnimID.none)
+            if (animId == enAnimID.empty)
                 animId = enAnimID.melee_1;
 
             enemyVars.priority = 3f;

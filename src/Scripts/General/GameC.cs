@@ -314,7 +314,7 @@ public class GameC : Singleton<GameC>
 	}
 
 
-	public void StartCampaignLevel(int chapter, int level, bool resetPlayer = true)
+	public void StartCampaignLevel(int chapter, int level = 0, bool resetPlayer = true)
 	{
 		if(resetPlayer)
 			ResetPlayer();

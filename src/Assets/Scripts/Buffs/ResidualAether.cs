@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public enum enBuffMod {dmgDone, manaCost, dmgTaken};
+public enum enBuffMod {dmgDone, manaCost, dmgTaken, speed, castSpeed, coolDownRate, manaReg, healthReg};
 
 public class ResidualAether : Buff
 {

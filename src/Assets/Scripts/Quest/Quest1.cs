@@ -23,7 +23,7 @@ namespace NsQuest
 		public Room[] roomPrefabsToClear;
 		public QuestObjective[] objectives;
 		int levelNumber;
-		public NsCharacter.Loot rewardLoot;
+		public Loot rewardLoot;
 		public NsGear.Item[] rewardItems;
 		
 		bool initialized;

@@ -4,20 +4,20 @@ namespace NsQuest
 {
 	public class QOEnterRoom : QuestObjective 
 	{
-		public NsMap.Room room;
+		public Room room;
 		
 		public override void Init(Quest Owner, QuestObjective RequiredObjective = null)
 		{
 			base.Init(Owner, RequiredObjective);
-			NsMap.Room.RoomEnter += RoomEnterDelegate;
+			Room.RoomEnter += RoomEnterDelegate;
 		}
 
 		void OnDisable()
 		{
-			NsMap.Room.RoomEnter -= RoomEnterDelegate;
+			Room.RoomEnter -= RoomEnterDelegate;
 		}
 
-		public void RoomEnterDelegate(NsMap.Room questRoom)
+		public void RoomEnterDelegate(Room questRoom)
 		{
 			if(isActive && questRoom == room) 
 			{		

@@ -219,7 +219,7 @@ public class Enemy : Entity
 		base.Die();
 		gearManager.DropRandomItem();
 		
-		Room.RoomEnter += RemoveFromGame;
+		Room.RoomEnter += room => RemoveFromGame(room);
 		
 		if (enemyVars.room) enemyVars.room.CanLeaveCheck();
 		if (enemyVars.phraseOnDeath != string.Empty) FloatingText.NonDamageText(enemyVars.phraseOnDeath, transform.position, 20, 3);

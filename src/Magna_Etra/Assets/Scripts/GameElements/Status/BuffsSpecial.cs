@@ -78,7 +78,7 @@ public class SkillEffectOnBuff: Buff
 [System.Serializable]
 public class SkillStacksBuff: Buff
 {	
-	public SkillStacksBuff(Entity caster, NsSkill.Skill sk, float dur, int StackMax, GameObject bufParticles = null, enAttach Attach = enAttach.center) : base(caster)
+	public SkillStacksBuff(Entity caster, NsSkill.Skill sk, float dur, int StackMax, GameObject bufParticles = null, enAttach Attach = enAttach.origin) : base(caster)
 	{
 		particles = bufParticles;
 		skill = sk;

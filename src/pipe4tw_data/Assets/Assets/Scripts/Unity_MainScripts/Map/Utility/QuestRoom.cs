@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace NsMap
 {
-	public class QuestRoom : NsMap.Room
+	public class QuestRoom : Room
 	{
 		public Entity[] targetEntities;
 	}

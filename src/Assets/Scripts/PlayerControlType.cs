@@ -1,0 +1,1 @@
+public enum PlayerControlType { keyboard, mouse }

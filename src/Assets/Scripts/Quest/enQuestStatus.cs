@@ -1,0 +1,4 @@
+namespace NsQuest
+{
+	public enum enQuestStatus { inactive, hidden, active, completed, failed }
+}

@@ -1,0 +1,4 @@
+namespace NsSkill
+{
+	public enum enSkillEvent { startCast, skillEffect, hit, endCast }
+}

@@ -1,0 +1,1 @@
+public enum enRoomType { basicEnemyRoom, boss, entrance, outPost, shrine, special }

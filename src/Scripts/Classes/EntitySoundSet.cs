@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class EntitySoundSet : MonoBehaviour
+{
+	public enum enSo { takedmg, death, aggro }
+
+	public SoundPrefab takeDmg;
+	public SoundPrefab death;
+	public SoundPrefab aggro;
+}

@@ -1,0 +1,1 @@
+public enum enDifficulty { Easy, Normal, Hard, Insane }

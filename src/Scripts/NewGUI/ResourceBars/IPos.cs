@@ -1,0 +1,4 @@
+/// <summary>Something with a position in the world.</summary>
+public interface IPos
+{
+}

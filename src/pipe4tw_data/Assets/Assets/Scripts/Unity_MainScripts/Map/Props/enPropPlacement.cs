@@ -1,0 +1,4 @@
+namespace NsMap
+{
+	public enum enPropPlacement { ground, onWall, nearPath }
+}
