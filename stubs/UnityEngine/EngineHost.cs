@@ -77,7 +77,9 @@ namespace UnityEngine
 			GUI.EndFrame();
 			RunCoroutines(true);
 			DestroyDue();
-			if (pendingLoad != null) LoadScene(pendingLoad);
+			if (pendingLoad == null) return;
+			LoadScene(pendingLoad);
+			DestroyDue(); // what the new scene's Awakes destroyed is gone before it is drawn
 		}
 
 		// A GameObject that is an asset: no messages, not found, not unloaded; Instantiate gives a live copy.

@@ -17,8 +17,8 @@ namespace UnityEngine
 		{
 			{ "Horizontal", new[] { KeyCode.D, KeyCode.RightArrow } },
 			{ "Vertical", new[] { KeyCode.W, KeyCode.UpArrow } },
-			{ "Submit", new[] { KeyCode.Return } },
-			{ "Cancel", new[] { KeyCode.Escape } },
+			{ "Submit", new[] { KeyCode.Return, KeyCode.Space } },
+			{ "Cancel", new[] { KeyCode.Escape, KeyCode.X } },
 			{ "Interact", new[] { KeyCode.F } },
 			{ "Inventory", new[] { KeyCode.C } },
 			{ "Map", new[] { KeyCode.M } },

@@ -8,7 +8,8 @@ namespace UnityEngine
 		static int currentSeed;
 		static uint state;
 
-		static Random() { seed = 0; }
+		// As in Unity, each run starts from another seed until the game sets one.
+		static Random() { seed = Environment.TickCount; }
 
 		// Setting the seed restarts the sequence.
 		public static int seed

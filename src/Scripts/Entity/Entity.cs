@@ -133,7 +133,6 @@ public abstract class Entity : DamageableObject, IHasID
         {
             foreach (var gear in gearPrefabs.Where(g => g != null))
             {
-                gearManager.EquipGear((Gear)Instantiate(gear));
                 Item.CreateAndEquip(gear, this);
             }
         }
