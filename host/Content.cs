@@ -12,7 +12,7 @@ using Object = UnityEngine.Object;
 
 namespace Host
 {
-	public static class Content
+	public static partial class Content
 	{
 		public static Player[] players;                 // GameC.playerPrefabs
 		public static LevelSet[] levelSets;             // GameC.descentLevels: [0] the intro, [1..] random levels

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using NsGUI;
 using NsMap;
@@ -9,30 +7,19 @@ using Xunit;
 // A1: from the main menu, Start Game runs the intro (D0_Intro) and then the first level of chapter 1.
 public class A1_NewCampaignTests
 {
-	static bool StepUntil(Func<bool> done, int frames, KeyCode? press = null)
-	{
-		for (int i = 0; i < frames && !done(); i++)
-		{
-			if (press != null && i % 2 == 0) EngineHost.Press(press.Value);
-			EngineHost.Step();
-		}
-		return done();
-	}
-
 	[Fact]
 	public void StartGameRunsTheIntroIntoAGeneratedFirstLevel()
 	{
-		Host.Game.Start(Path.Combine(Path.GetTempPath(), "descent-a1-" + Guid.NewGuid().ToString("N")));
-		EngineHost.Frames(2);
+		Play.Start();
 		Assert.Contains("Start Game", EngineHost.ScreenTexts());
 
 		EngineHost.Click("Start Game");
-		Assert.True(StepUntil(() => Application.loadedLevelName == "D0_Intro" && EngineHost.ScreenTexts().Contains("<size=24>Press Space to Continue</size>"), 300));
+		Assert.True(Play.StepUntil(() => Application.loadedLevelName == "D0_Intro" && EngineHost.ScreenTexts().Contains("<size=24>Press Space to Continue</size>"), 300));
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<GameStartDialog>());
 
 		// Submit through the story pages, then through the level-start dialog if the level has one.
-		Assert.True(StepUntil(() => Application.loadedLevelName == "FullRandomGeneration" && GameC.activeRoom, 600, KeyCode.Return));
-		Assert.True(StepUntil(() => !DialogC.inst.dialogOn, 100, KeyCode.Return));
+		Assert.True(Play.StepUntil(() => Application.loadedLevelName == "FullRandomGeneration" && GameC.activeRoom, 600, KeyCode.Return));
+		Assert.True(Play.StepUntil(() => !DialogC.inst.dialogOn, 100, KeyCode.Return));
 		EngineHost.Frames(2);
 
 		// The initializer removes itself once it has set the level up; its start room stays the active one.
