@@ -54,7 +54,11 @@ namespace Host
 			Characters();
 			Enemies();
 			MapAssets();
+			Combat(); // ContentCombat.cs
+			Gui(); // ContentGui.cs
 			LevelSets();
+			World(); // ContentWorld.cs
+			CombatRooms(); // ContentCombat.cs
 			foreach (GameObject go in made)
 				foreach (Component c in go.GetComponents<Component>())
 					if (c is MonoBehaviour) Blanks(c, 0);
@@ -299,6 +303,7 @@ namespace Host
 				Chapter("Chapter 1 The Crypt", "The Crypt", "The stairs lead down into the crypt.>Clear the way to its lord."),
 				Chapter("Chapter 2 The Deep Crypt", "The Deep Crypt", "Deeper still, the dead grow stronger."),
 			};
+			levelSets = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(levelSets, LaterChapters())); // ContentFlow.cs
 		}
 
 		// A chapter of two random crypt levels, with the crypt's vendor stock, enchants and shrine blessings.

@@ -65,6 +65,7 @@ namespace Host
 			game.defeatedEnemyIDs = new System.Collections.Generic.List<int>();
 			game.randomGenerationEnabled = true;
 			game.questsEnabled = true;
+			game.isDemoVersion = System.Environment.GetEnvironmentVariable("DESCENT_DEMO") == "1";   // the demo build's flag
 
 			PlayerGUIPrefab(t);
 			CharacterMenuPrefab(t);
@@ -201,6 +202,7 @@ namespace Host
 				SkillRect r = go.AddComponent<SkillRect>();
 				r.img = go.AddComponent<Image>();
 				r.toolTip = go.AddComponent<ToolTip>();
+				Content.HoverTip(go, r.toolTip);
 				Ui.Image(go.transform, "Cooldown");
 				r.noMana = Ui.Image(go.transform, "No mana");
 				p.skillRects[i] = r;
@@ -239,6 +241,7 @@ namespace Host
 			InventorySlot slot = go.AddComponent<InventorySlot>();
 			slot.icon = Ui.Image(go.transform, "Icon");
 			slot.itemToolTip = go.AddComponent<ToolTip>();
+			Content.HoverTip(go, slot.itemToolTip);
 			slot.stackText = Ui.Text(go.transform, "Stacks", "");
 			Button b = go.AddComponent<Button>();
 			b.onClick.AddPersistentListener(slot, "Use");
@@ -350,6 +353,7 @@ namespace Host
 			h.hpSlider = Ui.Slider(canvas.transform, "Health");
 			h.fill = Ui.Image(h.hpSlider.transform, "Fill");
 			h.absorbSlider = Ui.Slider(canvas.transform, "Absorb");
+			Ui.Text(canvas.transform, "Label", "Enemy health");   // a label where the art would have the bar's frame
 			return h;
 		}
 

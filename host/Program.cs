@@ -3,7 +3,9 @@
 //   frames N       run N frames
 //   press KEY      press a key for one frame and run it (KEY: a KeyCode name, e.g. F, Tab, 1, or a button, e.g. Submit)
 //   hold KEY N     hold a key down for N frames
-//   click TEXT     click an IMGUI text or a uGUI button's label, then run a frame
+//   click TEXT     click an IMGUI text or a uGUI button's or toggle's label, then run a frame
+//   slide NAME V   drag the uGUI slider or scrollbar named NAME to the value V, then run a frame
+//   hover TEXT     move the mouse onto the uGUI object named (or labelled) TEXT, then run a frame (tooltips)
 //   mouse X Y      move the mouse (pixels, origin bottom left)
 //   screen         print the texts drawn in the last frame, one a line
 //   quit
@@ -41,6 +43,7 @@ namespace Host
 		public static int Main()
 		{
 			Game.Start(Game.DefaultDataFolder());
+			EngineHost.Step();   // the menu's first frame (its Starts) runs before the first typed command, as on screen
 			string line;
 			while (!EngineHost.quitRequested && (line = Console.ReadLine()) != null)
 			{
@@ -85,6 +88,22 @@ namespace Host
 					EngineHost.Click(rest);
 					Frames(1);
 					return true;
+				case "hover":
+					if (!EngineHost.Hover(rest)) Console.WriteLine("nothing to hover: " + rest);
+					Frames(1);
+					return true;
+				case "slide":
+				{
+					int cut = rest.LastIndexOf(' ');
+					if (cut < 0 || !float.TryParse(rest.Substring(cut + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+					{
+						Console.WriteLine("usage: slide NAME VALUE");
+						return true;
+					}
+					if (!EngineHost.Slide(rest.Substring(0, cut).Trim(), value)) Console.WriteLine("no slider: " + rest.Substring(0, cut).Trim());
+					Frames(1);
+					return true;
+				}
 				case "mouse":
 				{
 					string[] args = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -103,7 +122,7 @@ namespace Host
 					Console.WriteLine("---- end of screen ----");
 					return true;
 				default:
-					Console.WriteLine("unknown command: " + line + " (frames N, press KEY, hold KEY N, click TEXT, mouse X Y, screen, quit)");
+					Console.WriteLine("unknown command: " + line + " (frames N, press KEY, hold KEY N, click TEXT, hover TEXT, slide NAME V, mouse X Y, screen, quit)");
 					return true;
 			}
 		}

@@ -71,9 +71,10 @@ namespace Host
 			chapters.SetActive(false);
 			settings.SetActive(false);
 
-			Ui.Button(main.transform, "Start Game", menu, "StartGameWithCharIndex", 0);
+			// Labelled apart from MenuScreen's IMGUI "Start Game" (drawn on the same screen), so that each can be clicked.
+			Ui.Button(main.transform, "New Game", menu, "StartGameWithCharIndex", 0);
 			menu.continueButton = Ui.Button(main.transform, "Continue", menu, "ContinueGame");
-			menu.continueButton.gameObject.AddComponent<ToolTip>();
+			Content.HoverTip(menu.continueButton.gameObject, menu.continueButton.gameObject.AddComponent<ToolTip>());
 			menu.hardCoreToggle = Ui.Toggle(main.transform, "Hardcore");
 			Ui.Button(main.transform, "Chapters", multi, "ActivateMenu", 1);
 			Ui.Button(main.transform, "Options", multi, "ActivateMenu", 2);
@@ -83,6 +84,7 @@ namespace Host
 				Ui.Button(chapters.transform, "Chapter " + i, menu, "StartChapter", i);
 			if (Content.levelSets.Length > 4 && Content.levelSets[4].levels.Length > 3)
 				Ui.Button(chapters.transform, "Special level", menu, "SpecialButton");
+			Ui.Button(chapters.transform, "Credits roll", menu, "StartNamedLevel", "Credits");
 			Ui.Button(chapters.transform, "Back", multi, "ActivateMenu", 0);
 
 			GameControl.SettingsPanel(settings.transform);

@@ -17,10 +17,41 @@ namespace UnityEngine
 				if ((label != null && GUI.SameText(label.text, text)) || GUI.SameText(button.gameObject.name, text))
 				{
 					button.onClick.Invoke();
+					DestroyDue();   // a click is handled inside a frame: what it destroyed is gone before the next frame's Starts
+					return;
+				}
+			}
+			// A click on a Toggle flips isOn (which fires onValueChanged), as Unity's does.
+			foreach (Toggle toggle in Object.FindObjectsOfType<Toggle>())
+			{
+				if (!toggle.enabled || !toggle.interactable || !OnShownCanvas(toggle)) continue;
+				Text label = toggle.GetComponentInChildren<Text>();
+				if ((label != null && GUI.SameText(label.text, text)) || GUI.SameText(toggle.gameObject.name, text))
+				{
+					toggle.isOn = !toggle.isOn;
 					return;
 				}
 			}
 			GUI.QueueClick(text);
+		}
+
+		// A visible, interactable uGUI Slider or Scrollbar named name is dragged to value (which fires onValueChanged);
+		// false when there is none.
+		public static bool Slide(string name, float value)
+		{
+			foreach (Slider slider in Object.FindObjectsOfType<Slider>())
+				if (slider.enabled && slider.interactable && OnShownCanvas(slider) && GUI.SameText(slider.gameObject.name, name))
+				{
+					slider.value = value;
+					return true;
+				}
+			foreach (Scrollbar bar in Object.FindObjectsOfType<Scrollbar>())
+				if (bar.enabled && bar.interactable && OnShownCanvas(bar) && GUI.SameText(bar.gameObject.name, name))
+				{
+					bar.value = value;
+					return true;
+				}
+			return false;
 		}
 
 		// An IMGUI click at a point in GUI coordinates (origin top left, y down), for the next OnGUI pass.

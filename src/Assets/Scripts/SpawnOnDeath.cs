@@ -15,7 +15,8 @@ public class SpawnOnDeath : MonoBehaviour
         if (!used && !ent.alive)
         {
             used = true;
-            GameObject.Instantiate(objectToSpawn);
+            GameObject spawned = GameObject.Instantiate(objectToSpawn, transform.position, transform.rotation);
+            if (spawned.GetComponent<Enemy>()) Enemy.EnemyAdded(spawned.GetComponent<Enemy>());
         }
     }
 }

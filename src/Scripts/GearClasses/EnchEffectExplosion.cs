@@ -23,7 +23,7 @@ namespace NsGear
                 colliders.Select(col => new {col, cob = col.gameObject})
                     .Select(a => new {a, ent = a.cob.GetComponent<DamageableObject>()})
                     .Where(a => a.ent && owningGear.skill.TagIsHittable(a.ent.tag) &&
-                                SkillUtility.TargetCanBeHit(owner, targetHit))
+                                SkillUtility.TargetCanBeHit(owner, a.ent))
                     .Select(a => a.ent);
             foreach (var t in sorted)
             {

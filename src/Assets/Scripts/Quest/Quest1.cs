@@ -81,6 +81,8 @@ namespace NsQuest
 			{
 				QOClearRoom roomQuest = gameObject.AddComponent<QOClearRoom>();
 				roomQuest.questRoomPrefabs = roomPrefabsToClear;
+				roomQuest.Init(this);
+				newObjectives.Add(roomQuest);
 			}
 			
 			if(completeWhenReturnedToQuestgiver && questGiver)

@@ -14,10 +14,10 @@ namespace NsPlayer
 			float vertAxis = 0;
 			float safeDist = 0.8f;
 			vertAxis = Input.GetAxis("Vertical");
-			if(!Physics.Raycast(owner.pos+Vector3.up+safeDist*new Vector3(0,0,Mathf.Sign(vertAxis)), Vector3.down, out hit, LayerMask.GetMask("Wall")))
+			if(!Physics.Raycast(owner.pos+Vector3.up+safeDist*new Vector3(0,0,Mathf.Sign(vertAxis)), Vector3.down, out hit, 5f, LayerMask.GetMask("Wall")))
 				vertAxis = 0;
 			horizAxis = Input.GetAxis("Horizontal");
-			if(!Physics.Raycast(owner.pos+Vector3.up+safeDist*new Vector3(Mathf.Sign(horizAxis),0,0), Vector3.down, out hit, LayerMask.GetMask("Wall")))
+			if(!Physics.Raycast(owner.pos+Vector3.up+safeDist*new Vector3(Mathf.Sign(horizAxis),0,0), Vector3.down, out hit, 5f, LayerMask.GetMask("Wall")))
 				horizAxis = 0;
 			
 			newVec.x = horizAxis;

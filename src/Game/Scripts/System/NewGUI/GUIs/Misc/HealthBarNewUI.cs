@@ -27,7 +27,7 @@ public class HealthBarNewUI : MonoBehaviour {
             return;
         }
         
-        bool bl = owner && owner.alive && tag == "Enemy" && owner.enemyVars.room
+        bool bl = owner && owner.alive && owner.tag == "Enemy" && owner.enemyVars.room
                     && owner.enemyVars.room.roomIsActive && !Singleton<GameC>.inst.defeated;
         canv.enabled = bl;
         if (bl) {

@@ -1,0 +1,45 @@
+using System.Linq;
+using NsGear;
+using NsMap;
+using NsSkill;
+using UnityEngine;
+using Xunit;
+
+// C5: the runed blade's enchants (one of each effect, each sure to go off) proc on the first hit of its skill.
+public class C05_EnchantTests
+{
+	[Fact]
+	public void AHitWithTheRunedBladeSetsOffEachEnchantEffect()
+	{
+		Play.IntoFirstLevel();
+		World.Ready();
+		Player p = Player.inst;
+		Weapon blade = (Weapon)Object.Instantiate(Host.Content.runedBlade);
+		EngineHost.Frames(1);
+		p.gearManager.EquipGear(blade);
+		Room room = World.Enter(World.All<Room>().First(r => r.roomType == enRoomType.basicEnemyRoom && !(r is QuestRoom) && r.roomEnemies.Count(e => e.tag == "Enemy") >= 2));
+		Enemy target = room.roomEnemies[0], beside = room.roomEnemies[1];
+		p.pos = room.grid.roomCenter;
+		target.pos = p.pos + new Vector3(1.2f, 0, 0);
+		beside.pos = p.pos + new Vector3(-3.5f, 0, 0);        // behind the player: out of the slash, inside the explosion
+		target.health.SetMax(500);
+		target.health.Set(500, true);                          // so that it outlives the hit and keeps its debuffs
+		p.ChangeHealth(-40);
+		float targetHp = target.health.amount, besideHp = beside.health.amount;
+
+		Assert.True(Play.StepUntil(() => !blade.skill.onCooldown, 60));   // equipping starts the skill's cooldown
+		EngineHost.Press(KeyCode.Alpha1);
+		Assert.True(Play.StepUntil(() => target.health.amount < targetHp, 60));
+		EngineHost.Frames(1);
+
+		Buff[] onTarget = target.buffManager.buffList.ToArray(), onPlayer = p.buffManager.buffList.ToArray();
+		Assert.Contains(onTarget, b => b is DotDebuff);                              // DoT
+		Assert.Contains(onTarget, b => b is StunDebuff);                             // stun
+		Assert.Contains(onPlayer, b => b is AbsorbBuff);                             // absorb shield
+		Assert.Contains(onPlayer, b => b is GenericModifierBuff g && g.duration == 3); // modifier buff (fury, 3 s)
+		Assert.Contains("+3", EngineHost.ScreenTexts());                            // self heal (its floating number)
+		Assert.True(beside.health.amount < besideHp);                               // explosion around the player
+		// Slash 10, bonus damage 5, spectral slash (the skill effect) 4 and the explosion 4 all land on the target.
+		Assert.True(targetHp - target.health.amount >= 10 + 5 + 4 + 4, (targetHp - target.health.amount).ToString());
+	}
+}
