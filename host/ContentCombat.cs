@@ -214,6 +214,7 @@ namespace Host
 			nova.radius = 3;
 			nova.passiveVars.isPassive = true;
 			nova.passiveVars.triggerOnDamageTaken = true;
+			grip.passiveSkillTriggers = new[] { new PassiveSkillTrigger { skill = nova, triggeringEvent = enSkillEvent.hit } };
 			go.AddComponent<AIManager>().attemptToFleeIfTooClose = true;
 
 			// A summoner: raises skeletons, and a skeleton rises from its body when it dies.

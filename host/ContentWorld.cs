@@ -13,7 +13,7 @@ namespace Host
 {
 	public static partial class Content
 	{
-		public static ShaperPlayer shaper;              // GameC.playerPrefabs[1]
+		public static ShaperPlayer shaper;              // one of GameC.playerPrefabs (chosen in the menu's settings)
 		public static EnchantSet cryptEnchants;         // one enchant for each enchant effect
 		public static Weapon runedBlade;                // the chest's item: a blade with every enchant of cryptEnchants
 		public static ShrineGear dragonFang;            // the greater blessing, and the gear shrine's stock

@@ -172,6 +172,7 @@ public class B03_SkillFamilyTests
 
 		cast("Bone Grip", 40);                                    // DeathGrip: the player is pulled next to the caster
 		Assert.Equal(1.5f, Vector3.Distance(p.pos, mage.pos), 0);
+		Assert.True(Fight.Skill(mage, "Bone Nova").onCooldown);   // a passive trigger: the grip's hit set the nova off
 
 		cast("Bone Shield", 25);                                  // BlastShield: an absorb that blasts when it expires
 		Assert.Contains(mage.buffManager.buffList, b => b is BlastShieldBuff);
@@ -184,7 +185,7 @@ public class B03_SkillFamilyTests
 		EngineHost.Frames(60);
 		Assert.Null(GameObject.Find("Aether Lance Object(Clone)"));
 
-		Skill nova = Fight.Skill(mage, "Bone Nova");              // a passive trigger: hitting the mage sets its nova off
+		Skill nova = Fight.Skill(mage, "Bone Nova");              // a passive skill: hitting the mage sets its nova off
 		hp = p.health.amount;
 		p.DoDamage(mage, 1, enAttackType.melee);
 		Assert.True(p.health.amount < hp);

@@ -26,7 +26,7 @@ public class C08_VendorTests
 			Assert.Equal(Host.Content.itemSets.SelectMany(s => s.items).First(i => i.itemID == g.itemID).worth + g.enchants.Sum(e => e.enchantPower), g.worth);
 
 		// With no gold the Buy button can't be pressed: nothing is bought.
-		Item wanted = vendor.itemList.First(i => p.ItemIsUseful(i));
+		Item wanted = vendor.itemList.First(i => !(i is Gear) || p.ItemIsUseful(i));   // the merchant won't sell gear one has
 		VendorGUIButton button = World.All<VendorGUIButton>().Single(b => b.item == wanted);
 		EngineHost.Click(button.nameText.text);
 		string buy = string.Format("Buy ({0} gold)", wanted.worth);

@@ -12,6 +12,7 @@ public static class Play
 	public static void Start(string folder = null)
 	{
 		dataFolder = folder ?? Path.Combine(Path.GetTempPath(), "descent-test-" + Guid.NewGuid().ToString("N"));
+		UnityEngine.Random.seed = 1;   // the same maps every run
 		Host.Game.Start(dataFolder);
 		EngineHost.Frames(2);
 	}
