@@ -39,8 +39,15 @@ public class D3_CharacterMenuTests
 		EngineHost.Frames(1);
 		EngineHost.Click("Get ALL items");
 		EngineHost.Frames(1);
+		InventorySlot weaponSlot = Object.FindObjectsOfType<InventorySlot>().Last(s => s.item is Weapon && s.transform.parent.name == "Inventory");
+		Weapon weapon = p.gearManager.equippedWeapon;
 		EngineHost.Click("Boots");
 		Item boots = Slot("Inventory slot 1").item;
+		// A slot that the filter emptied does nothing when clicked.
+		Assert.False(weaponSlot.icon.gameObject.activeSelf);
+		EngineHost.Click(weaponSlot.name);
+		EngineHost.Frames(1);
+		Assert.Same(weapon, p.gearManager.equippedWeapon);
 		Assert.All(Object.FindObjectsOfType<InventorySlot>().Where(s => s.icon.gameObject.activeSelf && s.transform.parent.name == "Inventory"), s => Assert.Equal(enGearSlot.boots, s.item.gearSlot));
 		Assert.Contains(p.gearManager.inventoryItems, i => i.gearSlot != enGearSlot.boots);
 		EngineHost.Click("Inventory slot 1");

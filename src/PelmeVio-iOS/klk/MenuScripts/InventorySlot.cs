@@ -70,6 +70,7 @@ namespace NsGUI
 
         public void Clear()
         {
+            item = null;
             icon.enabled = false;
             icon.gameObject.SetActive(false);
             stackText.enabled = false;
