@@ -61,4 +61,30 @@ public class D6_QuestTests
 		Assert.Equal(essence + 10, Player.inst.loot.essence);
 		Assert.True(Shows("<i>The Restless Dead - Completed!</i>"));
 	}
+
+	// A quest left behind on the next level is destroyed: it and its objectives no longer react to the game's events.
+	[Fact]
+	public void AQuestLeftBehindNoLongerProgresses()
+	{
+		Walk.IntoLevel();
+		Quest quest = Object.FindObjectsOfType<Quest>().Single(q => q.questGiver);
+		Walk.To(Walk.Room(r => r is OutPostRoom), Walk.Room(r => r is QuestRoom));
+		Walk.Interact(quest.questGiver);
+		Walk.CloseDialogs();
+		QuestObjective kill = quest.objectives[0];
+		Assert.Equal(enQuestStatus.active, kill.status);
+
+		GameC.inst.NextLevel();
+		Assert.True(Play.StepUntil(() => GameC.isLoadingScreen, 120));
+		Assert.True(Play.StepUntil(AFlow.InLevel, 300));
+		Assert.True(quest == null);
+		Walk.CloseDialogs();
+		Walk.Ready();
+		Room fight = Walk.Room(r => r.roomEnemies.Count > 1 && !(r is QuestRoom));
+		Walk.To(fight);
+		Walk.Clear(fight);
+		Assert.Equal(enQuestStatus.active, kill.status);
+		Assert.DoesNotContain(Player.interactEvent.GetInvocationList(), d => d.Target is Quest q && !q);
+		Assert.DoesNotContain(QuestObjective.QuestStatusChanged.GetInvocationList(), d => d.Target is Quest q && !q);
+	}
 }

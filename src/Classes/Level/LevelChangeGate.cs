@@ -21,6 +21,10 @@ public class LevelChangeGate : MonoBehaviour {
 		}
 		Room.RoomClear += CheckOpening;
 	}
+	void OnDestroy()
+	{
+		Room.RoomClear -= CheckOpening;
+	}
 	void CheckOpening(Room roomCleared)
 	{
 		if (room == roomCleared)

@@ -54,6 +54,12 @@ namespace NsQuest
 				Player.interactEvent += Reveal;
 			SetObjectives();
 		}
+
+		void OnDestroy()
+		{
+			QuestObjective.QuestStatusChanged -= ObjectiveCompleted;
+			Player.interactEvent -= Reveal;
+		}
 		
 		void Reveal(IInteractable inta)
 		{

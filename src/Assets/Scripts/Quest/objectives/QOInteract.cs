@@ -14,6 +14,12 @@ namespace NsQuest
 			if(!interactTarget)
 				CompleteObjective();
 		}
+
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			Player.interactEvent -= InteractDelegate;
+		}
 		
 		public void InteractDelegate(IInteractable inta)
 		{

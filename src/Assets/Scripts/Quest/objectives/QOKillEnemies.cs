@@ -13,6 +13,12 @@ namespace NsQuest
 			Entity.EntityKilledEvent += EnemyKilledDelegate;
 		}
 
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			Entity.EntityKilledEvent -= EnemyKilledDelegate;
+		}
+
 		public void EnemyKilledDelegate(Entity killed)
 		{
 			if(status == enQuestStatus.active && quest.questStatus == enQuestStatus.active)

@@ -26,6 +26,12 @@ namespace NsQuest
 			base.Init(Owner, RequiredObjective);
 			Entity.EntityKilledEvent += EnemyKilledDelegate;
 		}
+
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			Entity.EntityKilledEvent -= EnemyKilledDelegate;
+		}
 		
 		public void EnemyKilledDelegate(Entity killed)
 		{

@@ -22,6 +22,11 @@ namespace NsQuest
 			CheckStatus();
 			QuestStatusChanged += CheckStatus;
 		}
+
+		protected virtual void OnDestroy()
+		{
+			QuestStatusChanged -= CheckStatus;
+		}
 		
 		public virtual void CheckStatus(QuestObjective completedObjective = null)
 		{

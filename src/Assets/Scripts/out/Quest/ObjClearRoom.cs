@@ -10,6 +10,12 @@ namespace NsQuest
 			base.Init(Owner, RequiredObjective);
 			Room.RoomClear += RoomClearDelegate;
 		}
+
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			Room.RoomClear -= RoomClearDelegate;
+		}
 		
 		public void RoomClearDelegate(Room questRoom)
 		{
