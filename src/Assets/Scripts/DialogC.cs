@@ -132,10 +132,10 @@ public class DialogC : Singleton<DialogC> {
 		dialogOn = false;
 		if(Player.inst) Player.inst.abilityUseDelay = 0.2f;
 		GameC.ResumeGame();
-		StartQueuedDialog();
 
 		if(dialog.title == "Boss_Start")
 		{CameraControl.inst.dialogBoss = null;}
+		StartQueuedDialog();
 	}
 
 	void SetDialogText()

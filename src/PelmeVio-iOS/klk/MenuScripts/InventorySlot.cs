@@ -55,12 +55,12 @@ namespace NsGUI
             else
             {
 
-                string text = string.Format("<b>{0}</b>\n{1}", item.fullName, itemDescription);
+                itemDescription = string.Format("<b>{0}</b>\n{1}", item.fullName, item.description);
                 var consumableItem = item as ConsumableItem;
                 stackText.enabled = consumableItem != null;
                 if (consumableItem)
                 {
-                    text += string.Format("\nStacks: {0}/{1}", consumableItem.stacks, consumableItem.stackMax);
+                    itemDescription += string.Format("\nStacks: {0}/{1}", consumableItem.stacks, consumableItem.stackMax);
                     stackText.text = consumableItem.stacks.ToString();
                 }
             }

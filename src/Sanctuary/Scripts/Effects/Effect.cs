@@ -10,7 +10,7 @@ public static class Effect {
 		GameObject efObj = 
 			(GameObject)EInstantiation.Instantiate(ef, 
 			                                       pos, 
-			                                       Quaternion.Euler(new Vector3(0, 0, 0)),
+			                                       Quaternion.Euler(new Vector3(0, yAngle, 0)),
 			                                       "Effects",
 			                                       false);
 		

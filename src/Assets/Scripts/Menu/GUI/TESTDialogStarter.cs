@@ -12,11 +12,11 @@ public class TESTDialogStarter : MonoBehaviour
 		}
 		if(Input.GetButtonDown("Map"))
 		{
-			FloatingScreenText.Create("Map", Player.inst.pos, 16);
+			FloatingScreenText.Create("Map", EGUI.WorldToScreen(Player.inst.pos), 16);
 		} 
 		if(Input.GetButtonDown("Inventory"))
 		{
-			FloatingScreenText.Create("Inventory", Player.inst.pos, 16);
+			FloatingScreenText.Create("Inventory", EGUI.WorldToScreen(Player.inst.pos), 16);
 		}
 	}	
 }

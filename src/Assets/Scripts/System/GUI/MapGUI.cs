@@ -122,8 +122,8 @@ public class MapGUI : MonoBehaviour, IDrawable {
 					break;
 				}
 
-				Vector2 mapRoomPos = new Vector2((room.transform.position.x - mapMin.x) / mapSize.x, 
-				                      (room.transform.position.z - mapMin.y) / mapSize.y);
+				Vector2 mapRoomPos = new Vector2((room.transform.position.x - mapMin.x) / Mathf.Max(mapSize.x, 1f), 
+				                      (room.transform.position.z - mapMin.y) / Mathf.Max(mapSize.y, 1f));
 
 				float borderWidth = roomSize + 10;
 				Rect roomPos = EGUI.CenteredSquareRect(borderWidth/2 + mapRoomPos.x*(bgRect.width-borderWidth),

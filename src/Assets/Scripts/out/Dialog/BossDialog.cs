@@ -72,6 +72,7 @@ public class FinalBossDialog : SpecialDialog
 	protected override void Finished ()
 	{
 		GameC.inst.gameCleared = true;
+		enabled = false;
 		DialogC.inst.StartCoroutine(End());
 		GameC.inst.ChangeLevel("Credits", false, true);
 	}
@@ -133,7 +134,7 @@ public class SpecialDialog : MonoBehaviour, IDrawable
 		
 		if(EInput.GetButtonDown(enButton.cancel))
 			Finished();	
-		if(EInput.GetButtonDown(enButton.submit))
+		else if(EInput.GetButtonDown(enButton.submit))
 		{
 			if(dialIndex >= dialogPhases.Length - 1)
 			{

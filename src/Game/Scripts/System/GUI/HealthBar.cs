@@ -53,8 +53,8 @@ public class HealthBar : MonoBehaviour, IDrawable {
 				
 		// Black
 		Rect bgRect = EGUI.CenteredRect( hpBgRect.center, size[0]+borderWidth, size[1]+borderWidth );
-		EGUI.DrawQuad( bgRect, EGUI.SolidColorTex( bgColor ) );
+		EGUI.DrawQuad( bgRect, bgColor );
 		// Health
-		EGUI.DrawQuad( hpRect, EGUI.SolidColorTex( healthColor ) );
+		EGUI.DrawQuad( hpRect, healthColor );
 	}
 }

@@ -43,7 +43,7 @@ public static class EGUI
 
         if (outlined)
         {
-            DrawOutlinedText(area, text, "hoverText", Color.black);
+            DrawOutlinedText(area, text, style, Color.black);
         }
         else
         {
@@ -151,7 +151,7 @@ public static class EGUI
             rect.height + (borderWidth * 2f)
             );
 
-        DrawQuad(borderRect, EGUI.SolidColorTex(borderColor), string.Empty);
+        DrawQuad(borderRect, borderColor, string.Empty);
         DrawQuad(rect, innerTex, string.Empty);
     }
 

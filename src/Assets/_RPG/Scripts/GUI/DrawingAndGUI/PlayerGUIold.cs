@@ -118,8 +118,8 @@ public class PlayerGUIold: MonoBehaviour, IDrawable
         Rect barRect = this.experienceRect;
         int experience = (int) player.loot.experience;
         barRect.width *= experience / player.experienceRequiredForLevelUp;
-        EGUI.DrawQuad(experienceRect, EGUI.SolidColorTex(resourceBgColor), string.Empty);
-        EGUI.DrawQuad(barRect, EGUI.SolidColorTex(experienceColor), string.Empty);
+        EGUI.DrawQuad(experienceRect, resourceBgColor, string.Empty);
+        EGUI.DrawQuad(barRect, experienceColor, string.Empty);
         EGUI.DrawOutlinedText(experienceRect, string.Format("Level {0} - Experience {1} / {2}", player.playerLevel,
             experience, player.experienceRequiredForLevelUp), style, Color.black, 1);
     }
@@ -135,11 +135,11 @@ public class PlayerGUIold: MonoBehaviour, IDrawable
                 {
                     Rect cdRect = skillRects[i];
                     cdRect.height *= skills[i].GetRemainingCd(true);
-                    EGUI.DrawQuad(cdRect, EGUI.SolidColorTex(skillCdColor), string.Empty);
+                    EGUI.DrawQuad(cdRect, skillCdColor, string.Empty);
                 }
 				if(!skills[i].enoughMana)
 				{
-					EGUI.DrawQuad(skillRects[i], EGUI.SolidColorTex(notEnoughManaColor), string.Empty);
+					EGUI.DrawQuad(skillRects[i], notEnoughManaColor, string.Empty);
 				}
                 EGUI.DrawOutlinedText(skillRects[i], new[] {"Q", "W", "E", "R", "T", "SB"}[i], hotkeyStyle, Color.blue,
                     1);
