@@ -35,6 +35,7 @@ public static class MovementFuncs
 
     public static void RotateToDirection(Entity ent, Vector3 dir, bool useTime = false, float rotSpeed = 0.3f)
     {
+        if (dir == Vector3.zero) return;
         if (useTime)
             ent.transform.rotation = Quaternion.Slerp(ent.transform.rotation, Quaternion.LookRotation(dir), rotSpeed);
         else

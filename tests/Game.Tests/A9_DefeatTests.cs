@@ -60,6 +60,7 @@ public class A9_DefeatTests
 		EngineHost.Frames(15);
 		Die();
 		EngineHost.Click("Restart");
+		Assert.True(Object.FindObjectOfType<Player>());               // the new player, in the old one's place
 		Assert.True(Play.StepUntil(() => GameC.isLoadingScreen, 120));
 		Assert.True(Play.StepUntil(AFlow.InLevel, 300));
 		Assert.Equal((1, 1), (GameC.inst.chapterIndex, GameC.inst.nextLevelIndex));

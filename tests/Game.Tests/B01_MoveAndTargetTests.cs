@@ -34,6 +34,8 @@ public class B01_MoveAndTargetTests
 		float edge = p.pos.x;
 		EngineHost.Frames(2);
 		Assert.Equal(edge, p.pos.x, 3);
+		p.RotateToPoint(p.pos);                                       // a point it stands on: it keeps its facing
+		Assert.True(p.transform.forward.x > 0.9f);
 
 		GameC.inst.playerControlType = PlayerControlType.mouse;      // mouse: hold the left button, walk to the pointer
 		EngineHost.SetMousePosition(new Vector3(Screen.width * 0.2f, Screen.height * 0.5f, 0));
@@ -72,6 +74,16 @@ public class B01_MoveAndTargetTests
 		Assert.Same(second, p.skillManager.skillList[0].target);
 
 		EngineHost.Press(KeyCode.Escape);
+		EngineHost.Frames(1);
+		Assert.Null(p.targeting.selectedTarget);
+
+		p.skillManager.skillList[0] = null;                          // no first skill: Tab takes a room enemy
+		EngineHost.Press(KeyCode.Tab);
+		EngineHost.Frames(1);
+		Assert.Contains(p.targeting.selectedTarget, new Entity[] { a, b });
+		Rooms.Enter(Rooms.OfType(enRoomType.shrine));                // a room with no enemies: Tab clears the target left behind
+		Fight.Ready();
+		EngineHost.Press(KeyCode.Tab);
 		EngineHost.Frames(1);
 		Assert.Null(p.targeting.selectedTarget);
 	}

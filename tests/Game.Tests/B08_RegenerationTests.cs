@@ -31,5 +31,9 @@ public class B08_RegenerationTests
 		EngineHost.Frames(30);
 		Assert.True(GameC.inCombat);
 		Assert.InRange(p.health.amount - hp, 0.3f, 0.7f);
+
+		Resource rage = new Resource("Rage", 10);                 // a named resource starts full
+		rage.Add(-4);
+		Assert.Equal(6, rage.amount, 1);
 	}
 }

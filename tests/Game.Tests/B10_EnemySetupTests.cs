@@ -37,4 +37,34 @@ public class B10_EnemySetupTests
 		Enemy skeleton = Fight.Foe(Host.Content.skeletonPrefab, Fight.player.transform.forward * 6f);
 		Assert.Equal(40, skeleton.health.max);                                  // 30 × 1.2 in chapter 1, rounded up to 5s
 	}
+
+	[Fact]
+	public void AModelsAnimationHelperFindsItsAttachPoints()
+	{
+		AnimationHelper still = new GameObject("Statue").AddComponent<AnimationHelper>();    // a model with no Animation
+		still.Init(null);
+		Assert.Same(still.transform, still.attachs[(int)enAttach.shoulderLeft]);
+
+		GameObject go = new GameObject("Dorf");
+		Transform model = new GameObject("Model").transform;
+		model.parent = go.transform;
+		model.gameObject.AddComponent<Animation>();
+		Transform left = Bone(model, "Armature/Pelvis/Spine0/Spine1/Spine2/Shoulder_L/Attach");
+		Transform right = Bone(model, "Armature/Pelvis/Spine0/Spine1/Spine2/Shoulder_R/Attach");
+		Dorf dorf = go.AddComponent<Dorf>();
+		dorf.Init(null);
+		Assert.Same(left, dorf.attachs[(int)enAttach.shoulderLeft]);
+		Assert.Same(right, dorf.attachs[(int)enAttach.shoulderRight]);
+	}
+
+	static Transform Bone(Transform t, string path)
+	{
+		foreach (string name in path.Split('/'))
+		{
+			Transform c = t.Find(name);
+			if (!c) (c = new GameObject(name).transform).parent = t;
+			t = c;
+		}
+		return t;
+	}
 }

@@ -29,5 +29,6 @@ public class B12_DeathTests
 		Assert.True(guard);                                      // the corpse stays in its room
 		Rooms.Enter(Rooms.Named("Hall of the Dead"));
 		Assert.False(guard);
+		Assert.DoesNotContain(Room.RoomEnter.GetInvocationList(), h => h.Target == (object)guard);
 	}
 }

@@ -46,7 +46,7 @@ public class AnimationHelper : MonoBehaviour
             des.equipped = true;
         SetAnimNames();
         SetAttachTransforms();
-        AnimationState runState = animations[animationDatas[(int)enAnimID.run].animationName];
+        AnimationState runState = animations ? animations[animationDatas[(int)enAnimID.run].animationName] : null;
         if(runState != null)
         {
             runState.wrapMode = WrapMode.Loop;

@@ -73,6 +73,8 @@ public class Player : Entity
             Room.RoomEnter -= Instance.OnRoomEnter;
             Room.RoomClear -= Instance.OnRoomClear;
             Destroy(Instance.gameObject);
+            Instance.gameObject.SetActive(false);
+            Instance = null;
         }
         Instance = GameObject.Instantiate(playerPrefab);
         Instance.ResetExperience();
@@ -123,7 +125,7 @@ public class Player : Entity
         RefreshGUI();
         RefreshInventory();
 
-        if (playerDataForInitialization != null && playerDataForInitialization.equippedItemIds.Length > 1)
+        if (playerDataForInitialization != null && playerDataForInitialization.equippedItemIds.Length > 0)
         {
             SetupPlayerByData(playerDataForInitialization);
         }
@@ -377,6 +379,9 @@ public class Player : Entity
 
     void OnDestroy()
     {
+        GUIControl.DrawDelegate -= DrawInteractText;
+        Room.RoomEnter -= OnRoomEnter;
+        Room.RoomClear -= OnRoomClear;
     }
 
     float TargetingValue(Entity s, Entity e)
@@ -426,11 +431,11 @@ public class Player : Entity
             int i = System.Array.IndexOf(enms.ToArray(), targeting.selectedTarget);
             i++;
             if (i >= enms.Count()) i = 0;
-            targeting.selectedTarget = enms.ElementAt(i);
+            targeting.selectedTarget = enms.ElementAtOrDefault(i);
         }
         else
         {
-            targeting.selectedTarget = GetBestTarget(Skills(0));
+            if (Skills(0) != null) targeting.selectedTarget = GetBestTarget(Skills(0));
             if (!targeting.selectedTarget && enms.Count() > 0) targeting.selectedTarget = enms.First();
         }
 

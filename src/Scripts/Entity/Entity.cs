@@ -388,6 +388,7 @@ public abstract class Entity : DamageableObject, IHasID
         health.Set(health.max, true);
         alive = true;
         tag = originalTag;
+        SetHostileTag();
 
         GetComponent<Rigidbody>().detectCollisions = true;
         GetComponent<Rigidbody>().useGravity = true;

@@ -37,7 +37,7 @@ public class Brute : AnimationHelper
                 switch (attachid)
                 {
                     case enAttach.rightHand: attachs[(int)attachid] = armature.Find("WristIK_R/Attach"); break;
-                    case enAttach.shoulderLeft: attachs[(int)attachid] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_R/Attach"); break;
+                    case enAttach.shoulderLeft: attachs[(int)attachid] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_L/Attach"); break;
                     case enAttach.shoulderRight: attachs[(int)attachid] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_R/Attach"); break;
                     case enAttach.trinket: attachs[(int)attachid] = armature.Find("Pelvis/Spine0/Spine1/AttachTrinket"); break;
 

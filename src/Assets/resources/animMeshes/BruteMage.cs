@@ -37,7 +37,7 @@ public class BruteMage : AnimationHelper
                 case enAttach.chest: attachs[(int)attachid] = armature.Find("Pelvis/Spine0"); break;
                 case enAttach.leftHand: attachs[(int)attachid] = armature.Find("WristIK_L"); break;
                 case enAttach.rightHand: attachs[(int)attachid] = armature.Find("WristIK_L/Attach"); break;
-                case enAttach.shoulderLeft: attachs[(int)attachid] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_R/Attach"); break;
+                case enAttach.shoulderLeft: attachs[(int)attachid] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_L/Attach"); break;
                 case enAttach.shoulderRight: attachs[(int)attachid] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_R/Attach"); break;
                 case enAttach.leftFoot: attachs[(int)attachid] = armature.Find("FootIK_L"); break;
                 case enAttach.rightFoot: attachs[(int)attachid] = armature.Find("FootIK_R"); break;

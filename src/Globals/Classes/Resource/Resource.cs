@@ -19,6 +19,7 @@ public class Resource {
 		name = "Unnamed resource";
 		min = 0;
 		max = 1;
+		currentMax = 1;
 		amount = 1;
 	}
 	
@@ -38,7 +39,8 @@ public class Resource {
 		min = Min;
 		max = Max;
 		startingAmount = startWithMax ? max : StartingAmount;
-		amount = StartingAmount;
+		currentMax = max;
+		amount = startingAmount;
 	}
 	public void SetMax(float value, bool setAmountToMax = true)
 	{

@@ -5,6 +5,7 @@ using NsGear;
 public class Enemy : Entity
 {
 	public EnemyVars enemyVars;
+	Delegates.RoomEvent removeOnRoomEnter;
 	
 	public Vector3 vectorToTarget
 	{get{
@@ -219,7 +220,7 @@ public class Enemy : Entity
 		base.Die();
 		gearManager.DropRandomItem();
 		
-		Room.RoomEnter += room => RemoveFromGame(room);
+		Room.RoomEnter += removeOnRoomEnter = room => RemoveFromGame(room);
 		
 		if (enemyVars.room) enemyVars.room.CanLeaveCheck();
 		if (enemyVars.phraseOnDeath != string.Empty) FloatingText.NonDamageText(enemyVars.phraseOnDeath, transform.position, 20, 3);
@@ -241,6 +242,11 @@ public class Enemy : Entity
 			Singleton<GameC>.inst.karma += enemyVars.karmaChange;
 		}
 		Singleton<GameC>.inst.EnemyDefeated(this);
+	}
+	
+	void OnDestroy()
+	{
+		Room.RoomEnter -= removeOnRoomEnter;
 	}
 	
 	public static Enemy Spawn(Enemy en, Vector3 position, Quaternion rotation, Room room = null)

@@ -29,6 +29,11 @@ namespace NsMap
 			spawnTimer.Start (-1, true);
 		}
 
+		void OnDestroy ()
+		{
+			Room.RoomEnter -= new Delegates.RoomEvent (RoomEnter);
+		}
+
 		void Update ()
 		{
 			if (!alreadySpawned && room && room.roomIsActive && spawnTimer.Check)
