@@ -119,7 +119,10 @@ public class B03_SkillFamilyTests
 		Player p = Fight.player;
 		Skill s;
 
-		Enemy e = CastAt(1, 50, out s, 4f);                       // RangedSpam: a spray of projectiles
+		Enemy e = CastAt(1, 0, out s, 4f);                        // RangedSpam: a spray of projectiles, spread
+		var aims = new System.Collections.Generic.HashSet<float>();
+		Play.StepUntil(() => { foreach (Projectile pr in Object.FindObjectsOfType<Projectile>()) aims.Add(pr.transform.forward.x); return false; }, 50);
+		Assert.True(aims.Count > 1);
 		Assert.True(e.health.amount <= 30 - 2);
 		Clear(e);
 

@@ -35,5 +35,12 @@ public class B03_SkillRuleTests
 		p.ChangeMana(2);                                          // enough: it casts
 		Fight.Cast(3, 1);
 		Assert.True(meteor.casting);
+
+		Enemy foe = Fight.Foe(Host.Content.skeletonMage, p.transform.forward * 5f);   // an interrupted enemy keeps its long cooldown
+		foe.buffManager.AddBuff(new StunDebuff(null, 100, false));
+		Skill grip = Fight.Skill(foe, "Bone Grip");
+		Play.StepUntil(() => !grip.onCooldown && !foe.skillManager.CastingSkill(), 300);
+		Assert.True(foe.skillManager.UseSkill(grip, p) && grip.Interrupt());
+		Assert.True(grip.GetRemainingCd(false) > 5, grip.GetRemainingCd(false).ToString());
 	}
 }

@@ -32,10 +32,18 @@ public class B11_ExtraEnemiesTests
 		Assert.False(hall.canLeave);
 
 		Enemy lord = Fight.Foe(Host.Content.skeletonLordPrefab, Fight.player.transform.forward * 4f);
+		NsSkill.BossPhase phase = lord.GetComponentInChildren<NsSkill.BossPhase>();   // phase gear: on with the phase, off below 30 %
+		NsGear.Gear fang = Object.Instantiate(Host.Content.dragonFang);
+		phase.gearsToEquip = new NsGear.Gear[] { fang };
+		phase.endsOnHealth = 0.3f;
 		Assert.DoesNotContain(lord.skillManager.skillList, s => s && s.skillName == "Raise Dead");
 		Fight.player.DoDamage(lord, lord.health.max * 0.6f, enAttackType.basic);
 		EngineHost.Frames(1);
 		Assert.Contains("Rise, my servants!", EngineHost.ScreenTexts());     // the second phase: it raises skeletons
 		Assert.Contains(lord.skillManager.skillList, s => s && s.skillName == "Raise Dead");
+		Assert.Contains(fang, lord.gearManager.equippedGear);
+		Fight.player.DoDamage(lord, lord.health.max * 0.25f, enAttackType.basic);
+		EngineHost.Frames(1);
+		Assert.DoesNotContain(fang, lord.gearManager.equippedGear);
 	}
 }

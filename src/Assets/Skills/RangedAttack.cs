@@ -144,8 +144,6 @@ namespace NsSkill
 
         protected virtual void ShootTarget(Vector3 launchPos, Vector3 dir)
         {
-            dir = targetPos - owner.pos;
-
             // ShootProjectile is being calle with a Zero dir somewhere. So this fixes that
             if (dir == Vector3.zero)
             {

@@ -30,7 +30,7 @@ namespace NsSkill
       var sorted = colliders.Select(col => new { col, cob = col.gameObject })
         .Select(a => new { a, ent = a.cob.GetComponent<DamageableObject>() })
         .Where(a => a.ent && !owner.TargetIsFriendly(a.ent))
-        .Select(a => a.ent);
+        .Select(a => a.ent).Distinct();
       foreach(var target in sorted)
         owner.DoDamage(target, power, enAttackType.melee);
 

@@ -401,10 +401,10 @@ namespace NsSkill {
         #endregion
 
         #region cooldown
-        public void TriggerCoolDown(float CoolDown = -1, bool setToValueOnlyIfCurrentCdIsLower = false) {
+        public void TriggerCoolDown(float CoolDown = -1, bool setToValueOnlyIfCurrentCdIsLower = true) {
             if (CoolDown == -1)
                 CoolDown = modifiedCoolDown;
-            if (setToValueOnlyIfCurrentCdIsLower || coolDownTimer.TimeRemaining < CoolDown)
+            if (!setToValueOnlyIfCurrentCdIsLower || coolDownTimer.TimeRemaining < CoolDown)
                 coolDownTimer.Start(CoolDown, true);
         }
         public virtual bool onCooldown { get { return !coolDownTimer.Check; } }

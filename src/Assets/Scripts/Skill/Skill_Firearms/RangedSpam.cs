@@ -40,7 +40,7 @@ namespace NsSkill
                     euler.y += (1f - 2f * Random.value) * angle;
 
                     PlaySound(SkillSoundSet.enSo.castFinish, this.owner.pos);
-                    ShootTarget(launchPos, dir);
+                    ShootTarget(launchPos, Quaternion.Euler(euler) * Vector3.forward);
 
                     yield return new WaitForSeconds(delay);
                 }

@@ -55,7 +55,14 @@ namespace NsSkill
 
             foreach (var gear in gearsToEquip)
             {
-                owner.gearManager.EquipGear(gear);
+                if (yes)
+                {
+                    owner.gearManager.EquipGear(gear);
+                }
+                else
+                {
+                    owner.gearManager.UnEquipGear(gear.gearSlot);
+                }
             }
 
             foreach (var skill in GetComponents<Skill>())

@@ -42,6 +42,8 @@ namespace NsSkill
 
         private void Remove()
         {
+            enabled = false;
+
             if (GetComponent<Collider>() != null)
             {
                 GetComponent<Collider>().enabled = false;
