@@ -22,6 +22,7 @@ public class C05_EnchantTests
 		p.pos = room.grid.roomCenter;
 		target.pos = p.pos + new Vector3(1.2f, 0, 0);
 		beside.pos = p.pos + new Vector3(-3.5f, 0, 0);        // behind the player: out of the slash, inside the explosion
+		beside.gameObject.AddComponent<SphereCollider>();      // a second collider: still hit once
 		target.health.SetMax(500);
 		target.health.Set(500, true);                          // so that it outlives the hit and keeps its debuffs
 		p.ChangeHealth(-40);
@@ -38,7 +39,7 @@ public class C05_EnchantTests
 		Assert.Contains(onPlayer, b => b is AbsorbBuff);                             // absorb shield
 		Assert.Contains(onPlayer, b => b is GenericModifierBuff g && g.duration == 3); // modifier buff (fury, 3 s)
 		Assert.Contains("+3", EngineHost.ScreenTexts());                            // self heal (its floating number)
-		Assert.True(beside.health.amount < besideHp);                               // explosion around the player
+		Assert.Equal(9, besideHp - beside.health.amount, 1);                       // explosions around the player, once each
 		// Slash 10, bonus damage 5, spectral slash (the skill effect) 4 and the explosion 4 all land on the target.
 		Assert.True(targetHp - target.health.amount >= 10 + 5 + 4 + 4, (targetHp - target.health.amount).ToString());
 	}

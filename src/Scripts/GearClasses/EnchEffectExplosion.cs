@@ -24,7 +24,7 @@ namespace NsGear
                     .Select(a => new {a, ent = a.cob.GetComponent<DamageableObject>()})
                     .Where(a => a.ent && owningGear.skill.TagIsHittable(a.ent.tag) &&
                                 SkillUtility.TargetCanBeHit(owner, a.ent))
-                    .Select(a => a.ent);
+                    .Select(a => a.ent).Distinct();
             foreach (var t in sorted)
             {
                 owner.DoDamage(t, power, enAttackType.reaction);

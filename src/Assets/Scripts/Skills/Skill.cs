@@ -506,7 +506,7 @@ namespace NsSkill {
             DamageableObject[] targHit = hits.Select(col => new { col, gob = col.gameObject })
                                         .Select(@t => new { @t, ent = @t.gob.GetComponent<DamageableObject>() })
                 .Where(@t => @t.ent != null && TagIsHittable(@t.ent.tag))
-                                        .Select(@t => @t.ent).ToArray();            
+                                        .Select(@t => @t.ent).Distinct().ToArray();            
             return targHit;
         }
         protected bool ArrayHitTarget(DamageableObject[] ents) {
