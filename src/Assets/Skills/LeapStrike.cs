@@ -56,7 +56,7 @@ namespace NsSkill
 
         protected override void EndCast(bool interrupted = false)
         {
-            base.EndCast();
+            base.EndCast(interrupted);
 
             // Must reset physics before reset the y translate.
             owner.ActivatePhysics(true);

@@ -92,7 +92,7 @@ namespace NsSkill
 
         protected override void EndCast(bool interrupted = false)
         {
-            base.EndCast();
+            base.EndCast(interrupted);
 
             if (comboFinishing || !atLeastOneEnemyHitOnThisCast)
             {

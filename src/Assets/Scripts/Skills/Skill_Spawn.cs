@@ -34,7 +34,7 @@ namespace NsSkill {
 		public override string DescriptionMiddlePart()
 		{
 			string str = string.Empty;
-			str += string.Format("\nSpawns a {0} up to {1} units away.", power, range);
+			str += string.Format("\nSpawns a {0} up to {1} units away.", enemyToSpawn.entityName, range);
 			return str;
 		}
 

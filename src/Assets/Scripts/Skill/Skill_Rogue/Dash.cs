@@ -70,12 +70,9 @@ namespace NsSkill
 
             if (!GameC.paused && owner.buffManager.GetMod(enBuffMod.speed) > 0)
             {
-                if (Physics.Raycast(owner.pos + Vector3.up, direction, out hit))
+                if (!Physics.Raycast(owner.pos + Vector3.up, direction, out hit) || hit.transform.tag != "WallTile" || hit.distance > 1f)
                 {
-                    if (hit.transform.tag != "WallTile" || hit.distance > 1f)
-                    {
-                        owner.transform.position += direction.normalized * Time.deltaTime * speed;
-                    }
+                    owner.transform.position += direction.normalized * Time.deltaTime * speed;
                 }
             }
 

@@ -55,7 +55,7 @@ namespace NsSkill
             radius = 0;
             while (radius < lanceLength)
             {
-                radius += Time.deltaTime * lanceGrowSpeed;
+                radius += Time.deltaTime * lanceBreakSpeed;
 
                 foreach (var mr in meshRenderers)
                 {

@@ -81,7 +81,7 @@ namespace NsSkill
             Effect.Create(effectParticles, TargetPos, 0f, true).transform.localScale *= radius;
 
             ArrayHitTarget(GetHitTargetsInSphere(TargetPos, radius));
-            PlaySound(SkillSoundSet.enSo.specialEffect, targetPos);
+            PlaySound(SkillSoundSet.enSo.specialEffect, TargetPos);
         }
     }
 }

@@ -85,7 +85,7 @@ namespace NsSkill
                 Vector3 randomDir = Random.onUnitSphere;
                 randomDir.y = 0f;
 
-                Vector3 currentAimPos = initialTarget + lineDir * (i / (skillVars.projectileAmount - 1f)) * skillVars.lineLength + randomDir * 0.5f;
+                Vector3 currentAimPos = initialTarget + lineDir * (i / Mathf.Max(1f, skillVars.projectileAmount - 1f)) * skillVars.lineLength + randomDir * 0.5f;
 
                 StartCoroutine(DelayedExplosion(currentAimPos));
 
