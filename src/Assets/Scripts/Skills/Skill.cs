@@ -401,10 +401,10 @@ namespace NsSkill {
         #endregion
 
         #region cooldown
-        public void TriggerCoolDown(float CoolDown = -1, bool setToValueOnlyIfCurrentCdIsLower = false) {
+        public void TriggerCoolDown(float CoolDown = -1, bool setToValueOnlyIfCurrentCdIsLower = true) {
             if (CoolDown == -1)
                 CoolDown = modifiedCoolDown;
-            if (setToValueOnlyIfCurrentCdIsLower || coolDownTimer.TimeRemaining < CoolDown)
+            if (!setToValueOnlyIfCurrentCdIsLower || coolDownTimer.TimeRemaining < CoolDown)
                 coolDownTimer.Start(CoolDown, true);
         }
         public virtual bool onCooldown { get { return !coolDownTimer.Check; } }
@@ -506,7 +506,7 @@ namespace NsSkill {
             DamageableObject[] targHit = hits.Select(col => new { col, gob = col.gameObject })
                                         .Select(@t => new { @t, ent = @t.gob.GetComponent<DamageableObject>() })
                 .Where(@t => @t.ent != null && TagIsHittable(@t.ent.tag))
-                                        .Select(@t => @t.ent).ToArray();            
+                                        .Select(@t => @t.ent).Distinct().ToArray();            
             return targHit;
         }
         protected bool ArrayHitTarget(DamageableObject[] ents) {
