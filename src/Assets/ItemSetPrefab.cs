@@ -15,13 +15,13 @@ namespace NsGear
             {
                 List<Item> list = new List<Item>();
 
-                IEnumerable<Item> availableItems = items.Where(i => i.rarity / 10f < Random.value);
+                IEnumerable<Item> availableItems = items.Where(i => i.rarity / 10f < Random.value).ToList();
 
                 int[] slotCounts = new int[System.Enum.GetValues(typeof(enGearSlot)).Length];
 
                 while (list.Count() < Mathf.Min(amount, availableItems.Count()))
                 {
-                    IEnumerable<Item> itemgroup = items.Where(i => !list.Contains(i)).Select(i => new { i = i, r = Random.value + 0.3f * slotCounts[(int)i.gearSlot] }).OrderBy(a => a.r).Select(a => a.i);
+                    IEnumerable<Item> itemgroup = availableItems.Where(i => !list.Contains(i)).Select(i => new { i = i, r = Random.value + 0.3f * slotCounts[(int)i.gearSlot] }).OrderBy(a => a.r).Select(a => a.i);
 
                     if (itemgroup.Count() == 0) break;
 

@@ -177,7 +177,7 @@ public class Gear : Item {
 		
 		if (skill) skill.Interrupt();
 		
-		Skill[] skillList = GetComponents<Skill>();
+		Skill[] skillList = GetComponentsInChildren<Skill>();
 		if (skillList.Length > 0) 
 		for (int i = 0; i < skillList.Length; i++) {
 			skillList[i].Activate (false);

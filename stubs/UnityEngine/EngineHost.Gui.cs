@@ -6,8 +6,8 @@ namespace UnityEngine
 {
 	public static partial class EngineHost
 	{
-		// A visible, interactable uGUI Button labelled text (child Text, or its name) is clicked now;
-		// otherwise an IMGUI click on text is queued for the next OnGUI pass.
+		// A visible, interactable uGUI Button labelled text (child Text, or its name) is clicked now, and selected as
+		// Unity's pointer selects it; otherwise an IMGUI click on text is queued for the next OnGUI pass.
 		public static void Click(string text)
 		{
 			foreach (Button button in Object.FindObjectsOfType<Button>())
@@ -16,6 +16,7 @@ namespace UnityEngine
 				Text label = button.GetComponentInChildren<Text>();
 				if ((label != null && GUI.SameText(label.text, text)) || GUI.SameText(button.gameObject.name, text))
 				{
+					if (EventSystems.EventSystem.current != null) EventSystems.EventSystem.current.SetSelectedGameObject(button.gameObject);
 					button.onClick.Invoke();
 					DestroyDue();   // a click is handled inside a frame: what it destroyed is gone before the next frame's Starts
 					return;

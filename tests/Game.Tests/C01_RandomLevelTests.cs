@@ -67,6 +67,43 @@ public class C01_RandomLevelTests
 		Assert.Equal(map, Describe());
 	}
 
+	[Fact]
+	public void AGridWithNoPlaceForEverySpecialRoomStillMakesTheLevel()
+	{
+		Play.IntoFirstLevel();
+		MapRandomGeneration crypt = SceneInitializer.currentLevelStuff.randomMap;
+		crypt.roomAmount = 6;
+		crypt.specialRoomPrefabs = Enumerable.Repeat(crypt.specialRoomPrefabs[0], 6).ToArray();
+		crypt.specialRoomAmount = new IntWithRange { baseValue = 6 };
+		GameC.inst.NextLevel(true);
+		Assert.True(Play.StepUntil(() => Application.loadedLevelName == "LoadingScreen", 300));
+		Assert.True(Play.StepUntil(() => Application.loadedLevelName == "FullRandomGeneration" && GameC.activeRoom, 600, KeyCode.Return));
+		Assert.Contains(World.All<Room>(), r => r.roomType == enRoomType.boss);
+		Assert.Same(World.RoomOf(enRoomType.entrance), GameC.activeRoom);
+	}
+
+	[Fact]
+	public void CombinedFloorTilesGiveASharedVertexTheUvOfEachTilesCorner()
+	{
+		Play.Start();
+		GameObject floor = new GameObject("Floor");
+		Material stone = new Material();
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject tile = new GameObject("Tile");
+			tile.AddComponent<MeshFilter>();
+			tile.AddComponent<MeshRenderer>().sharedMaterial = stone;
+			tile.transform.parent = floor.transform;
+			tile.transform.localPosition = new Vector3(3 * i, 0, 0);
+		}
+		floor.AddComponent<CombineMeshes>();
+		EngineHost.Frames(1);
+		Mesh mesh = floor.GetComponent<MeshFilter>().mesh;
+		Assert.Equal(6, mesh.vertices.Length);
+		for (int i = 0; i < 6; i++)   // a tile 3 wide spans one repeat of the texture
+			Assert.Equal(new Vector2(mesh.vertices[i].x / 3 + 0.5f, mesh.vertices[i].z / 3 + 0.5f), mesh.uv[i]);
+	}
+
 	// Each room: position, kind, floor and wall tile positions, which waypoints lead out, the enemies.
 	static string Describe()
 	{

@@ -41,5 +41,30 @@ public class C05_EnchantTests
 		Assert.True(beside.health.amount < besideHp);                               // explosion around the player
 		// Slash 10, bonus damage 5, spectral slash (the skill effect) 4 and the explosion 4 all land on the target.
 		Assert.True(targetHp - target.health.amount >= 10 + 5 + 4 + 4, (targetHp - target.health.amount).ToString());
+
+		// A DoT left at duration 0 deals its power over a second, not without end.
+		blade.GetComponentInChildren<EnchEffectDot>().dotDuration = 0;
+		Assert.True(Play.StepUntil(() => !target.buffManager.buffList.Any(b => b is DotDebuff), 120));
+		targetHp = target.health.amount;
+		EngineHost.Press(KeyCode.Alpha1);
+		Assert.True(Play.StepUntil(() => target.health.amount < targetHp, 60));
+		EngineHost.Frames(45);
+		Assert.True(target.health.amount > 300, target.health.amount.ToString());
+	}
+
+	[Fact]
+	public void UnequippingGearTurnsOffThePassiveSkillsOnItsChildren()
+	{
+		Play.IntoFirstLevel();
+		Player p = Player.inst;
+		Weapon blade = (Weapon)Object.Instantiate(Host.Content.runedBlade);
+		FireNova nova = new GameObject("Nova").AddComponent<FireNova>();
+		nova.transform.parent = blade.transform;
+		nova.passiveVars.triggerOnDamageTaken = true;
+		int listeners = p.OnDamageTaken.GetInvocationList().Length;
+		p.gearManager.EquipGear(blade);
+		Assert.Equal(listeners + 1, p.OnDamageTaken.GetInvocationList().Length);
+		p.gearManager.UnEquipGear(enGearSlot.weapon);
+		Assert.Equal(listeners, p.OnDamageTaken.GetInvocationList().Length);
 	}
 }

@@ -3,6 +3,7 @@ using NsGear;
 using NsGUI;
 using NsMap;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -20,6 +21,12 @@ public class C08_VendorTests
 		World.PressF();
 		Assert.True(VendorGUI.inst.toggledOn);
 		Assert.Contains("Owned gold: 0", EngineHost.ScreenTexts());
+
+		// Moving the focus (keys or pad) onto another item selects that item.
+		VendorGUIButton other = World.All<VendorGUIButton>().First(b => b.item != vendor.itemList[0]);
+		EventSystem.current.SetSelectedGameObject(other.gameObject);
+		EngineHost.Frames(1);
+		Assert.StartsWith("<size=24>" + other.item.itemName, VendorGUI.inst.itemDescription.text);
 
 		// The stock's gear costs its worth and one gold for each enchant the merchant put on it.
 		foreach (Gear g in vendor.itemList.OfType<Gear>())
@@ -51,5 +58,11 @@ public class C08_VendorTests
 		Item bought = p.gearManager.inventoryItems.Last(i => i.itemID == wanted.itemID);
 		Assert.NotSame(wanted, bought);
 		Assert.Contains(vendor.itemList, i => i == wanted);
+
+		// The stock is drawn by rarity: an item of rarity 10 is never picked.
+		ItemSetPrefab stock = Host.Content.itemSets.First(s => s.name == "Crypt Stock");
+		stock.items[0].rarity = 10;
+		for (int i = 0; i < 10; i++)
+			Assert.DoesNotContain(stock.items[0], stock.PickRandomItems(3));
 	}
 }

@@ -3,6 +3,7 @@ using NsGear;
 using NsGUI;
 using NsMap;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 // C9: blessings for essence at the Dragon shrine (ShrineGUIn), the free greater blessing beside it, and the start
@@ -21,6 +22,11 @@ public class C09_ShrineTests
 		Assert.True(ShrineGUIn.inst.toggledOn);
 		Assert.Contains("Reaped essence: 0", EngineHost.ScreenTexts());
 		Assert.Contains("Blessing of Might", EngineHost.ScreenTexts());
+
+		// Moving the focus (keys or pad) onto another blessing selects it.
+		EventSystem.current.SetSelectedGameObject(World.All<ShrineGUIButton>().Single(b => b.item.buffName == "Blessing of Vigor").gameObject);
+		EngineHost.Frames(1);
+		Assert.Contains("Damage taken", ShrineGUIn.inst.itemDescription.text);
 
 		// Short of essence: the button can't be pressed, and SellItem refuses.
 		EngineHost.Click("Blessing of Vigor");

@@ -101,7 +101,7 @@ namespace NsGUI
 				if(cName)
 				{
 					var selectGUI = cName.GetComponent<ShrineGUIButton>();
-					if(selectGUI && selectGUI.item != selectedItem) EventSystem.current.SetSelectedGameObject(selectGUI.gameObject);
+					if(selectGUI && selectGUI.item != selectedItem) selectGUI.Select();
 				}
 			}
 		}

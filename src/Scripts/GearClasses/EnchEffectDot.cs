@@ -17,7 +17,7 @@ namespace NsGear
             if (SkillUtility.TargetCanBeHit(owningGear.owner, targetHit) &&
                 !owner.TargetIsFriendly(targetHit))
             {
-                var dot = new DotDebuff(owner, power / dotDuration, Mathf.Max(1, dotDuration), .5f,
+                var dot = new DotDebuff(owner, power / Mathf.Max(1, dotDuration), Mathf.Max(1, dotDuration), .5f,
                     null, 1, dotParticles);
                 var entity = targetHit as Entity;
                 if (entity)

@@ -147,6 +147,7 @@ namespace NsMap
                         foreach(Room croomPref in oroom.questRoomPrefabs.Where(r => r))
                         {
                             Room croom = CreateRoom<Room>(croomPref, mapGridV2positions, ref specialRooms, ref takenV2positions);
+                            if (!croom) break;
                             croom.roomIcon = Singleton<DefaultStuff>.inst.mapIcons.quest;
                             createdQuestRooms.Add(croom);
                         }
@@ -163,7 +164,7 @@ namespace NsMap
             foreach (Room croomPref in sprList)
             {
                 Room croom = CreateRoom<Room>(croomPref, mapGridV2positions, ref specialRooms, ref takenV2positions);
-                croom.roomType = enRoomType.special;
+                if (croom) croom.roomType = enRoomType.special;
             }
 
             // generate basic rooms
@@ -254,6 +255,7 @@ namespace NsMap
         T CreateRoom<T>(Room roomPrefab, Vector2[] positions, ref List<Room> specialRooms, ref List<Vector2> takenPositions) where T : Room
         {
             Vector2[] takenPoss = takenPositions.ToArray();
+            if (positions.All(p => takenPoss.Contains(p))) return null; // the grid has no free position left
             Vector2 posV = positions.Where(p => !takenPoss.Contains(p)) // where position not already taken by others
                 .Select(p => new { p = p, pref = roomPrefab.placementPreference.GetPreferenceValue(p, RandomGrid.ConnectedTiles(positions, p)) })
                 .OrderByDescending(a => a.pref) // order by

@@ -67,6 +67,8 @@ public class CombineMeshes : MonoBehaviour {
 					if(index < 0) {
 						index = verts.Count();
 						verts.Add(v);
+						// the corner's uv, moved by the tile's place: a vertex shared with the next tile fits its corner too
+						uvs.Add(assigningUvs[i] + new Vector2(f.transform.localPosition.x / width, f.transform.localPosition.z / height));
 					}
 					
 					indices[i] = index;
@@ -83,16 +85,6 @@ public class CombineMeshes : MonoBehaviour {
 		}
 		
 		// set uvs
-		
-		int vCounter = 0;
-		
-		for(int i = 0; i < verts.Count(); i++) {
-			uvs.Add (assigningUvs[vCounter]);
-			vCounter++;
-			if(vCounter == 4) {
-				vCounter -= 4;
-			}
-		}
 		
 		mesh.uv = uvs.ToArray();
 		

@@ -40,7 +40,7 @@ public class Waypoint : MonoBehaviour {
 		
 		if(!ps) return;
 		
-		if(!room.roomIsActive) {
+		if(room && !room.roomIsActive) {
 			ps.enableEmission = false;
 		}
 		if(!targetWayPoint) {

@@ -94,7 +94,7 @@ namespace NsGUI{
 				if(cName)
 				{
 					var selectGUI = cName.GetComponent<VendorGUIButton>();
-					if(selectGUI && selectGUI.item != selectedItem) EventSystem.current.SetSelectedGameObject(selectGUI.gameObject);
+					if(selectGUI && selectGUI.item != selectedItem) selectGUI.Select();
 				}
 			}
 		}

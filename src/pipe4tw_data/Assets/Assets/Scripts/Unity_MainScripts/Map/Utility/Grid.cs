@@ -141,7 +141,7 @@ namespace NsMap
 				{
 					for (int y = -1 ; y < 2 ; y += 2)
 					{
-						Gizmos.DrawCube (transform.position + new Vector3 (x * roomSize.x * 0.4f, 0, y * roomSize.x * 0.4f), new Vector3 (6, 1, 6));
+						Gizmos.DrawCube (transform.position + new Vector3 (x * roomSize.x * 0.4f, 0, y * roomSize.z * 0.4f), new Vector3 (6, 1, 6));
 					}
 				}
 
