@@ -56,7 +56,7 @@ namespace NsSkill{
 		}
 		
 		public static GrenadeProjectile LaunchProjectile(Skill Source, GameObject ProjectilePrefab, Vector3 LaunchPos, Vector3 TargetPos, float Delay){
-			GameObject projectileBody=(GameObject)Instantiate(ProjectilePrefab, LaunchPos, Quaternion.LookRotation(TargetPos-LaunchPos));
+			GameObject projectileBody=Instantiate(ProjectilePrefab, LaunchPos, Quaternion.LookRotation(TargetPos-LaunchPos));
 			GrenadeProjectile projectileO=projectileBody.AddComponentIfMissing<GrenadeProjectile>();
 			projectileO.owningSkill=Source;
 			projectileO.life=Delay;

@@ -73,7 +73,7 @@ namespace NsSkill{
 		}
 		
 		public static Projectile LaunchProjectile(Skill Source, GameObject ProjectilePrefab, Vector3 LaunchPos, Quaternion Dir, float Speed, float Range, float Radius, bool MultiplySizeByRadius, bool Penetrating=false, bool Boomerang=false){
-			GameObject projectileBody=(GameObject)Instantiate(ProjectilePrefab, LaunchPos, Dir);
+			GameObject projectileBody=Instantiate(ProjectilePrefab, LaunchPos, Dir);
 			Projectile projectileO;
 			if(Boomerang){
 				BoomerangProjectile boomProj=projectileBody.AddComponentIfMissing<BoomerangProjectile>();

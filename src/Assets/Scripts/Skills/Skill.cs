@@ -289,7 +289,7 @@ namespace NsSkill {
             }
             if (castingParticles) {
                 Transform attachTo = owner.GetAttach(launchTransform);
-                createdParticle = (GameObject)Instantiate(castingParticles, attachTo.position, attachTo.rotation);
+                createdParticle = Instantiate(castingParticles, attachTo.position, attachTo.rotation);
                 if (castingParticleSizeEqualsRadius) 
                     createdParticle.transform.localScale *= radius;
                 createdParticle.transform.parent = owner.GetAttach(launchTransform); // parent particles      

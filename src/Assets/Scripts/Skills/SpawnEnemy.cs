@@ -53,7 +53,7 @@ namespace NsSkill {
 				targetPos = owner.pos + minDistFromCaster * (targetPos - owner.pos).normalized;
 			}
 
-			GameObject obj = (GameObject)Instantiate(targetingParticles, targetPos, Quaternion.identity);
+			GameObject obj = Instantiate(targetingParticles, targetPos, Quaternion.identity);
 			obj.transform.localScale *= radius;
 			ParticleManager.DestroyParticleObj(obj, baseCastTime);
 		}

@@ -60,7 +60,7 @@ namespace NsSkill
 
             if (attacker.tag == hostileTag)
             {
-                DoHit((DamageableObject)attacker);
+                DoHit(attacker);
 
                 Effect.Create(effectParticles, attacker.pos, 0f, true);
             }

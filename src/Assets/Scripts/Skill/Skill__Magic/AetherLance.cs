@@ -20,7 +20,7 @@ namespace NsSkill
         IEnumerator LanceCoroutine()
         {
             Vector3 originPos = owner.GetAttach(launchTransform).position;
-            GameObject lance = Instantiate(lanceObject, originPos, owner.rot) as GameObject;
+            GameObject lance = Instantiate(lanceObject, originPos, owner.rot);
 
             MeshRenderer[] meshRenderers = lance.GetComponentsInChildren<MeshRenderer>();
             foreach (var mr in meshRenderers)

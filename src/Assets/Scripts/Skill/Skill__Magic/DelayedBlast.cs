@@ -48,7 +48,7 @@ namespace NsSkill
                 targetPos += target.moveDirection.normalized * radius / 2f;
             }
 
-            var efObj = Instantiate(targetingParticles, targetPos, Quaternion.identity) as GameObject;
+            var efObj = Instantiate(targetingParticles, targetPos, Quaternion.identity);
             efObj.transform.localScale *= radius;
             ParticleManager.DestroyParticleObj(efObj, modifiedCastTime + delayAfterEffectTime);
         }

@@ -95,11 +95,11 @@ namespace NsSkill
 
         IEnumerator DelayedExplosion(Vector3 TargetPos)
         {
-            var efObj = Instantiate(targetingParticles, TargetPos, Quaternion.identity) as GameObject;
+            var efObj = Instantiate(targetingParticles, TargetPos, Quaternion.identity);
             efObj.transform.localScale *= radius;
             ParticleManager.DestroyParticleObj(efObj, skillVars.delayBeforeLaunch + skillVars.travelTime);
 
-            var projectile = Instantiate(skillVars.projectilePrefab, owner.GetAttach(launchTransform).position, Quaternion.identity) as GameObject;
+            var projectile = Instantiate(skillVars.projectilePrefab, owner.GetAttach(launchTransform).position, Quaternion.identity);
 
             float delay = skillVars.delayBeforeLaunch;
             Vector3 direction = Random.onUnitSphere;

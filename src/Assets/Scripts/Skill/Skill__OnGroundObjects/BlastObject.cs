@@ -71,7 +71,7 @@ namespace NsSkill
 
         public static BlastObject CreateBlast(Skill Source, GameObject BlastPrefab, float Life, Vector3 Position, Quaternion Dir, float Radius, bool MultiplySizeByRadius)
         {
-            GameObject newProj = Instantiate(BlastPrefab, Position, Dir) as GameObject;
+            GameObject newProj = Instantiate(BlastPrefab, Position, Dir);
             BlastObject blast = newProj.AddComponentIfMissing<BlastObject>();
 
             blast.owningSkill = Source;
