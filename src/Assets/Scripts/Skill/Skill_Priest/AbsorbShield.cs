@@ -25,9 +25,9 @@ namespace NsSkill
                 return -1;
             }
 
-            float dps = 0.7f - owner.health.AmountPercentage + (1f - 0.25f * owner.timeSinceLastDamageTaken);
-            dps *= enemyVars.priority;
-            return dps;
+            float priority = 0.7f - owner.health.AmountPercentage + (1f - 0.25f * owner.timeSinceLastDamageTaken);
+            priority *= enemyVars.priority;
+            return priority;
         }
 
         public override void SkillEffect()

@@ -27,8 +27,8 @@ namespace NsSkill
                 return -1;
             }
 
-            float DPS = (0.9f - owner.health.AmountPercentage) * enemyVars.priority;
-            return DPS;
+            float priority = (0.9f - owner.health.AmountPercentage) * enemyVars.priority;
+            return priority;
         }
 
         public override void SkillEffect()

@@ -71,8 +71,8 @@ namespace NsSkill
 
         public static BlastObject CreateBlast(Skill Source, GameObject BlastPrefab, float Life, Vector3 Position, Quaternion Dir, float Radius, bool MultiplySizeByRadius)
         {
-            GameObject newProj = Instantiate(BlastPrefab, Position, Dir);
-            BlastObject blast = newProj.AddComponentIfMissing<BlastObject>();
+            GameObject blastBody = Instantiate(BlastPrefab, Position, Dir);
+            BlastObject blast = blastBody.AddComponentIfMissing<BlastObject>();
 
             blast.owningSkill = Source;
             blast.life = Life;
