@@ -79,9 +79,7 @@ namespace NsSkill
         {
             get
             {
-                float mul = 1f;
-
-                return base.castSpeedMultiplier * mul;
+                return base.castSpeedMultiplier;
             }
         }
 
@@ -89,9 +87,7 @@ namespace NsSkill
         {
             get
             {
-                float mul = 1f;
-
-                mul = (owner is Player) ? 1.25f : 1f;
+                float mul = (owner is Player) ? 1.25f : 1f;
 
                 return base.modifiedPower * mul;
             }

@@ -7,8 +7,8 @@ namespace NsSkill
         #region Constructor
         public RangedCone()
         {
-            baseCastTime = 1.2f; ;
-            effectTime = 0.9f; ;
+            baseCastTime = 1.2f;
+            effectTime = 0.9f;
             baseCoolDown = 3f;
         }
         #endregion

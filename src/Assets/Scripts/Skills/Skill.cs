@@ -501,12 +501,11 @@ namespace NsSkill {
             return hitTag == owner.hostileTag || hitTag == "Destroyable";
         }
         protected DamageableObject[] GetHitTargetsInSphere(Vector3 point, float radius) {
-            Vector3 norm = point;
-            Collider[] hits = Physics.OverlapSphere(norm, radius).ToArray();           
+            Collider[] hits = Physics.OverlapSphere(point, radius);           
             DamageableObject[] targHit = hits.Select(col => new { col, gob = col.gameObject })
-                                        .Select(@t => new { @t, ent = @t.gob.GetComponent<DamageableObject>() })
-                .Where(@t => @t.ent != null && TagIsHittable(@t.ent.tag))
-                                        .Select(@t => @t.ent).Distinct().ToArray();            
+                                        .Select(t => new { t, ent = t.gob.GetComponent<DamageableObject>() })
+                .Where(t => t.ent != null && TagIsHittable(t.ent.tag))
+                                        .Select(t => t.ent).Distinct().ToArray();            
             return targHit;
         }
         protected bool ArrayHitTarget(DamageableObject[] ents) {

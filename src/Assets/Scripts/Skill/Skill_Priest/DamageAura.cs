@@ -35,8 +35,7 @@ namespace NsSkill
 
         public override string DescriptionMiddlePart()
         {
-            string text2 = "Surround yourself in flames, dealing {0} damage to surrounding enemies every {1} seconds for {2} seconds.";
-            return string.Format(text2, power, tickFreq, selfBuffVars.buffDuration);
+            return string.Format("Surround yourself in flames, dealing {0} damage to surrounding enemies every {1} seconds for {2} seconds.", power, tickFreq, selfBuffVars.buffDuration);
         }
     }
 }
