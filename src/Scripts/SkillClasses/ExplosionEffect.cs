@@ -27,11 +27,11 @@ namespace NsSkill
       Effect.Create(particleEffect, expVec, Quaternion.identity, true);
 
       var colliders = Physics.OverlapSphere(owner.pos, 2f);
-      var sorted = colliders.Select(col => new { col, cob = col.gameObject })
+      var targets = colliders.Select(col => new { col, cob = col.gameObject })
         .Select(a => new { a, ent = a.cob.GetComponent<DamageableObject>() })
         .Where(a => a.ent && !owner.TargetIsFriendly(a.ent))
         .Select(a => a.ent).Distinct();
-      foreach(var target in sorted)
+      foreach(var target in targets)
         owner.DoDamage(target, power, enAttackType.melee);
 
       Destroy(gameObject);
