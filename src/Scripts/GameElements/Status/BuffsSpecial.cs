@@ -12,7 +12,6 @@ public class SkillEffectOnBuff: Buff
 		skill = sk;
 		duration = dur;
 		
-		particles = bufParticles;
 		hasEffectOnHit = EffectOnHit;
 		removeAfterEffect = RemoveAfterEffect;
 	}
@@ -85,7 +84,6 @@ public class SkillStacksBuff: Buff
 		stackMax = StackMax;
 		canStack = true;
 		duration = dur;
-		particles = bufParticles;
 		attachTransforms = new enAttach[]{ Attach };
 	}
 	
