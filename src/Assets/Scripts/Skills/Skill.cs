@@ -289,7 +289,7 @@ namespace NsSkill {
             }
             if (castingParticles) {
                 Transform attachTo = owner.GetAttach(launchTransform);
-                createdParticle = (GameObject)Instantiate(castingParticles, attachTo.position, attachTo.rotation);
+                createdParticle = Instantiate(castingParticles, attachTo.position, attachTo.rotation);
                 if (castingParticleSizeEqualsRadius) 
                     createdParticle.transform.localScale *= radius;
                 createdParticle.transform.parent = owner.GetAttach(launchTransform); // parent particles      
@@ -501,12 +501,11 @@ namespace NsSkill {
             return hitTag == owner.hostileTag || hitTag == "Destroyable";
         }
         protected DamageableObject[] GetHitTargetsInSphere(Vector3 point, float radius) {
-            Vector3 norm = point;
-            Collider[] hits = Physics.OverlapSphere(norm, radius).ToArray();           
+            Collider[] hits = Physics.OverlapSphere(point, radius);           
             DamageableObject[] targHit = hits.Select(col => new { col, gob = col.gameObject })
-                                        .Select(@t => new { @t, ent = @t.gob.GetComponent<DamageableObject>() })
-                .Where(@t => @t.ent != null && TagIsHittable(@t.ent.tag))
-                                        .Select(@t => @t.ent).Distinct().ToArray();            
+                                        .Select(t => new { t, ent = t.gob.GetComponent<DamageableObject>() })
+                .Where(t => t.ent != null && TagIsHittable(t.ent.tag))
+                                        .Select(t => t.ent).Distinct().ToArray();            
             return targHit;
         }
         protected bool ArrayHitTarget(DamageableObject[] ents) {
