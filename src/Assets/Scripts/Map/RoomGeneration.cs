@@ -24,7 +24,7 @@ namespace NsMap
             {
                 //? Choose right floor piece randomly
 
-                GameObject tile = grid.tilePairs.Select(tp => new bv<TilePair, float>(tp, tp.pathPreference * (1 - Mathf.Min(Mathf.Abs(pos.x), Mathf.Abs(pos.y)) * 5 / size) + Random.value * 0.7f)).OrderByDescending(a => a.pref).Select(a => a.tp.floor).First();
+                GameObject tile = grid.tilePairs.Select(tp => new RankedItem<TilePair, float>(tp, tp.pathPreference * (1 - Mathf.Min(Mathf.Abs(pos.x), Mathf.Abs(pos.y)) * 5 / size) + Random.value * 0.7f)).OrderByDescending(a => a.rank).Select(a => a.item.floor).First();
 
                 Vector3 tileObjPos = VectorUtility.V3fromV2(pos + Vector2.one / 2, 0) * grid.gridSize + grid.pos;
 
