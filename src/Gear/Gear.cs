@@ -71,7 +71,7 @@ public class Gear : Item {
 				break;
 			}
 			
-			Enchant enc = ((Enchant)(Instantiate (prefab)));
+			Enchant enc = Instantiate (prefab);
 			enc.transform.parent = transform;
 			enc.transform.localPosition = Vector3.zero;
 			
@@ -240,7 +240,7 @@ public class Gear : Item {
 		if (castingParticles) {
 			Transform t = castingParticles.transform;
 			
-			GameObject particles = (GameObject)Instantiate (castingParticles.gameObject, t.position, t.rotation);
+			GameObject particles = Instantiate (castingParticles.gameObject, t.position, t.rotation);
 			
 			if (particles.GetComponent<ParticleSystem>()) particles.GetComponent<ParticleSystem>().enableEmission = true;
 			if (particles.GetComponent<TrailRenderer>()) particles.GetComponent<TrailRenderer>().enabled = true;

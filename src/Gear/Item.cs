@@ -60,7 +60,7 @@ public class Item : InteractableObject, IHasID {
 		Transform ep = transform.Find("GroundParticles");
 		if (ep) Destroy (ep.gameObject);
 		
-		groundParticles = (Instantiate(Singleton<DefaultStuff>.inst.prefabs.groundParticlesObj) as GameObject).GetComponent<ParticleSystem>();
+		groundParticles = Instantiate(Singleton<DefaultStuff>.inst.prefabs.groundParticlesObj).GetComponent<ParticleSystem>();
 		groundParticles.transform.SetParent(this.transform);
 		groundParticles.transform.localPosition = Vector3.zero;
 		groundParticles.enableEmission = (gearStatus == enGearStatus.ground);
@@ -154,7 +154,7 @@ public class Item : InteractableObject, IHasID {
 		
 		Item g;
 		
-		if (copy) g = ((Item)(Instantiate (this)));
+		if (copy) g = Instantiate (this);
 		else g= this;
 			
 		buyer.loot.money -= worth;
@@ -169,13 +169,13 @@ public class Item : InteractableObject, IHasID {
 	
 	static public void CreateAndAddToInventory (Item i, Entity e) {
 		if (i) {
-			((Item)(Instantiate (i))).PickUp (e);
+			Instantiate (i).PickUp (e);
 		}
 	}
 	
 	static public void CreateAndEquip (Gear g, Entity e) {
 		if (g) {
-			e.gearManager.EquipGear(((Gear)(Instantiate (g))));
+			e.gearManager.EquipGear(Instantiate (g));
 		}
 	}
 }

@@ -49,7 +49,7 @@ namespace NsGear
             owningGear = ge;
             if (enchantParticles && ge.gearSlot == enGearSlot.weapon)
             {
-                createdEnchantParticles = (GameObject)Instantiate(enchantParticles);
+                createdEnchantParticles = Instantiate(enchantParticles);
                 createdEnchantParticles.transform.parent = ge.effectAttach;
                 createdEnchantParticles.transform.localPosition = Vector3.zero;
             }
@@ -58,7 +58,7 @@ namespace NsGear
                 var eeList = new List<EnchantEffect>();
                 foreach (var eep in enchantEffectPrefabs)
                 {
-                    var ee = (EnchantEffect)Instantiate(eep.effect);
+                    var ee = Instantiate(eep.effect);
 
                     ee.transform.parent = transform;
                     ee.transform.localPosition = Vector3.zero;

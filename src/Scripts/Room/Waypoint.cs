@@ -115,7 +115,7 @@ public class Waypoint : MonoBehaviour {
 
 		if(name != wpPrefab.name) {
 			
-			GameObject newObj = Instantiate(wpPrefab) as GameObject;
+			GameObject newObj = Instantiate(wpPrefab);
 			newObj.transform.position = transform.position;
 			newObj.transform.rotation = transform.rotation;
 			newObj.transform.parent = transform.parent;

@@ -134,7 +134,7 @@ namespace NsMap
                     Quest q = Quest.AddQuest(createQuest);
                     if (q.questGiverPrefab && outPostRoom)
                     {
-                        q.questGiver = Object.Instantiate(q.questGiverPrefab, outPostRoom.pos, Quaternion.identity) as QuestGiver;
+                        q.questGiver = Object.Instantiate(q.questGiverPrefab, outPostRoom.pos, Quaternion.identity);
                         q.questGiver.quest = q;
                     }
                     q.Init();
@@ -201,7 +201,7 @@ namespace NsMap
                         Room shrineRoom = shrineRooms[0];
                         shrineRoom.roomType = enRoomType.shrine;
 
-                        Shrine shrine = ((GameObject)Object.Instantiate(shrinePrefab.gameObject, shrineRoom.grid.roomCenter, Quaternion.LookRotation(Vector3.back))).GetComponent<Shrine>();
+                        Shrine shrine = Object.Instantiate(shrinePrefab.gameObject, shrineRoom.grid.roomCenter, Quaternion.LookRotation(Vector3.back)).GetComponent<Shrine>();
 
                         if (Singleton<GameC>.inst.currentLevelSet.shrineBuffsAvailable)
                         {
@@ -292,7 +292,7 @@ namespace NsMap
                 else {
                     chosenEnemy = enema[ERandom.RandInt(enema.Length)];
                 }
-                Enemy newEnemy = (Enemy)Object.Instantiate(chosenEnemy, pos, rot);
+                Enemy newEnemy = Object.Instantiate(chosenEnemy, pos, rot);
                 SetEnem(room, newEnemy);
             }
         }
@@ -307,7 +307,7 @@ namespace NsMap
             // spawn first or random one
             Vector3 pos = room.grid.roomCenter;
             Enemy chosenEnemy = enema.First();
-            Enemy newEnemy = (Enemy)Object.Instantiate(chosenEnemy, pos, Quaternion.identity);
+            Enemy newEnemy = Object.Instantiate(chosenEnemy, pos, Quaternion.identity);
             SetEnem(room, newEnemy);
         }
 

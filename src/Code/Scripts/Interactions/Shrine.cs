@@ -39,7 +39,7 @@ namespace NsMap
                 for (int i = 0; i < shrineGears.Length; i++)
                 {
                     Vector3 iconPos = VectorUtility.EulerToDir(new Vector3(0, 30 + (340 * i) / shrineGears.Length, 0)) * 4 + pos;
-                    GreaterBlessingObject shriGo = ((GameObject)Instantiate(shrineGearObjPrefab.gameObject, iconPos, Quaternion.identity)).GetComponent<GreaterBlessingObject>();
+                    GreaterBlessingObject shriGo = Instantiate(shrineGearObjPrefab.gameObject, iconPos, Quaternion.identity).GetComponent<GreaterBlessingObject>();
                     shriGo.greaterBlessing = shrineGears[i];
 
                     shriGo.transform.SetParent(transform, true);

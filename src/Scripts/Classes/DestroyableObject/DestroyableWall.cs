@@ -17,7 +17,7 @@ public class DestroyableWall : DamageableObject {
 		alive = false;
 		tag = "Dead";
 		Destroy(gameObject);
-		GameObject spawned = Instantiate(fragmentObj) as GameObject;
+		GameObject spawned = Instantiate(fragmentObj);
         spawned.transform.position = transform.position;
         spawned.transform.rotation = transform.rotation;
 		if (hiddenBehind)

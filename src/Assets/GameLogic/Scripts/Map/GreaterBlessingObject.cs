@@ -19,7 +19,7 @@ namespace NsMap
             }
             else
             {
-                ShrineGear myGear = ((GameObject)Instantiate(greaterBlessing.gameObject)).GetComponent<ShrineGear>();
+                ShrineGear myGear = Instantiate(greaterBlessing.gameObject).GetComponent<ShrineGear>();
                 interactor.gearManager.EquipGear(myGear);
                 FloatingScreenText.Create($"{greaterBlessing.itemName} received! New ability gained.", EGUI.screenRect.center, 40, 2);
                 Effect.Create(particleEffect, interactor.pos, 0, true);

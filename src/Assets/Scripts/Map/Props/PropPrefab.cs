@@ -55,7 +55,7 @@ namespace NsMap
 
 			for (int i = 0 ; i < Mathf.Min (props.Length, places.Length) ; i++)
 			{
-				GameObject newProp 		= (GameObject)Instantiate (props[i], places[i], Quaternion.LookRotation (Random.insideUnitCircle.V3fromV2 ()));
+				GameObject newProp 		= Instantiate (props[i], places[i], Quaternion.LookRotation (Random.insideUnitCircle.V3fromV2 ()));
 				newProp.transform.parent = propParent;
 			}
 		}
@@ -74,7 +74,7 @@ namespace NsMap
 			for (int i = 0 ; i < Mathf.Min (props.Length, places.Length) ; i++)
 			{
 				Transform place 			= places[i];
-				GameObject newProp 			= (GameObject)Instantiate (props[i], place.position, place.rotation);
+				GameObject newProp 			= Instantiate (props[i], place.position, place.rotation);
 				newProp.transform.parent 	= propParent;
 			}
 		}
@@ -93,7 +93,7 @@ namespace NsMap
 
 			for (int i = 0 ; i < Mathf.Min (props.Length, places.Length) ; i++)
 			{
-				GameObject newProp 		= (GameObject)Instantiate (props[i], places[i], Quaternion.LookRotation (Random.insideUnitCircle.V3fromV2 ()));
+				GameObject newProp 		= Instantiate (props[i], places[i], Quaternion.LookRotation (Random.insideUnitCircle.V3fromV2 ()));
 				newProp.transform.parent = propParent;
 			}
 		}

@@ -22,7 +22,7 @@ public class PropWithVariations : MonoBehaviour
 			return;
 
 		var i = ERandom.RandInt (items.Length);
-		GameObject var 					= (GameObject)Instantiate (
+		GameObject var 					= Instantiate (
 									items[i],
 									transform.position,
 									transform.rotation);
