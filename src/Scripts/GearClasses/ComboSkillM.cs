@@ -37,7 +37,7 @@ public class ComboSkillM : MonoBehaviour
 
     public static Skill GetComboSkill(Weapon.enWeaponType weaponType, Armor.enArmorType armorType)
     {
-        var backUp = (Skill)null;
+        Skill backUp = null;
         foreach (ComboSkillHelper cohel in inst.GetComponentsInChildren<ComboSkillHelper>())
         {
             if (cohel.weaponType == weaponType && cohel.armorType == armorType)

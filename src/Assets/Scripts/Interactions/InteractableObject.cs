@@ -36,7 +36,7 @@ namespace NsMap
 
         public virtual string interactText => $"{pressInteractHotkeyText}{interactionText}";
 
-        protected string pressInteractHotkeyText => $"Press F: ";
+        protected string pressInteractHotkeyText => "Press F: ";
         #endregion
 
         #endregion

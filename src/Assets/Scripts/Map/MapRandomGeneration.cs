@@ -84,7 +84,7 @@ namespace NsMap
 
             Vector2 lastPosV = mapGridV2positions
                 .Where(p => !takenPoss.Contains(p)) // where position not already taken by others
-                .Select(p => new { p = p, d = Vector2.Distance(p, startPos / (float)roomPlacementDistance) * 4f - 5 * RandomGrid.ConnectedTiles(mapGridV2positions, p) + Random.value * 5 })
+                .Select(p => new { p = p, d = Vector2.Distance(p, startPos / roomPlacementDistance) * 4f - 5 * RandomGrid.ConnectedTiles(mapGridV2positions, p) + Random.value * 5 })
                 .OrderByDescending(a => a.d)
                 .Select(a => a.p).First();
             
@@ -194,7 +194,7 @@ namespace NsMap
                 {
                     Room[] shrineRooms = rooms.Where(r => !specialRooms.Contains(r) && (!r.hiddenOnMap)) // not the start or boss room
                         .Select(r => new { r = r, p = new Vector2(r.pos.x, r.pos.z) / roomPlacementDistance })
-                        .Select(a => new { r = a.r, p = a.p, x = ((Vector2.Distance(a.p, startPos / (float)roomPlacementDistance) > 2) ? (5) : 0) - 5 * RandomGrid.ConnectedTiles(mapGridV2positions, a.p) + Random.value * 5 })
+                        .Select(a => new { r = a.r, p = a.p, x = ((Vector2.Distance(a.p, startPos / roomPlacementDistance) > 2) ? (5) : 0) - 5 * RandomGrid.ConnectedTiles(mapGridV2positions, a.p) + Random.value * 5 })
                         .OrderByDescending(a => a.x).Select(a => a.r).ToArray();
                     if (shrineRooms.Length > 0)
                     {

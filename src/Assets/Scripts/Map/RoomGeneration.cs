@@ -17,7 +17,7 @@ namespace NsMap
 
             if (grid.tilePairs.Length <= 0)
             {
-                Debug.Log($"A grid was missing tilepairs", grid);
+                Debug.Log("A grid was missing tilepairs", grid);
                 return;
             }
             foreach (var pos in tiles)

@@ -47,7 +47,7 @@ namespace NsMap
                 ent.SetTag("Enemy");
                 Enemy.EnemyAdded(ent, ent.enemyVars.room);
                 AggroTools.GetAggro(ent, filthyThief);
-                FloatingText.NonDamageText($"That item is not for sale. You shall pay for it with your life.", ent.pos, 36);
+                FloatingText.NonDamageText("That item is not for sale. You shall pay for it with your life.", ent.pos, 36);
             }
         }
         #region Interaction

@@ -74,7 +74,7 @@ namespace NsMap
                 ent.SetTag("Enemy");
                 Enemy.EnemyAdded(ent, ent.enemyVars.room);
                 AggroTools.GetAggro(ent, filthyThief);
-                FloatingText.NonDamageText($"That item is not for sale. You shall pay for it with your life.", ent.pos, 36);
+                FloatingText.NonDamageText("That item is not for sale. You shall pay for it with your life.", ent.pos, 36);
             }
         }
         #region Interaction
@@ -90,7 +90,7 @@ namespace NsMap
         {
             if (!itemList[index])
             {
-                Debug.Log($"Vendor item doesnt exist for whatever reason..");
+                Debug.Log("Vendor item doesnt exist for whatever reason..");
                 return;
             }
             Item got = itemList[index];

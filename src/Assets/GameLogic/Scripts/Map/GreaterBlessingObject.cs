@@ -15,7 +15,7 @@ namespace NsMap
         {
             if (interactor.gearManager.equippedShrine && interactor.gearManager.equippedShrine.itemName == greaterBlessing.itemName)
             {
-                FloatingText.NonDamageText($"I have this blessing already", interactor.pos);
+                FloatingText.NonDamageText("I have this blessing already", interactor.pos);
             }
             else
             {
