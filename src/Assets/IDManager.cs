@@ -159,9 +159,9 @@ public class IDManager : Singleton<IDManager>
 
         return null;
     }
-    private T GetObjectByID<T>(int id, T[] objekts) where T : IHasID
+    private T GetObjectByID<T>(int id, T[] objects) where T : IHasID
     {
-        foreach (var o in objekts)
+        foreach (var o in objects)
         {
             if (o.ID == id) return o;
         }

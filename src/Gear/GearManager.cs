@@ -232,9 +232,9 @@ public class GearManager : MonoBehaviour {
 	}
 	
 	private void RefreshOwnerInventory () {
-		Player pownerPlayer = owner as Player;
-		if (pownerPlayer) {
-			pownerPlayer.RefreshInventory();
+		Player playerOwner = owner as Player;
+		if (playerOwner) {
+			playerOwner.RefreshInventory();
 		}
 	}
 }

@@ -129,7 +129,7 @@ namespace NsGear
                 var addedSomething = false;
                 if (modifier != 0)
                 {
-                    desc += "Power " + ModifierTex(modifier);
+                    desc += "Power " + ModifierText(modifier);
                     addedSomething = true;
                 }
 
@@ -141,7 +141,7 @@ namespace NsGear
                         desc += ", ";
                     }
                     addedSomething = true;
-                    desc += "Cast speed " + ModifierTex(modifier);
+                    desc += "Cast speed " + ModifierText(modifier);
                 }
 
                 modifier = modifiers.cooldownRate - 1;
@@ -152,7 +152,7 @@ namespace NsGear
                         desc += ", ";
                     }
                     addedSomething = true;
-                    desc += "Cooldown rate " + ModifierTex(modifier);
+                    desc += "Cooldown rate " + ModifierText(modifier);
                 }
 
                 modifier = modifiers.manaCost - 1;
@@ -163,7 +163,7 @@ namespace NsGear
                         desc += ", ";
                     }
                     addedSomething = true;
-                    desc += "Mana cost " + ModifierTex(modifier);
+                    desc += "Mana cost " + ModifierText(modifier);
                 }
 
                 foreach (var ee in enchantEffects)
@@ -180,7 +180,7 @@ namespace NsGear
             }
         }
 
-        private string ModifierTex(float mod)
+        private string ModifierText(float mod)
         {
             return string.Format("{0}{1}%", Mathf.Sign(mod) > 0 ? "+" : "-", (int)(Mathf.Abs(mod) * 100));
         }

@@ -267,10 +267,10 @@ namespace NsMap
             return cRoom;
         }
 
-        void SpawnEnemies(Room room, Enemy[] enem, int amount = 1, bool useBalancedRoles = true)
+        void SpawnEnemies(Room room, Enemy[] enemyPrefabs, int amount = 1, bool useBalancedRoles = true)
         {
-            Enemy[] enema = enem.Where(e => e != null).ToArray();
-            if (enema.Length <= 0)
+            Enemy[] candidates = enemyPrefabs.Where(e => e != null).ToArray();
+            if (candidates.Length <= 0)
             {
                 return;
             }
@@ -285,28 +285,28 @@ namespace NsMap
                 Enemy chosenEnemy;
                 if (useBalancedRoles)
                 {
-                    chosenEnemy = enema.Select(e => new { e = e, p = Random.value * 2f - roleAmounts[(int)e.enemyVars.primaryRole] })
+                    chosenEnemy = candidates.Select(e => new { e = e, p = Random.value * 2f - roleAmounts[(int)e.enemyVars.primaryRole] })
                         .OrderByDescending(a => a.p).Select(a => a.e).First();
                     roleAmounts[(int)chosenEnemy.enemyVars.primaryRole]++;
                 }
                 else {
-                    chosenEnemy = enema[ERandom.RandInt(enema.Length)];
+                    chosenEnemy = candidates[ERandom.RandInt(candidates.Length)];
                 }
                 Enemy newEnemy = Object.Instantiate(chosenEnemy, pos, rot);
                 SetEnem(room, newEnemy);
             }
         }
-        void SpawnBoss(Room room, Enemy[] enem)
+        void SpawnBoss(Room room, Enemy[] enemyPrefabs)
         {
-            IEnumerable<Enemy> enema = enem.Where(e => e != null);
-            if (enema.Count() == 0)
+            IEnumerable<Enemy> candidates = enemyPrefabs.Where(e => e != null);
+            if (candidates.Count() == 0)
                 return;
             // check is enemies are already defeated
             List<int> usedEnemies = Singleton<GameC>.inst.defeatedEnemyIDs;
-            enema = enema.OrderByDescending(e => Random.value + (usedEnemies.Contains(e.ID) ? 0 : 1));
+            candidates = candidates.OrderByDescending(e => Random.value + (usedEnemies.Contains(e.ID) ? 0 : 1));
             // spawn first or random one
             Vector3 pos = room.grid.roomCenter;
-            Enemy chosenEnemy = enema.First();
+            Enemy chosenEnemy = candidates.First();
             Enemy newEnemy = Object.Instantiate(chosenEnemy, pos, Quaternion.identity);
             SetEnem(room, newEnemy);
         }
@@ -322,15 +322,15 @@ namespace NsMap
         {
             if (room.grid.dontGenerateProps)
                 return;
-            GameObject[] enema = props.Where(e => e != null).ToArray();
-            if (enema.Length > 0)
+            GameObject[] propPrefabs = props.Where(e => e != null).ToArray();
+            if (propPrefabs.Length > 0)
             {
-                List<GameObject> prfs = new List<GameObject>();
+                List<GameObject> chosenProps = new List<GameObject>();
                 for (int i = 0; i < amount; i++)
                 {
-                    prfs.Add(enema[ERandom.RandInt(enema.Length)]);
+                    chosenProps.Add(propPrefabs[ERandom.RandInt(propPrefabs.Length)]);
                 }
-                PropPrefab.SetupProps(room.grid, prfs.ToArray());
+                PropPrefab.SetupProps(room.grid, chosenProps.ToArray());
             }
         }
 

@@ -22,15 +22,15 @@ public class PropWithVariations : MonoBehaviour
 			return;
 
 		var i = ERandom.RandInt (items.Length);
-		GameObject var 					= Instantiate (
+		GameObject variation 			= Instantiate (
 									items[i],
 									transform.position,
 									transform.rotation);
 
 		if (transform.parent)
-			var.transform.parent 		= transform.parent;
-		var.transform.localScale 		= transform.localScale;
-		var.transform.localScale 		*= scaleVariation.getValue;
+			variation.transform.parent 	= transform.parent;
+		variation.transform.localScale 	= transform.localScale;
+		variation.transform.localScale 	*= scaleVariation.getValue;
 
 		if (!keepThisObjToo)
 			Destroy (gameObject);
