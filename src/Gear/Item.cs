@@ -126,9 +126,7 @@ public class Item : InteractableObject, IHasID {
 	
 	public virtual string description {
 		get {
-			string str = descriptionText + (fluffText != String.Empty ? "\n":String.Empty) + fluffText;
-			
-			return str;
+			return descriptionText + (fluffText != String.Empty ? "\n":String.Empty) + fluffText;
 		}
 	}
 	

@@ -21,10 +21,9 @@ namespace NsGear
         {
             get
             {
-                var desc = string.Format(
+                return string.Format(
                     "{0}% chance on hit to gain absorb shield with strength of {1} " +
                     "for {2} seconds. ", effectChanceText, power, buffDuration);
-                return desc;
             }
         }
     }

@@ -33,8 +33,7 @@ namespace NsGear
         {
             get
             {
-                var desc = string.Format("{0}% chance on hit to deal {1} bonus damage ", effectChanceText, power);
-                return desc;
+                return string.Format("{0}% chance on hit to deal {1} bonus damage ", effectChanceText, power);
             }
         }
     }

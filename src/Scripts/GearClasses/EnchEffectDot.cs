@@ -32,9 +32,8 @@ namespace NsGear
         {
             get
             {
-                var desc = string.Format("{0}% chance to poison enemy for {1} damage over {2} seconds.",
+                return string.Format("{0}% chance to poison enemy for {1} damage over {2} seconds.",
                     effectChanceText, power, dotDuration);
-                return desc;
             }
         }
     }

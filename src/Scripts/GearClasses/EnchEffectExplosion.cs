@@ -37,8 +37,7 @@ namespace NsGear
             {
                 var desc = "{0}% chance on hit to deal {1} AoE damage ";
                 desc += centerOnTargetHit ? "centered on the enemy" : "around yourself";
-                var s = string.Format(desc, effectChanceText, (int)power);
-                return s;
+                return string.Format(desc, effectChanceText, (int)power);
             }
         }
     }

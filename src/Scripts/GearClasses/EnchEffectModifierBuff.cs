@@ -44,9 +44,8 @@ namespace NsGear
         {
             get
             {
-                var desc = string.Format("{0}% chance on hit to {1} for {2} seconds, ", effectChanceText,
+                return string.Format("{0}% chance on hit to {1} for {2} seconds, ", effectChanceText,
                     effectDescription, buffDuration);
-                return desc;
             }
         }
     }

@@ -19,8 +19,7 @@ namespace NsGear
         {
             get
             {
-                var desc = string.Format("{0}% chance on hit to heal self for {1}.", effectChanceText, power);
-                return desc;
+                return string.Format("{0}% chance on hit to heal self for {1}.", effectChanceText, power);
             }
         }
     }

@@ -40,8 +40,7 @@ namespace NsGear
         {
             get
             {
-                var desc = string.Format("{0}% chance on hit to {1}. ", effectChanceText, skillDescription);
-                return desc;
+                return string.Format("{0}% chance on hit to {1}. ", effectChanceText, skillDescription);
             }
         }
     }

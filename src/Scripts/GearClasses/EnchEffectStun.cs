@@ -27,9 +27,8 @@ namespace NsGear
         {
             get
             {
-                var desc = string.Format("{0}% chance on hit to stun for {1} seconds.",
+                return string.Format("{0}% chance on hit to stun for {1} seconds.",
                     effectChanceText, stunDuration);
-                return desc;
             }
         }
     }

@@ -347,10 +347,8 @@ public struct RoomPlacementPreferences {
 
 
 	public float GetPreferenceValue(Vector2 posToCheck, int amountOfConnectedRooms) {
-		float preference = posToCheck.x * xPreference + posToCheck.y * zPreference +
+		return posToCheck.x * xPreference + posToCheck.y * zPreference +
 			nearCenterPreference * ((2/(posToCheck.magnitude + 2)) - 0.5f) +
 			connectedRoomsPreference * (0.5f * amountOfConnectedRooms -1);
-
-		return preference;
 	}
 }
