@@ -6,8 +6,6 @@ namespace NsMap
     [System.Serializable]
     public class Book : InteractableObject
     {
-        #region Attributes
-        #endregion
         public DialogPrefab dialog;
         #region Functions
         #region Interaction

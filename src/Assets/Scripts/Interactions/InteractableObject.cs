@@ -3,8 +3,6 @@ namespace NsMap
 {
     public class InteractableObject : MonoBehaviour, IInteractable
     {
-        #region Attributes
-        #endregion
         public string interactionText;
         #region Functions
         protected virtual void Awake()

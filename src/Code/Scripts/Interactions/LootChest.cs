@@ -6,8 +6,6 @@ namespace NsMap
 {
     public class LootChest : InteractableObject
     {
-        #region Attributes
-        #endregion
         public bool disableMeshOnDeath = false;
         public GameObject deathEffect;
         bool hasBeenInteractedWith = false;

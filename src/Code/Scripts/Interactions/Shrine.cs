@@ -6,8 +6,6 @@ namespace NsMap
 {
     public class Shrine : InteractableObject
     {
-        #region Attributes
-        #endregion
         public string talkText = "Contact the Dragon";
         public BuyableBuffPrefab[] buffPrefabs;
         public ShrineGear[] shrineGears;

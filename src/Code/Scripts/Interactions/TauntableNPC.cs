@@ -8,8 +8,6 @@ namespace NsMap
 {
     public class TauntableNPC : InteractableObject
     {
-        #region Attributes
-        #endregion
         [SerializeField]
         private Timer sayTimer;
         public string talkText = "Attack";

@@ -8,8 +8,6 @@ namespace NsMap
 {
     public class Vendor : InteractableObject
     {
-        #region Attributes
-        #endregion
         public string talkText = "Talk to ";
         [SerializeField]
         public List<Item> itemList;

@@ -7,8 +7,6 @@ namespace NsMap
 {
     public class GearShrine : InteractableObject
     {
-        #region Attributes
-        #endregion
         public string talkText = "Chant";
         public ShrineGear[] shrineGears;
         private GearShrineGUI shrineGui;

@@ -5,8 +5,6 @@ namespace NsMap
 {
     public class GreaterBlessingObject : InteractableObject
     {
-        #region Attributes
-        #endregion
         public ShrineGear greaterBlessing;
         public GameObject particleEffect;
         #region Functions
