@@ -38,17 +38,17 @@ public class ComboSkillM : MonoBehaviour
     public static Skill GetComboSkill(Weapon.enWeaponType weaponType, Armor.enArmorType armorType)
     {
         Skill backUp = null;
-        foreach (ComboSkillHelper cohel in inst.GetComponentsInChildren<ComboSkillHelper>())
+        foreach (ComboSkillHelper helper in inst.GetComponentsInChildren<ComboSkillHelper>())
         {
-            if (cohel.weaponType == weaponType && cohel.armorType == armorType)
+            if (helper.weaponType == weaponType && helper.armorType == armorType)
             {
-                GameObject myCS = Instantiate(cohel.gameObject);
+                GameObject myCS = Instantiate(helper.gameObject);
                 return (Skill)myCS.GetComponent(typeof(Skill));
             }
 
-            if (cohel.weaponType == weaponType && cohel.isBackUp)
+            if (helper.weaponType == weaponType && helper.isBackUp)
             {
-                backUp = (Skill)cohel.GetComponent(typeof(Skill));
+                backUp = (Skill)helper.GetComponent(typeof(Skill));
             }
         }
 

@@ -37,10 +37,10 @@ namespace NsMap
                 for (int i = 0; i < shrineGears.Length; i++)
                 {
                     Vector3 iconPos = VectorUtility.EulerToDir(new Vector3(0, 30 + (340 * i) / shrineGears.Length, 0)) * 4 + pos;
-                    GreaterBlessingObject shriGo = Instantiate(shrineGearObjPrefab.gameObject, iconPos, Quaternion.identity).GetComponent<GreaterBlessingObject>();
-                    shriGo.greaterBlessing = shrineGears[i];
+                    GreaterBlessingObject blessingObject = Instantiate(shrineGearObjPrefab.gameObject, iconPos, Quaternion.identity).GetComponent<GreaterBlessingObject>();
+                    blessingObject.greaterBlessing = shrineGears[i];
 
-                    shriGo.transform.SetParent(transform, true);
+                    blessingObject.transform.SetParent(transform, true);
                 }
             }
         }
