@@ -165,9 +165,8 @@ public class GearManager : MonoBehaviour {
 	}
 	
 	public void DropRandomItemFromInventory () {
-		var items = inventoryItems;
-		if (items.Count() > 0) {
-			Item itemToDrop = items.ElementAt (ERandom.RandInt(items.Count()));
+		if (inventoryItems.Count() > 0) {
+			Item itemToDrop = inventoryItems.ElementAt (ERandom.RandInt(inventoryItems.Count()));
 			itemToDrop.Drop ();
 		}
 	}

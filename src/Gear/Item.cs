@@ -142,9 +142,7 @@ public class Item : InteractableObject, IHasID {
 	
 	override public string interactText {
 		get {
-			string str = pressInteractHotkeyText + "Pick Up";
-			
-			return string.Format("Gear: {0}\nSlot: {1}\n{2}", fullName, gearSlot.ToString(), str);
+			return string.Format("Gear: {0}\nSlot: {1}\n{2}", fullName, gearSlot.ToString(), pressInteractHotkeyText + "Pick Up");
 		}
 	}
 	public void Sell (Entity buyer, Entity seller = null, bool equipInstantly = false, bool copy = true) {

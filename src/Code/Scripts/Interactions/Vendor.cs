@@ -91,8 +91,7 @@ namespace NsMap
                 Debug.Log("Vendor item doesnt exist for whatever reason..");
                 return;
             }
-            Item got = itemList[index];
-            got.Sell(buyer, ent);
+            itemList[index].Sell(buyer, ent);
         }
         #endregion
     }
