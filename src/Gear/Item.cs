@@ -60,7 +60,7 @@ public class Item : InteractableObject, IHasID {
 		Transform ep = transform.Find("GroundParticles");
 		if (ep) Destroy (ep.gameObject);
 		
-		groundParticles = (Instantiate(Singleton<DefaultStuff>.inst.prefabs.groundParticlesObj) as GameObject).GetComponent<ParticleSystem>();
+		groundParticles = Instantiate(Singleton<DefaultStuff>.inst.prefabs.groundParticlesObj).GetComponent<ParticleSystem>();
 		groundParticles.transform.SetParent(this.transform);
 		groundParticles.transform.localPosition = Vector3.zero;
 		groundParticles.enableEmission = (gearStatus == enGearStatus.ground);
@@ -126,9 +126,7 @@ public class Item : InteractableObject, IHasID {
 	
 	public virtual string description {
 		get {
-			string str = descriptionText + (fluffText != String.Empty ? "\n":String.Empty) + fluffText;
-			
-			return str;
+			return descriptionText + (fluffText != String.Empty ? "\n":String.Empty) + fluffText;
 		}
 	}
 	
@@ -144,9 +142,7 @@ public class Item : InteractableObject, IHasID {
 	
 	override public string interactText {
 		get {
-			string str = pressInteractHotkeyText + "Pick Up";
-			
-			return string.Format("Gear: {0}\nSlot: {1}\n{2}", fullName, gearSlot.ToString(), str);
+			return string.Format("Gear: {0}\nSlot: {1}\n{2}", fullName, gearSlot.ToString(), pressInteractHotkeyText + "Pick Up");
 		}
 	}
 	public void Sell (Entity buyer, Entity seller = null, bool equipInstantly = false, bool copy = true) {
@@ -154,7 +150,7 @@ public class Item : InteractableObject, IHasID {
 		
 		Item g;
 		
-		if (copy) g = ((Item)(Instantiate (this)));
+		if (copy) g = Instantiate (this);
 		else g= this;
 			
 		buyer.loot.money -= worth;
@@ -169,13 +165,13 @@ public class Item : InteractableObject, IHasID {
 	
 	static public void CreateAndAddToInventory (Item i, Entity e) {
 		if (i) {
-			((Item)(Instantiate (i))).PickUp (e);
+			Instantiate (i).PickUp (e);
 		}
 	}
 	
 	static public void CreateAndEquip (Gear g, Entity e) {
 		if (g) {
-			e.gearManager.EquipGear(((Gear)(Instantiate (g))));
+			e.gearManager.EquipGear(Instantiate (g));
 		}
 	}
 }

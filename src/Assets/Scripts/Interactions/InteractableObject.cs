@@ -3,8 +3,6 @@ namespace NsMap
 {
     public class InteractableObject : MonoBehaviour, IInteractable
     {
-        #region Attributes
-        #endregion
         public string interactionText;
         #region Functions
         protected virtual void Awake()
@@ -36,7 +34,7 @@ namespace NsMap
 
         public virtual string interactText => $"{pressInteractHotkeyText}{interactionText}";
 
-        protected string pressInteractHotkeyText => $"Press F: ";
+        protected string pressInteractHotkeyText => "Press F: ";
         #endregion
 
         #endregion

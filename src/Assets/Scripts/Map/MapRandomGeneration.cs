@@ -84,7 +84,7 @@ namespace NsMap
 
             Vector2 lastPosV = mapGridV2positions
                 .Where(p => !takenPoss.Contains(p)) // where position not already taken by others
-                .Select(p => new { p = p, d = Vector2.Distance(p, startPos / (float)roomPlacementDistance) * 4f - 5 * RandomGrid.ConnectedTiles(mapGridV2positions, p) + Random.value * 5 })
+                .Select(p => new { p = p, d = Vector2.Distance(p, startPos / roomPlacementDistance) * 4f - 5 * RandomGrid.ConnectedTiles(mapGridV2positions, p) + Random.value * 5 })
                 .OrderByDescending(a => a.d)
                 .Select(a => a.p).First();
             
@@ -134,7 +134,7 @@ namespace NsMap
                     Quest q = Quest.AddQuest(createQuest);
                     if (q.questGiverPrefab && outPostRoom)
                     {
-                        q.questGiver = Object.Instantiate(q.questGiverPrefab, outPostRoom.pos, Quaternion.identity) as QuestGiver;
+                        q.questGiver = Object.Instantiate(q.questGiverPrefab, outPostRoom.pos, Quaternion.identity);
                         q.questGiver.quest = q;
                     }
                     q.Init();
@@ -194,14 +194,14 @@ namespace NsMap
                 {
                     Room[] shrineRooms = rooms.Where(r => !specialRooms.Contains(r) && (!r.hiddenOnMap)) // not the start or boss room
                         .Select(r => new { r = r, p = new Vector2(r.pos.x, r.pos.z) / roomPlacementDistance })
-                        .Select(a => new { r = a.r, p = a.p, x = ((Vector2.Distance(a.p, startPos / (float)roomPlacementDistance) > 2) ? (5) : 0) - 5 * RandomGrid.ConnectedTiles(mapGridV2positions, a.p) + Random.value * 5 })
+                        .Select(a => new { r = a.r, p = a.p, x = ((Vector2.Distance(a.p, startPos / roomPlacementDistance) > 2) ? (5) : 0) - 5 * RandomGrid.ConnectedTiles(mapGridV2positions, a.p) + Random.value * 5 })
                         .OrderByDescending(a => a.x).Select(a => a.r).ToArray();
                     if (shrineRooms.Length > 0)
                     {
                         Room shrineRoom = shrineRooms[0];
                         shrineRoom.roomType = enRoomType.shrine;
 
-                        Shrine shrine = ((GameObject)Object.Instantiate(shrinePrefab.gameObject, shrineRoom.grid.roomCenter, Quaternion.LookRotation(Vector3.back))).GetComponent<Shrine>();
+                        Shrine shrine = Object.Instantiate(shrinePrefab.gameObject, shrineRoom.grid.roomCenter, Quaternion.LookRotation(Vector3.back)).GetComponent<Shrine>();
 
                         if (Singleton<GameC>.inst.currentLevelSet.shrineBuffsAvailable)
                         {
@@ -267,10 +267,10 @@ namespace NsMap
             return cRoom;
         }
 
-        void SpawnEnemies(Room room, Enemy[] enem, int amount = 1, bool useBalancedRoles = true)
+        void SpawnEnemies(Room room, Enemy[] enemyPrefabs, int amount = 1, bool useBalancedRoles = true)
         {
-            Enemy[] enema = enem.Where(e => e != null).ToArray();
-            if (enema.Length <= 0)
+            Enemy[] candidates = enemyPrefabs.Where(e => e != null).ToArray();
+            if (candidates.Length <= 0)
             {
                 return;
             }
@@ -285,29 +285,29 @@ namespace NsMap
                 Enemy chosenEnemy;
                 if (useBalancedRoles)
                 {
-                    chosenEnemy = enema.Select(e => new { e = e, p = Random.value * 2f - roleAmounts[(int)e.enemyVars.primaryRole] })
+                    chosenEnemy = candidates.Select(e => new { e = e, p = Random.value * 2f - roleAmounts[(int)e.enemyVars.primaryRole] })
                         .OrderByDescending(a => a.p).Select(a => a.e).First();
                     roleAmounts[(int)chosenEnemy.enemyVars.primaryRole]++;
                 }
                 else {
-                    chosenEnemy = enema[ERandom.RandInt(enema.Length)];
+                    chosenEnemy = candidates[ERandom.RandInt(candidates.Length)];
                 }
-                Enemy newEnemy = (Enemy)Object.Instantiate(chosenEnemy, pos, rot);
+                Enemy newEnemy = Object.Instantiate(chosenEnemy, pos, rot);
                 SetEnem(room, newEnemy);
             }
         }
-        void SpawnBoss(Room room, Enemy[] enem)
+        void SpawnBoss(Room room, Enemy[] enemyPrefabs)
         {
-            IEnumerable<Enemy> enema = enem.Where(e => e != null);
-            if (enema.Count() == 0)
+            IEnumerable<Enemy> candidates = enemyPrefabs.Where(e => e != null);
+            if (candidates.Count() == 0)
                 return;
             // check is enemies are already defeated
             List<int> usedEnemies = Singleton<GameC>.inst.defeatedEnemyIDs;
-            enema = enema.OrderByDescending(e => Random.value + (usedEnemies.Contains(e.ID) ? 0 : 1));
+            candidates = candidates.OrderByDescending(e => Random.value + (usedEnemies.Contains(e.ID) ? 0 : 1));
             // spawn first or random one
             Vector3 pos = room.grid.roomCenter;
-            Enemy chosenEnemy = enema.First();
-            Enemy newEnemy = (Enemy)Object.Instantiate(chosenEnemy, pos, Quaternion.identity);
+            Enemy chosenEnemy = candidates.First();
+            Enemy newEnemy = Object.Instantiate(chosenEnemy, pos, Quaternion.identity);
             SetEnem(room, newEnemy);
         }
 
@@ -322,15 +322,15 @@ namespace NsMap
         {
             if (room.grid.dontGenerateProps)
                 return;
-            GameObject[] enema = props.Where(e => e != null).ToArray();
-            if (enema.Length > 0)
+            GameObject[] propPrefabs = props.Where(e => e != null).ToArray();
+            if (propPrefabs.Length > 0)
             {
-                List<GameObject> prfs = new List<GameObject>();
+                List<GameObject> chosenProps = new List<GameObject>();
                 for (int i = 0; i < amount; i++)
                 {
-                    prfs.Add(enema[ERandom.RandInt(enema.Length)]);
+                    chosenProps.Add(propPrefabs[ERandom.RandInt(propPrefabs.Length)]);
                 }
-                PropPrefab.SetupProps(room.grid, prfs.ToArray());
+                PropPrefab.SetupProps(room.grid, chosenProps.ToArray());
             }
         }
 

@@ -6,8 +6,6 @@ namespace NsMap
 {
     public class Shrine : InteractableObject
     {
-        #region Attributes
-        #endregion
         public string talkText = "Contact the Dragon";
         public BuyableBuffPrefab[] buffPrefabs;
         public ShrineGear[] shrineGears;
@@ -39,10 +37,10 @@ namespace NsMap
                 for (int i = 0; i < shrineGears.Length; i++)
                 {
                     Vector3 iconPos = VectorUtility.EulerToDir(new Vector3(0, 30 + (340 * i) / shrineGears.Length, 0)) * 4 + pos;
-                    GreaterBlessingObject shriGo = ((GameObject)Instantiate(shrineGearObjPrefab.gameObject, iconPos, Quaternion.identity)).GetComponent<GreaterBlessingObject>();
-                    shriGo.greaterBlessing = shrineGears[i];
+                    GreaterBlessingObject blessingObject = Instantiate(shrineGearObjPrefab.gameObject, iconPos, Quaternion.identity).GetComponent<GreaterBlessingObject>();
+                    blessingObject.greaterBlessing = shrineGears[i];
 
-                    shriGo.transform.SetParent(transform, true);
+                    blessingObject.transform.SetParent(transform, true);
                 }
             }
         }

@@ -8,8 +8,6 @@ namespace NsMap
 {
     public class TauntableNPC : InteractableObject
     {
-        #region Attributes
-        #endregion
         [SerializeField]
         private Timer sayTimer;
         public string talkText = "Attack";
@@ -47,7 +45,7 @@ namespace NsMap
                 ent.SetTag("Enemy");
                 Enemy.EnemyAdded(ent, ent.enemyVars.room);
                 AggroTools.GetAggro(ent, filthyThief);
-                FloatingText.NonDamageText($"That item is not for sale. You shall pay for it with your life.", ent.pos, 36);
+                FloatingText.NonDamageText("That item is not for sale. You shall pay for it with your life.", ent.pos, 36);
             }
         }
         #region Interaction

@@ -8,8 +8,6 @@ namespace NsMap
 {
     public class Vendor : InteractableObject
     {
-        #region Attributes
-        #endregion
         public string talkText = "Talk to ";
         [SerializeField]
         public List<Item> itemList;
@@ -74,7 +72,7 @@ namespace NsMap
                 ent.SetTag("Enemy");
                 Enemy.EnemyAdded(ent, ent.enemyVars.room);
                 AggroTools.GetAggro(ent, filthyThief);
-                FloatingText.NonDamageText($"That item is not for sale. You shall pay for it with your life.", ent.pos, 36);
+                FloatingText.NonDamageText("That item is not for sale. You shall pay for it with your life.", ent.pos, 36);
             }
         }
         #region Interaction
@@ -90,11 +88,10 @@ namespace NsMap
         {
             if (!itemList[index])
             {
-                Debug.Log($"Vendor item doesnt exist for whatever reason..");
+                Debug.Log("Vendor item doesnt exist for whatever reason..");
                 return;
             }
-            Item got = itemList[index];
-            got.Sell(buyer, ent);
+            itemList[index].Sell(buyer, ent);
         }
         #endregion
     }

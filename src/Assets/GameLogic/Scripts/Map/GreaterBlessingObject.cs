@@ -5,8 +5,6 @@ namespace NsMap
 {
     public class GreaterBlessingObject : InteractableObject
     {
-        #region Attributes
-        #endregion
         public ShrineGear greaterBlessing;
         public GameObject particleEffect;
         #region Functions
@@ -15,11 +13,11 @@ namespace NsMap
         {
             if (interactor.gearManager.equippedShrine && interactor.gearManager.equippedShrine.itemName == greaterBlessing.itemName)
             {
-                FloatingText.NonDamageText($"I have this blessing already", interactor.pos);
+                FloatingText.NonDamageText("I have this blessing already", interactor.pos);
             }
             else
             {
-                ShrineGear myGear = ((GameObject)Instantiate(greaterBlessing.gameObject)).GetComponent<ShrineGear>();
+                ShrineGear myGear = Instantiate(greaterBlessing.gameObject).GetComponent<ShrineGear>();
                 interactor.gearManager.EquipGear(myGear);
                 FloatingScreenText.Create($"{greaterBlessing.itemName} received! New ability gained.", EGUI.screenRect.center, 40, 2);
                 Effect.Create(particleEffect, interactor.pos, 0, true);
