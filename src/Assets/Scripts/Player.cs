@@ -61,7 +61,7 @@ public class Player : Entity
         get
         {
             if (!Instance) Instance = GameObject.FindObjectOfType<Player>();
-            if (!Instance) Singleton<GameC>.inst.ResetPlayer();
+            if (!Instance) GameC.inst.ResetPlayer();
             return Instance;
         }
     }
@@ -550,7 +550,7 @@ public class Player : Entity
         loot = dat.loots;
         CheckLevelUp();
 
-        IDManager idMan = Singleton<IDManager>.inst;
+        IDManager idMan = IDManager.inst;
 
         foreach (var ids in dat.equippedItemIds)
         {

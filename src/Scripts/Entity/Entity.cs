@@ -97,7 +97,7 @@ public abstract class Entity : DamageableObject, IHasID
 
         buffManager.AddBuff(new GenericModifierBuff(defaultBuffs, true), true);
 
-        if (!takeDmgEffect) takeDmgEffect = Singleton<DefaultStuff>.inst.defaultDamageTakenEffect;
+        if (!takeDmgEffect) takeDmgEffect = DefaultStuff.inst.defaultDamageTakenEffect;
         moveDirection = Vector3.right;
 
         startPosition = pos;
@@ -117,7 +117,7 @@ public abstract class Entity : DamageableObject, IHasID
 
         //Shadow
         var col = GetComponent<CapsuleCollider>();
-        var shadowPrefab = Singleton<DefaultStuff>.inst.prefabs.roundShadowObj;
+        var shadowPrefab = DefaultStuff.inst.prefabs.roundShadowObj;
         if (col && shadowPrefab)
         {
             var shadow = (GameObject)Instantiate(shadowPrefab);

@@ -45,7 +45,7 @@ public class AIManager : MonoBehaviour
 		if (owner.enemyVars.aggro){
 			HostileActions();
 		}
-		else if (!Singleton<GameC>.inst.defeated && owner.target && RangeUtils.GetDist(owner.go, owner.target.go, true) < owner.enemyVars.currentAggroRange){
+		else if (!GameC.inst.defeated && owner.target && RangeUtils.GetDist(owner.go, owner.target.go, true) < owner.enemyVars.currentAggroRange){
 			AggroTools.GetAggro(owner, owner.target);
 		}
 		else if (RangeUtils.GetDist(transform.position, owner.startPosition, true) > 2){ //move to start position

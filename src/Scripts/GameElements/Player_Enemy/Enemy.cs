@@ -77,12 +77,12 @@ public class Enemy : Entity
 		base.InitializeGear();
 		
 		if (!enemyVars.availableEnchants){
-			var set = Singleton<GameC>.inst.currentLevelSet;
+			var set = GameC.inst.currentLevelSet;
 			if (set.enchantsAvailable){
 				enemyVars.availableEnchants = set.enchantsAvailable;
 			}
 			else {
-				enemyVars.availableEnchants = Singleton<DefaultStuff>.inst.defaultEnchantSet;
+				enemyVars.availableEnchants = DefaultStuff.inst.defaultEnchantSet;
 			}
 		}
 		
@@ -94,8 +94,8 @@ public class Enemy : Entity
 			foreach(var s in slots){
 				if (gearManager.EquippedGearBySlot(s)){
 					Gear g = gearManager.EquippedGearBySlot(s);
-					int chapter = 1 + (2 * Singleton<GameC>.inst.chapterIndex) + (enemyVars.isBoss? 3 : 0); 
-					int maxEnchants = 1 + (Singleton<GameC>.inst.chapterIndex / 3) + (enemyVars.isBoss? 2 : 0);
+					int chapter = 1 + (2 * GameC.inst.chapterIndex) + (enemyVars.isBoss? 3 : 0); 
+					int maxEnchants = 1 + (GameC.inst.chapterIndex / 3) + (enemyVars.isBoss? 2 : 0);
 					chapter = Mathf.Max(chapter, 3);
 					
 					Enchant[] availableEnchants = enemyVars.availableEnchants.GetEnchantsForSlot(chapter, g, maxEnchants);
@@ -113,7 +113,7 @@ public class Enemy : Entity
 			if (gear.Length > 0){
 				foreach(var g in gear)
 				{
-					int chapter = 1 + (2 * Singleton<GameC>.inst.chapterIndex) + (enemyVars.isBoss? 3 : 0); 
+					int chapter = 1 + (2 * GameC.inst.chapterIndex) + (enemyVars.isBoss? 3 : 0); 
 					Enchant[] availableEnchants = enemyVars.availableEnchants.GetEnchantsForSlot(chapter, g, 2);
 					if (availableEnchants.Length > 0){
 						g.enchantPrefabs = availableEnchants;
@@ -132,7 +132,7 @@ public class Enemy : Entity
 		else if (!enemyVars.healthBar)
 		{
 			enemyVars.healthBar = EInstantiation.Instantiate(
-				Singleton<DefaultStuff>.inst.healthBarPrefab,
+				DefaultStuff.inst.healthBarPrefab,
 				"HealthBars", false) as HealthBarNewUI;
 			enemyVars.healthBar.Init(this);
 		}
@@ -140,11 +140,11 @@ public class Enemy : Entity
 	
 	protected override void SetupHealth()
 	{
-		if (Singleton<GameC>.inst.gameState != null)
+		if (GameC.inst.gameState != null)
 		{
 			float healthMultiplier;
 			
-			switch(Singleton<GameC>.inst.chapterIndex)
+			switch(GameC.inst.chapterIndex)
 			{
 				case 1:  healthMultiplier = 1.2f; break;
 				case 2:  healthMultiplier = 1.4f; break;
@@ -227,10 +227,10 @@ public class Enemy : Entity
 		
 		if (!enemyVars.isSummoned)
 		{
-			int score = 2 + Singleton<GameC>.inst.chapterIndex * 3;
+			int score = 2 + GameC.inst.chapterIndex * 3;
 			if (enemyVars.isBoss) score *= 3;
 			
-			switch (Singleton<SettingManager>.inst.settings.difficulty)
+			switch (SettingManager.inst.settings.difficulty)
 			{
 				case enDifficulty.Easy: break;
 				case enDifficulty.Normal: score = (int)(score * 1.25f); break;
@@ -238,10 +238,10 @@ public class Enemy : Entity
 				case enDifficulty.Insane: score *= 3; break;
 			}
 			
-			Singleton<GameC>.inst.score += score;
-			Singleton<GameC>.inst.karma += enemyVars.karmaChange;
+			GameC.inst.score += score;
+			GameC.inst.karma += enemyVars.karmaChange;
 		}
-		Singleton<GameC>.inst.EnemyDefeated(this);
+		GameC.inst.EnemyDefeated(this);
 	}
 	
 	void OnDestroy()
