@@ -398,7 +398,7 @@ public class Player : Entity
         }
 
         float range = skillToCheck.range + 1.5f;
-        Entity[] entities = GameObject.FindGameObjectsWithTag(hostileTag).Select(o => new { o = o, e = o.GetComponent<Entity>() }).ToArray().Where(a => a.e && RangeUtils.GetDist(pos, a.e.pos) < range).Select(a => a.e).ToArray();
+        Entity[] entities = GameObject.FindGameObjectsWithTag(hostileTag).Select(o => o.GetComponent<Entity>()).Where(e => e && RangeUtils.GetDist(pos, e.pos) < range).ToArray();
 
         if (entities.Count() != 0)
         {
@@ -570,13 +570,13 @@ public class Player : Entity
             var newItem = Instantiate(idMan.GetItemById(ids.gearID));
             gearManager.AddToInventory(newItem);
             var newGear = newItem as Gear;
-            if (newGear) newGear.enchantPrefabs = ids.enchantIDs.Where(id => id != 0).Select(id => new { id = id, e = idMan.GetEnchantByID(id) }).Where(a => a.e).Select(a => a.e).ToArray();
+            if (newGear) newGear.enchantPrefabs = ids.enchantIDs.Where(id => id != 0).Select(id => idMan.GetEnchantByID(id)).Where(e => e).ToArray();
                 
         }
 
         if (dat.healthPotionAmount > 0)
         {
-            var q = gearManager.inventoryItems.Select(i => new { i = i, c = i as ConsumableItem }).Where(a => a.c && a.c.isHealthPotion).Select(a => a.c);
+            var q = gearManager.inventoryItems.Select(i => i as ConsumableItem).Where(c => c && c.isHealthPotion);
             if (q.Count() > 0) q.First().stacks = dat.healthPotionAmount;
         }
 

@@ -32,7 +32,7 @@ public class PlayerCharacterData
             inventoryItemIds = pl.gearManager.inventoryItems.Where(g => g).Select(g => new ItemData(g)).ToArray();
             buffs = pl.buffManager.buffList.Where(b => b.isShrineBuff && b.buffId > 0).Select(b => b.buffId).ToArray();
             healthPotionAmount = 0;
-            var potions = pl.gearManager.inventoryItems.Select(i => new { i, h = i as ConsumableItem }).Where(a => a.h && a.h.isHealthPotion).Select(a => a.h);
+            var potions = pl.gearManager.inventoryItems.Select(i => i as ConsumableItem).Where(h => h && h.isHealthPotion);
             if (potions.Count() > 0)
             {
                 var bestPotion = potions.OrderByDescending(h => h.stacks).First();

@@ -120,7 +120,7 @@ public abstract class Entity : DamageableObject, IHasID
         var shadowPrefab = DefaultStuff.inst.prefabs.roundShadowObj;
         if (col && shadowPrefab)
         {
-            var shadow = (GameObject)Instantiate(shadowPrefab);
+            var shadow = Instantiate(shadowPrefab);
             shadow.transform.parent = transform;
             shadow.transform.localScale *= col.radius * 0.7f;
             shadow.transform.localPosition = Vector3.up * 0.05f;
@@ -274,7 +274,7 @@ public abstract class Entity : DamageableObject, IHasID
 
     public T NewSkill<T>() where T : Skill
     {
-        T skill = (T)go.AddComponent<T>();
+        T skill = go.AddComponent<T>();
         skillManager.AddSkill(skill);
         return skill;
     }

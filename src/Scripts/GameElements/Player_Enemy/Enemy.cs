@@ -108,7 +108,7 @@ public class Enemy : Entity
 	
 		}
 		else {
-			var gear = gearManager.inventoryItems.Select(i => new{ i, g = i as Gear }).Where(a => a.g).OrderBy(a => Random.value).Select(a => a.g).ToArray();
+			var gear = gearManager.inventoryItems.Select(i => i as Gear).Where(g => g).OrderBy(g => Random.value).ToArray();
 
 			if (gear.Length > 0){
 				foreach(var g in gear)
@@ -199,7 +199,7 @@ public class Enemy : Entity
 	void SetTarget()
 	{
 		if (tag == "Enemy" && !target){
-			target = GameObject.FindObjectOfType<Player>() as Entity;
+			target = GameObject.FindObjectOfType<Player>();
 			if (!target.alive) target = null;
 		}
 	}
@@ -253,7 +253,7 @@ public class Enemy : Entity
 	{
 		if (!en) return null;
 		
-		Enemy newEnemy = Instantiate(en, position, rotation) as Enemy;
+		Enemy newEnemy = Instantiate(en, position, rotation);
 		
 		EnemyAdded(newEnemy, room);
 		return newEnemy;
