@@ -134,7 +134,7 @@ public class Player : Entity
             gearPrefabs = defaultStartGear.items.Select(i => i as Gear).ToArray();
             InitializeGear();
         }
-        else if (!(this is ShaperPlayer)) Debug.Log(("Player had no start gear!"));
+        else if (!(this is ShaperPlayer)) Debug.Log("Player had no start gear!");
 
         if (GetComponentInChildren<Light>()) GetComponentInChildren<Light>().gameObject.AddComponentIfMissing<LightControl>();
     }
@@ -223,7 +223,7 @@ public class Player : Entity
         else if (Skills(0) != null)
         {
             target = GetBestTarget(Skills(0));
-            if (target && (int)GameC.inst.playerControlType == 0 && !GameC.inst.defeated)
+            if (target && GameC.inst.playerControlType == PlayerControlType.keyboard && !GameC.inst.defeated)
             {
                 targeting.targetingObj.transform.position = target.transform.position;
                 ShowTargeting(true);
@@ -237,7 +237,6 @@ public class Player : Entity
 
     void AbilitiesAndItems()
     {
-        bool toBreak = true;
         if (abilityUseDelay > 0)
         {
             abilityUseDelay -= Time.deltaTime;
@@ -292,7 +291,7 @@ public class Player : Entity
 
         if (EInput.GetButtonDown(enButton.healthPotion))
         {
-            buttonPressed |= toBreak;
+            buttonPressed = true;
             if (health.AmountPercentage < 1f) gearManager.UseConsumable();
             else FloatingText.NonDamageText("Already at full health", pos, 20);
         }
