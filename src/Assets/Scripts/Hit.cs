@@ -17,11 +17,11 @@ public struct Hit {
     public DamageableObject target;
 
     //Constructor
-	public Hit(float Damage, Entity Attacker, DamageableObject Target, enAttackType AttackType, NsSkill.Skill SKill = null) {
+	public Hit(float Damage, Entity Attacker, DamageableObject Target, enAttackType AttackType, NsSkill.Skill Skill = null) {
 		damage = Damage;
 		attackType = AttackType;
 		attacker = Attacker;
 		target = Target;
-        skill = SKill;
+        skill = Skill;
 	}
 }

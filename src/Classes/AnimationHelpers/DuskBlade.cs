@@ -39,22 +39,22 @@ public class DuskBlade : AnimationHelper {
 	public override void SetAttachTransforms()
 	{
 		base.SetAttachTransforms();
-		foreach (enAttach aTach in Enum.GetValues(typeof(enAttach)))
+		foreach (enAttach attach in Enum.GetValues(typeof(enAttach)))
 		{
 			try
 			{
-			switch (aTach)
+			switch (attach)
 			{
 			case enAttach.rightHand:
-				attachs[(int)aTach] = armature.Find("WristIK_R/AttachWeapon");	break;
+				attachs[(int)attach] = armature.Find("WristIK_R/AttachWeapon");	break;
 			case enAttach.shoulderRight:
-				attachs[(int)aTach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_R/AttachShoulder");	break;
+				attachs[(int)attach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_R/AttachShoulder");	break;
 			case enAttach.shoulderLeft:
-				attachs[(int)aTach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_L/AttachShoulder");	break;
+				attachs[(int)attach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_L/AttachShoulder");	break;
 			case enAttach.trinket:
-				attachs[(int)aTach] = armature.Find("Pelvis/Spine0/Spine1/AttachTrinket");	break;
+				attachs[(int)attach] = armature.Find("Pelvis/Spine0/Spine1/AttachTrinket");	break;
 			}
-			}catch{Debug.Log(aTach.ToString() + " - attach error!");}
+			}catch{Debug.Log(attach.ToString() + " - attach error!");}
 		}
 	}
 	public override void Animate(enAnimID anim, float fadeTime,	float animSpeed		,bool fromStart)

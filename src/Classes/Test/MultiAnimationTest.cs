@@ -25,20 +25,20 @@ public class MultiAnimationTest : MonoBehaviour {
 	IEnumerator AttackCoroutine()
 	{
 		attacking = true;
-		AnimationState attak = GetComponent<Animation>()["Attack_1"];
-		attak.AddMixingTransform(upperBody);
-		attak.layer = 1;
-		attak.weight = 0;
+		AnimationState attackState = GetComponent<Animation>()["Attack_1"];
+		attackState.AddMixingTransform(upperBody);
+		attackState.layer = 1;
+		attackState.weight = 0;
 		GetComponent<Animation>().Play("Attack_1");
 		while (GetComponent<Animation>().IsPlaying("Attack_1"))
 		{
-			if (attak.weight < 1	&& attak.time < 0.3f)
+			if (attackState.weight < 1	&& attackState.time < 0.3f)
 			{
-				attak.weight += Time.deltaTime * 4;
+				attackState.weight += Time.deltaTime * 4;
 			}
-			if (attak.weight > 0 && attak.time > attak.length - 0.3f)
+			if (attackState.weight > 0 && attackState.time > attackState.length - 0.3f)
 			{
-				attak.weight -= Time.deltaTime * 5;
+				attackState.weight -= Time.deltaTime * 5;
 			}
 			yield return null;
 		}

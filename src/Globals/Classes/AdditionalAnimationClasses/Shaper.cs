@@ -33,34 +33,34 @@ public class Shaper : AnimationHelper {
 	public override void SetAttachTransforms()
 	{
 		base.SetAttachTransforms();
-		foreach (enAttach aTach in Enum.GetValues(typeof(enAttach)))
+		foreach (enAttach attach in Enum.GetValues(typeof(enAttach)))
 		{
-			switch (aTach)
+			switch (attach)
 			{
 //SET LEFT HAND ATTACH TO ARMATURE/PELVIS/SPINE0/SPINE1/SPINE2/SHOULDER_L/ARMUP_L/ARMBOT_L LBOT/ATTACH
 			case enAttach.leftHand:
-				attachs[(int)aTach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_L/ArmUp_L/ArmBot_L/Attach");
+				attachs[(int)attach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_L/ArmUp_L/ArmBot_L/Attach");
 				break;
 			case enAttach.rightHand:
-				attachs[(int)aTach] = armature.Find("IK_Mover/WristIK_R");
+				attachs[(int)attach] = armature.Find("IK_Mover/WristIK_R");
 				break;
 			case enAttach.weapon:
-				attachs[(int)aTach] = armature.Find("IK_Mover/WristIK_R/Attach");
+				attachs[(int)attach] = armature.Find("IK_Mover/WristIK_R/Attach");
 				break;
 			case enAttach.shoulderRight:
-				attachs[(int)aTach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_R/AttachShoulder");
+				attachs[(int)attach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_R/AttachShoulder");
 				break;
 			case enAttach.shoulderLeft:
-				attachs[(int)aTach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_L/AttachShoulder");
+				attachs[(int)attach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Shoulder_L/AttachShoulder");
 				break;
 			case enAttach.trinket:
-				attachs[(int)aTach] = armature.Find("Pelvis/Spine0/Spine1/AttachTrinket");
+				attachs[(int)attach] = armature.Find("Pelvis/Spine0/Spine1/AttachTrinket");
 				break;
 			}
 			
-			if (attachs[(int)aTach] == null)
+			if (attachs[(int)attach] == null)
 			{
-				attachs[(int)aTach] = transform;
+				attachs[(int)attach] = transform;
 			}
 		}
 	}

@@ -37,24 +37,24 @@ public class VigilantePaladin : AnimationHelper {
 	public override void SetAttachTransforms()
 	{
 		base.SetAttachTransforms();
-		foreach (enAttach aTach in Enum.GetValues(typeof(enAttach)))
+		foreach (enAttach attach in Enum.GetValues(typeof(enAttach)))
 		{
-			switch (aTach)
+			switch (attach)
 			{
 				case enAttach.chest:
-					attachs[(int)aTach] = armature.Find("Pelvis/Spine0");
+					attachs[(int)attach] = armature.Find("Pelvis/Spine0");
 					break;
 				case enAttach.leftHand:
-					attachs[(int)aTach] = armature.Find("WristIK_L");
+					attachs[(int)attach] = armature.Find("WristIK_L");
 					break;
 				case enAttach.rightHand:
-					attachs[(int)aTach] = armature.Find("WristIK_R");
+					attachs[(int)attach] = armature.Find("WristIK_R");
 					break;
 				case enAttach.head:
-					attachs[(int)aTach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Neck/Head");
+					attachs[(int)attach] = armature.Find("Pelvis/Spine0/Spine1/Spine2/Neck/Head");
 					break;
 				case enAttach.weapon:
-					attachs[(int)aTach] = armature.Find("WristIK_R/Attach");
+					attachs[(int)attach] = armature.Find("WristIK_R/Attach");
 					break;
 			}
 		}

@@ -37,8 +37,8 @@ public static class AggroTools
 		}
 		
 		if (broadcastAggro){
-			var colliders = GameObject.FindObjectsOfType<Enemy>().Where(e => RangeUtils.GetDist(ent.pos, e.pos, true) < ent.enemyVars.broadcastAggroRange);
-			foreach (var co in colliders) GetAggro(co, target, false);
+			var nearbyEnemies = GameObject.FindObjectsOfType<Enemy>().Where(e => RangeUtils.GetDist(ent.pos, e.pos, true) < ent.enemyVars.broadcastAggroRange);
+			foreach (var enemy in nearbyEnemies) GetAggro(enemy, target, false);
 		}
 	}
 	
