@@ -61,7 +61,7 @@ public class Player : Entity
         get
         {
             if (!Instance) Instance = GameObject.FindObjectOfType<Player>();
-            if (!Instance) Singleton<GameC>.inst.ResetPlayer();
+            if (!Instance) GameC.inst.ResetPlayer();
             return Instance;
         }
     }
@@ -134,7 +134,7 @@ public class Player : Entity
             gearPrefabs = defaultStartGear.items.Select(i => i as Gear).ToArray();
             InitializeGear();
         }
-        else if (!(this is ShaperPlayer)) Debug.Log(("Player had no start gear!"));
+        else if (!(this is ShaperPlayer)) Debug.Log("Player had no start gear!");
 
         if (GetComponentInChildren<Light>()) GetComponentInChildren<Light>().gameObject.AddComponentIfMissing<LightControl>();
     }
@@ -223,7 +223,7 @@ public class Player : Entity
         else if (Skills(0) != null)
         {
             target = GetBestTarget(Skills(0));
-            if (target && (int)GameC.inst.playerControlType == 0 && !GameC.inst.defeated)
+            if (target && GameC.inst.playerControlType == PlayerControlType.keyboard && !GameC.inst.defeated)
             {
                 targeting.targetingObj.transform.position = target.transform.position;
                 ShowTargeting(true);
@@ -237,7 +237,6 @@ public class Player : Entity
 
     void AbilitiesAndItems()
     {
-        bool toBreak = true;
         if (abilityUseDelay > 0)
         {
             abilityUseDelay -= Time.deltaTime;
@@ -292,7 +291,7 @@ public class Player : Entity
 
         if (EInput.GetButtonDown(enButton.healthPotion))
         {
-            buttonPressed |= toBreak;
+            buttonPressed = true;
             if (health.AmountPercentage < 1f) gearManager.UseConsumable();
             else FloatingText.NonDamageText("Already at full health", pos, 20);
         }
@@ -398,7 +397,7 @@ public class Player : Entity
         }
 
         float range = skillToCheck.range + 1.5f;
-        Entity[] entities = GameObject.FindGameObjectsWithTag(hostileTag).Select(o => new { o = o, e = o.GetComponent<Entity>() }).ToArray().Where(a => a.e && RangeUtils.GetDist(pos, a.e.pos) < range).Select(a => a.e).ToArray();
+        Entity[] entities = GameObject.FindGameObjectsWithTag(hostileTag).Select(o => o.GetComponent<Entity>()).Where(e => e && RangeUtils.GetDist(pos, e.pos) < range).ToArray();
 
         if (entities.Count() != 0)
         {
@@ -550,7 +549,7 @@ public class Player : Entity
         loot = dat.loots;
         CheckLevelUp();
 
-        IDManager idMan = Singleton<IDManager>.inst;
+        IDManager idMan = IDManager.inst;
 
         foreach (var ids in dat.equippedItemIds)
         {
@@ -570,13 +569,13 @@ public class Player : Entity
             var newItem = Instantiate(idMan.GetItemById(ids.gearID));
             gearManager.AddToInventory(newItem);
             var newGear = newItem as Gear;
-            if (newGear) newGear.enchantPrefabs = ids.enchantIDs.Where(id => id != 0).Select(id => new { id = id, e = idMan.GetEnchantByID(id) }).Where(a => a.e).Select(a => a.e).ToArray();
+            if (newGear) newGear.enchantPrefabs = ids.enchantIDs.Where(id => id != 0).Select(id => idMan.GetEnchantByID(id)).Where(e => e).ToArray();
                 
         }
 
         if (dat.healthPotionAmount > 0)
         {
-            var q = gearManager.inventoryItems.Select(i => new { i = i, c = i as ConsumableItem }).Where(a => a.c && a.c.isHealthPotion).Select(a => a.c);
+            var q = gearManager.inventoryItems.Select(i => i as ConsumableItem).Where(c => c && c.isHealthPotion);
             if (q.Count() > 0) q.First().stacks = dat.healthPotionAmount;
         }
 

@@ -97,7 +97,7 @@ public abstract class Entity : DamageableObject, IHasID
 
         buffManager.AddBuff(new GenericModifierBuff(defaultBuffs, true), true);
 
-        if (!takeDmgEffect) takeDmgEffect = Singleton<DefaultStuff>.inst.defaultDamageTakenEffect;
+        if (!takeDmgEffect) takeDmgEffect = DefaultStuff.inst.defaultDamageTakenEffect;
         moveDirection = Vector3.right;
 
         startPosition = pos;
@@ -117,10 +117,10 @@ public abstract class Entity : DamageableObject, IHasID
 
         //Shadow
         var col = GetComponent<CapsuleCollider>();
-        var shadowPrefab = Singleton<DefaultStuff>.inst.prefabs.roundShadowObj;
+        var shadowPrefab = DefaultStuff.inst.prefabs.roundShadowObj;
         if (col && shadowPrefab)
         {
-            var shadow = (GameObject)Instantiate(shadowPrefab);
+            var shadow = Instantiate(shadowPrefab);
             shadow.transform.parent = transform;
             shadow.transform.localScale *= col.radius * 0.7f;
             shadow.transform.localPosition = Vector3.up * 0.05f;
@@ -274,7 +274,7 @@ public abstract class Entity : DamageableObject, IHasID
 
     public T NewSkill<T>() where T : Skill
     {
-        T skill = (T)go.AddComponent<T>();
+        T skill = go.AddComponent<T>();
         skillManager.AddSkill(skill);
         return skill;
     }
