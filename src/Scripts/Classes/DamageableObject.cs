@@ -74,11 +74,11 @@ public class DamageableObject : MonoBehaviour {
 		switch (enSound)
 		{
 		case EntitySoundSet.enSo.takedmg:
-			SoundManager.PlayASound((EAudioClip)soundSet.takeDmg, pos, false);	break;
+			SoundManager.PlayASound(soundSet.takeDmg, pos, false);	break;
 		case EntitySoundSet.enSo.death:
-			SoundManager.PlayASound((EAudioClip)soundSet.death, pos, false);	break;
+			SoundManager.PlayASound(soundSet.death, pos, false);	break;
 		case EntitySoundSet.enSo.aggro:
-			SoundManager.PlayASound((EAudioClip)soundSet.aggro, pos, false);	break;
+			SoundManager.PlayASound(soundSet.aggro, pos, false);	break;
 		}
 	}
 

@@ -14,11 +14,6 @@ public class SoundManager : Singleton<SoundManager>
 
 	private const float soundLength = 2f;
 
-	public static void PlayASound(EAudioClip clip, Vector3 position, bool spatial = true)
-	{
-		PlayASound(clip.sound, position, spatial);
-	}
-
 	/// <summary>
 	/// Plays a sound at a position; not spatial, it plays like a UI sound.
 	/// </summary>

@@ -539,16 +539,16 @@ namespace NsSkill {
             }
             switch (enSound) {
                 case SkillSoundSet.enSo.casting:
-                    SoundManager.PlayASound((EAudioClip)soundSet.casting, pos);
+                    SoundManager.PlayASound(soundSet.casting, pos);
                     break;
                 case SkillSoundSet.enSo.castFinish:
-                    SoundManager.PlayASound((EAudioClip)soundSet.castFinish, pos);
+                    SoundManager.PlayASound(soundSet.castFinish, pos);
                     break;
                 case SkillSoundSet.enSo.hit:
-                    SoundManager.PlayASound((EAudioClip)soundSet.hit, pos);
+                    SoundManager.PlayASound(soundSet.hit, pos);
                     break;
                 case SkillSoundSet.enSo.specialEffect:
-                    SoundManager.PlayASound((EAudioClip)soundSet.specialEffect, pos);
+                    SoundManager.PlayASound(soundSet.specialEffect, pos);
                     break;
             }
         }
