@@ -1,5 +1,4 @@
 using UnityEngine;
-using ns;
 using NsSkill;
 
 //A structure containing damage and a unit that is the attacker, along with the target damageable object

@@ -1,6 +1,5 @@
 using UnityEngine;
 using NsGear;
-using super;
 
 namespace NsMap
 {

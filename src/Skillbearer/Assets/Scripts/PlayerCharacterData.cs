@@ -1,4 +1,3 @@
-using ns;
 using NsGear;
 using NsLevel;
 using NsPlayer;
