@@ -50,7 +50,7 @@ namespace NsGUI
 			{ 
 				if(Instance == null && Singleton<DefaultStuff>.inst.prefabs.shrineGUI)
 				{
-					Instance = ((GameObject)GameObject.Instantiate(Singleton<DefaultStuff>.inst.prefabs.shrineGUI.gameObject)).GetComponent<ShrineGUIn>();
+					Instance = GameObject.Instantiate(Singleton<DefaultStuff>.inst.prefabs.shrineGUI.gameObject).GetComponent<ShrineGUIn>();
 					Instance.transform.SetParent(GameC.inst.transform, false);
 					Instance.name = "Shrine GUI";
 				}
@@ -88,7 +88,7 @@ namespace NsGUI
 		private void InitItem(BuyableBuff it)
 		{
 			string nameee = it.buffName;
-			ShrineGUIButton shButton1 = ((GameObject)Instantiate(itemSelectButtonPrefab.gameObject)).GetComponent<ShrineGUIButton>();
+			ShrineGUIButton shButton1 = Instantiate(itemSelectButtonPrefab.gameObject).GetComponent<ShrineGUIButton>();
 			shButton1.transform.SetParent(itemListObj, false);
 			shButton1.Init(nameee, it, this);
 		}

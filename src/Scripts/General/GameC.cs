@@ -111,7 +111,7 @@ public class GameC : Singleton<GameC>
 
 		if(!FindObjectOfType<EventSystem>())
 		{
-			var g = (GameObject)Instantiate(eventSystemPrefab);
+			var g = Instantiate(eventSystemPrefab);
 			g.name = "Event System Objekt";
 			g.transform.parent = transform;
 		}

@@ -181,7 +181,7 @@ namespace NsQuest
 		
 		public static Quest AddQuest(Quest questToCreate)
 		{
-			return Instantiate(questToCreate, Vector3.zero, Quaternion.identity) as Quest;
+			return Instantiate(questToCreate, Vector3.zero, Quaternion.identity);
 		}
 
 		#region quest marker management

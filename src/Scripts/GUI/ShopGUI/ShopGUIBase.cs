@@ -84,7 +84,7 @@ public abstract class ShopGUI_Base <T> : GUISection where T : NsMap.Interactable
 
 		if (itemNames.Length > 0)
 		{
-			EGUI.DrawOutlinedText(new Rect(itemWidth * 1.1f, 20, area.width - itemWidth * 1.2f, 40), titleText, (GUIStyle)"label", Color.black, 2);
+			EGUI.DrawOutlinedText(new Rect(itemWidth * 1.1f, 20, area.width - itemWidth * 1.2f, 40), titleText, "label", Color.black, 2);
 			Rect itemDescriptionArea = new Rect(itemWidth * 1.1f, 80,  shopArea.width - 1.4f * itemWidth, shopArea.height - 100);
 			Rect buyButtonArea = new Rect(area.width * 0.5f, area.height - itemHeight, shopArea.width / 3, itemHeight);
 			Rect selGridArea = new Rect(0, 0, itemWidth, itemNames.Length * itemHeight);

@@ -17,7 +17,7 @@ public class FloatingScreenText : MonoBehaviour, IDrawable
 	
 	void Awake()
 	{
-		style = (GUIStyle)DefaultStuff.inst.guiStyles.damageFloatingText;
+		style = DefaultStuff.inst.guiStyles.damageFloatingText;
 		spawnTime = Time.time;
 		areaSize = 5;
 		GUIControl.Add(this);
@@ -31,7 +31,7 @@ public class FloatingScreenText : MonoBehaviour, IDrawable
 		ft.duration = dur;
 		ft.pos = startPosition;
 		ft.rising = rises;
-		ft.style = new GUIStyle((GUIStyle)DefaultStuff.inst.guiStyles.floatingText);
+		ft.style = new GUIStyle(DefaultStuff.inst.guiStyles.floatingText);
 		ft.style.fontSize = fontSize;
 		ft.fade = fades;
 	}

@@ -19,7 +19,7 @@ public class FloatingText : MonoBehaviour, IDrawable
 	
 	void Awake()
 	{
-		style = (GUIStyle)DefaultStuff.inst.guiStyles.damageFloatingText;
+		style = DefaultStuff.inst.guiStyles.damageFloatingText;
 		spawnTime = GameTime.time;
 		areaSize = 5;
 		GUIControl.Add(this);
@@ -34,7 +34,7 @@ public class FloatingText : MonoBehaviour, IDrawable
 		ft.duration = dur;
 		ft.rising = rises;
 		if(style == null)
-			ft.style = new GUIStyle((GUIStyle)DefaultStuff.inst.guiStyles.floatingText);
+			ft.style = new GUIStyle(DefaultStuff.inst.guiStyles.floatingText);
 		else
 			ft.style = new GUIStyle(style);
 		ft.style.fontSize = fontSize;
@@ -44,12 +44,12 @@ public class FloatingText : MonoBehaviour, IDrawable
 	
 	public static FloatingText HealNumber(float amount, Vector3 startPosition, int fontSize = 16, float dur = 0.7f, bool fades = true)
 	{
-		return NonDamageText("+" + (int)amount, startPosition, fontSize, dur, fades, false, 2f, true, (GUIStyle)DefaultStuff.inst.guiStyles.healingFloatingText);
+		return NonDamageText("+" + (int)amount, startPosition, fontSize, dur, fades, false, 2f, true, DefaultStuff.inst.guiStyles.healingFloatingText);
 	}
 	
 	public static FloatingText DamageNumber(float amount, Vector3 startPosition, enAttackType attackTyp, int fontSize = 16, float dur = 0.7f, bool fades = true)
 	{
-		return NonDamageText(((int)amount).ToString(), startPosition, fontSize, dur, fades, false, 2f, true, (GUIStyle)DefaultStuff.inst.guiStyles.damageFloatingText);
+		return NonDamageText(((int)amount).ToString(), startPosition, fontSize, dur, fades, false, 2f, true, DefaultStuff.inst.guiStyles.damageFloatingText);
 	}
 	
 	public bool drawEnabled {

@@ -38,7 +38,7 @@ public class QuestDialog : DialogText
 		if(completedDial) 
 		{
 			foreach(Item item in owningQuest.rewardItems)
-				((Item)Object.Instantiate(item)).PickUp(Player.inst);
+				Object.Instantiate(item).PickUp(Player.inst);
 			
 			GameC.inst.GainLoot(owningQuest.rewardLoot);
 		}

@@ -37,7 +37,7 @@ namespace NsGUI{
 			{ 
 				if(Instance == null && Singleton<DefaultStuff>.inst.prefabs.vendorGUI)
 				{
-					Instance = ((GameObject)GameObject.Instantiate(Singleton<DefaultStuff>.inst.prefabs.vendorGUI.gameObject)).GetComponent<VendorGUI>();
+					Instance = GameObject.Instantiate(Singleton<DefaultStuff>.inst.prefabs.vendorGUI.gameObject).GetComponent<VendorGUI>();
 					Instance.transform.SetParent(GameC.inst.transform, false);
 					Instance.name = "Shop GUI";
 				}
@@ -81,7 +81,7 @@ namespace NsGUI{
 				nameee = "<color=#b0b0d0>*" + nameee + "*</color>";
 			}
 			
-			VendorGUIButton shButton1 = ((GameObject)Instantiate(itemSelectButtonPrefab.gameObject)).GetComponent<VendorGUIButton>();
+			VendorGUIButton shButton1 = Instantiate(itemSelectButtonPrefab.gameObject).GetComponent<VendorGUIButton>();
 			shButton1.transform.SetParent(itemListObj, false);
 			shButton1.Init(nameee, it, this);
 		}
