@@ -20,41 +20,41 @@ public class ShopGUI : ShopGUI_Base<Vendor> {
         {
             backGround = Singleton<DefaultStuff>.inst.defaultBgImages.shopBg;
         }
-		itemsForSale = lp.itemList;
+		itemsForSale = shopOwner.itemList;
         base.Init();
     }
 
     protected override void SetTexts()
     {
-        List<string> itemNs = new List<string>();
+        List<string> names = new List<string>();
         List<string> descs = new List<string>();
         for (int i = 0; i < itemsForSale.Count; i++)
         {
             Item current = itemsForSale[i];
-            string nameee = itemsForSale[i].itemName;
-            string desccc = current.itemName;
+            string itemName = itemsForSale[i].itemName;
+            string description = current.itemName;
             Gear cGear = current as Gear;
             if (cGear)
             {
                 if (cGear.isEnchanted)
-                    nameee = "<color=#b0b0d0>*" + nameee + "*</color>";
-                desccc += string.Format(" (slot: {0})", current.gearSlot.ToString());
+                    itemName = "<color=#b0b0d0>*" + itemName + "*</color>";
+                description += string.Format(" (slot: {0})", current.gearSlot.ToString());
             }
-            desccc = "<size=30>" + desccc + "</size>\n";
-            desccc += current.description + "\nCost: " + current.worth;
+            description = "<size=30>" + description + "</size>\n";
+            description += current.description + "\nCost: " + current.worth;
 
             if (cGear)
             {
                 Weapon cWeapon = cGear as Weapon;
-                desccc += "\n\nMain skill: " + cGear.skill.skillName;
+                description += "\n\nMain skill: " + cGear.skill.skillName;
                 if (cWeapon && cWeapon.secondarySkill)
-                    desccc += "\n\nSecondary skill: " + cWeapon.secondarySkill.skillName;
+                    description += "\n\nSecondary skill: " + cWeapon.secondarySkill.skillName;
             }
-            itemNs.Add(nameee);
-            descs.Add(desccc);
+            names.Add(itemName);
+            descs.Add(description);
         }
 
-        itemNames = itemNs.ToArray();
+        itemNames = names.ToArray();
         itemDescriptions = descs.ToArray();
     }
 

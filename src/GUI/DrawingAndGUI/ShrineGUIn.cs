@@ -87,21 +87,20 @@ namespace NsGUI
 		
 		private void InitItem(BuyableBuff it)
 		{
-			string nameee = it.buffName;
-			ShrineGUIButton shButton1 = Instantiate(itemSelectButtonPrefab.gameObject).GetComponent<ShrineGUIButton>();
-			shButton1.transform.SetParent(itemListObj, false);
-			shButton1.Init(nameee, it, this);
+			ShrineGUIButton button = Instantiate(itemSelectButtonPrefab.gameObject).GetComponent<ShrineGUIButton>();
+			button.transform.SetParent(itemListObj, false);
+			button.Init(it.buffName, it, this);
 		}
 		
 		void Update()
 		{
 			if(toggledOn)
 			{
-				var cName = EventSystem.current.currentSelectedGameObject;
-				if(cName)
+				var selectedObject = EventSystem.current.currentSelectedGameObject;
+				if(selectedObject)
 				{
-					var selectGUI = cName.GetComponent<ShrineGUIButton>();
-					if(selectGUI && selectGUI.item != selectedItem) selectGUI.Select();
+					var button = selectedObject.GetComponent<ShrineGUIButton>();
+					if(button && button.item != selectedItem) button.Select();
 				}
 			}
 		}
@@ -126,8 +125,7 @@ namespace NsGUI
 		public void SelectItem(BuyableBuff it)
 		{
 			selectedItem = it;
-			string desccc = it.description;
-			itemDescription.text = desccc;
+			itemDescription.text = it.description;
 			buyingButton.interactable = buyer.loot.essence >= it.worth;
 			buyingButton.GetComponentInChildren<Text>().text = string.Format("Ask for this blessing ({0} essence)", it.worth);
 		}

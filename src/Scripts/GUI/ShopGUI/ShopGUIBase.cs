@@ -3,7 +3,7 @@ using UnityEngine;
 public abstract class ShopGUI_Base <T> : GUISection where T : NsMap.InteractableObject
 {
 	protected Entity buyer;
-	protected T lp; //owner of the shop
+	protected T shopOwner; //owner of the shop
 	protected Texture2D backGround;
 	protected string[] itemNames;
 	protected string[] itemDescriptions;
@@ -14,7 +14,7 @@ public abstract class ShopGUI_Base <T> : GUISection where T : NsMap.Interactable
 	public ShopGUI_Base(T Owner, Entity interactor)
 	{
 		selectIndex = 0;
-		lp = Owner;
+		shopOwner = Owner;
 		buyer = interactor;
 		drawEnabled = true;
 	}

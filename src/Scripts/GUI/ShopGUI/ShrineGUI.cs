@@ -18,8 +18,8 @@ public class ShrineGUI : ShopGUI_Base<NsMap.Shrine>
         if (backGround == null)
             backGround = Singleton<DefaultStuff>.inst.defaultBgImages.shrineBg;
 
-        buffsForSale = lp.buyableBuffs;
-        gearForSale = lp.shrineGears;
+        buffsForSale = shopOwner.buyableBuffs;
+        gearForSale = shopOwner.shrineGears;
         base.Init();
     }
 

@@ -49,9 +49,9 @@ namespace NsGUI
                 menu.SetActive(false);
             }
 
-            foreach (var ost in otherStuff)
+            foreach (var other in otherStuff)
             {
-                ost.SetActive(active);
+                other.SetActive(active);
             }
 
             if (!active)

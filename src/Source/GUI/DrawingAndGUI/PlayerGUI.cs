@@ -76,9 +76,9 @@ namespace NsGUI
 			essenceText.text = player.loot.essence.ToString();
 		}
 
-		void UpdateSlider(Slider sl, float re)
+		void UpdateSlider(Slider slider, float value)
 		{
-			sl.value = re;
+			slider.value = value;
 		}
 
 		void SetPotionAmount()

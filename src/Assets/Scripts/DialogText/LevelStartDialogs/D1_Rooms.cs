@@ -65,10 +65,10 @@ public class D1_Rooms : DialogText {
 			switch(roomDial)
 			{
 			case enRoomDialog.lastBoss:
-				List<string> texts3 = new List<string>{
+				List<string> texts = new List<string>{
 					"The great evil has been slain and her essence has been absorbed. Now nothing can stop the righteous reign of the Dragon.","Credits: \nCodeSmith, conqueror of code \nLoreKeeper, lord of lore & artisan of art",
 				};
-				dialog = new DialogSection(texts3, emptyTextList, emptyDsList, 0, roomDial.ToString());
+				dialog = new DialogSection(texts, emptyTextList, emptyDsList, 0, roomDial.ToString());
 				break;
 
 

@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class TESTDialogStarter : MonoBehaviour 
 {
-	public DialogPrefab dialoggggie;
+	public DialogPrefab dialog;
 	
 	void Update()
 	{
 		if(Input.GetKeyDown(KeyCode.P))
 		{	
-			DialogC.inst.StartDialog(dialoggggie.dialogText);
+			DialogC.inst.StartDialog(dialog.dialogText);
 		}
 		if(Input.GetButtonDown("Map"))
 		{

@@ -74,27 +74,27 @@ namespace NsGUI{
 		
 		private void InitItem(Item it)
 		{
-			string nameee = it.itemName;
+			string label = it.itemName;
 			Gear cGear = it as Gear;
 			if(cGear && cGear.isEnchanted)
 			{
-				nameee = "<color=#b0b0d0>*" + nameee + "*</color>";
+				label = "<color=#b0b0d0>*" + label + "*</color>";
 			}
 			
-			VendorGUIButton shButton1 = Instantiate(itemSelectButtonPrefab.gameObject).GetComponent<VendorGUIButton>();
-			shButton1.transform.SetParent(itemListObj, false);
-			shButton1.Init(nameee, it, this);
+			VendorGUIButton button = Instantiate(itemSelectButtonPrefab.gameObject).GetComponent<VendorGUIButton>();
+			button.transform.SetParent(itemListObj, false);
+			button.Init(label, it, this);
 		}
 		
 		void Update()
 		{
 			if(toggledOn)
 			{
-				var cName = EventSystem.current.currentSelectedGameObject;
-				if(cName)
+				var selectedObject = EventSystem.current.currentSelectedGameObject;
+				if(selectedObject)
 				{
-					var selectGUI = cName.GetComponent<VendorGUIButton>();
-					if(selectGUI && selectGUI.item != selectedItem) selectGUI.Select();
+					var button = selectedObject.GetComponent<VendorGUIButton>();
+					if(button && button.item != selectedItem) button.Select();
 				}
 			}
 		}
@@ -118,14 +118,14 @@ namespace NsGUI{
 		public void SelectItem(Item it)
 		{
 			selectedItem = it;
-			string nameee = it.itemName;
+			string text = it.itemName;
 			Gear cGear = it as Gear;
 			if(cGear)
 			{
-				nameee += string.Format(" ({0})", it.gearSlot.ToString());
+				text += string.Format(" ({0})", it.gearSlot.ToString());
 			}
-			nameee = "<size=24>" + nameee + "</size>\n";
-			nameee += it.description;
+			text = "<size=24>" + text + "</size>\n";
+			text += it.description;
 			itemBgImg.sprite = selectedItem.iconAsSprite;
 			if(cGear && cGear.skill)
 			{
@@ -153,7 +153,7 @@ namespace NsGUI{
 				skill1.gameObject.SetActive(false);
 				skill2.gameObject.SetActive(false);
 			}
-			itemDescription.text = nameee;
+			itemDescription.text = text;
 			buyingButton.interactable = buyer.loot.money >= it.worth;
 			
 			buyingButton.GetComponentInChildren<Text>().text = string.Format("Buy ({0} gold)", it.worth);

@@ -2,13 +2,13 @@ using UnityEngine;
 
 namespace NsGUI {
     public class HeaderMenuBar : MonoBehaviour {
-        private Canvas c;
+        private Canvas canvas;
         private void Awake() {
-            c = GetComponent<Canvas>();
+            canvas = GetComponent<Canvas>();
         }
 
         private void Update() {
-            c.enabled = GameC.isBattleScene;
+            canvas.enabled = GameC.isBattleScene;
         }
     }
 }

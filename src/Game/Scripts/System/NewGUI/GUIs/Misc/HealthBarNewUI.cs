@@ -27,10 +27,10 @@ public class HealthBarNewUI : MonoBehaviour {
             return;
         }
         
-        bool bl = owner && owner.alive && owner.tag == "Enemy" && owner.enemyVars.room
+        bool visible = owner && owner.alive && owner.tag == "Enemy" && owner.enemyVars.room
                     && owner.enemyVars.room.roomIsActive && !Singleton<GameC>.inst.defeated;
-        canv.enabled = bl;
-        if (bl) {
+        canv.enabled = visible;
+        if (visible) {
 
             var cameraPosition = Camera.main.transform.position;
 
