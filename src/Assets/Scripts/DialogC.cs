@@ -183,9 +183,7 @@ public class DialogGUI : GUISection
 
 		if(backgroundTex){ EGUI.DrawScreenBackground(backgroundTex); }
 
-		string a = "Press space to advance dialog or X to skip.";
-
-		EGUI.DrawBoxWithOutlinedText(dialogBgRect, currentDisplayedText,a, style, Color.black);
+		EGUI.DrawBoxWithOutlinedText(dialogBgRect, currentDisplayedText, "Press space to advance dialog or X to skip.", style, Color.black);
 
 		if(currentDisplayedText == currentDialogText)
 		{

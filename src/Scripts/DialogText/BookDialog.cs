@@ -13,8 +13,7 @@ public class BookDialog : DialogText {
 
 	public override void SetupDialogs()
 	{
-		List<string> _texts = new List<string>();
-		_texts = new List<string>(texts.Split('>'));
+		List<string> _texts = new List<string>(texts.Split('>'));
 		dialog = new DialogSection(_texts, emptyTextList, emptyDsList, 0, "Book");
 	}
 

@@ -31,9 +31,7 @@ namespace NsGUI
         /// </summary>
         void Update()
         {
-            var deltaTime = Time.deltaTime;
-
-            currentTime += deltaTime;
+            currentTime += Time.deltaTime;
 
             foreach (var image in GetComponentsInChildren<Image>())
             {

@@ -122,8 +122,7 @@ public class MenuScreen : MonoBehaviour, IDrawable
         };
         for (int i = 0; i < 4; i++)
         {
-            var level = levels[i];
-            CampaignLevelButton(i + 1, level, ref offset);
+            CampaignLevelButton(i + 1, levels[i], ref offset);
         }
     }
 
@@ -205,8 +204,7 @@ public class MenuScreen : MonoBehaviour, IDrawable
 
     bool EasyButton(string Text, ref int offset)
     {
-        bool result;
-        result = GUI.Button(EasyRect(ref offset), Text) && buttonPressDelay < 0;
+        bool result = GUI.Button(EasyRect(ref offset), Text) && buttonPressDelay < 0;
         if (result)
             buttonPressDelay = 5;
         return result;

@@ -120,9 +120,7 @@ public class MiniMenu : MonoBehaviour, IDrawable
 
     bool EasyButton(string Text, ref int offset)
     {
-        bool result;
-        result = GUI.Button(EasyRect(ref offset), Text);
-        return result;
+        return GUI.Button(EasyRect(ref offset), Text);
     }
 
     Rect EasyRect(ref int refOff)

@@ -11,9 +11,7 @@ public class DialogPrefab : MonoBehaviour {
 	{
 		get
 		{
-			List<string> _texts = new List<string>();
-			string text = texts;
-			_texts = new List<string>(text.Split('>'));
+			List<string> _texts = new List<string>(texts.Split('>'));
 			_texts[0] =  (title == string.Empty? string.Empty : "<b>" + title + "</b>\n") + _texts[0];
 			return new DialogText{dialog = new DialogSection(_texts, new List<string>(), new List<DialogSection>(), 0, "Boss_Start"), dialogBackground = bgTex};
 		}

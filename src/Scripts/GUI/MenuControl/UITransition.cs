@@ -28,8 +28,7 @@ public class UITransition : IDrawable
             yield return null;
         }
 
-        float time2 = fadeBackToo ? time : 0.05f;
-        GUIControl.inst.StartCoroutine(TransitionEnd(time2, texture));
+        GUIControl.inst.StartCoroutine(TransitionEnd(fadeBackToo ? time : 0.05f, texture));
     }
 
     IEnumerator TransitionEnd(float time, Texture2D texture)

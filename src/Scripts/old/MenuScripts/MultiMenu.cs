@@ -40,9 +40,7 @@ namespace NsGUI
 
         public void ActivateMenu(GameObject activatedMenu)
         {
-            var active = activatedMenu;
-
-            toggledOn = active;
+            toggledOn = activatedMenu;
             //deactivate all, then activate selected one
             foreach (var menu in menues)
             {
@@ -51,10 +49,10 @@ namespace NsGUI
 
             foreach (var other in otherStuff)
             {
-                other.SetActive(active);
+                other.SetActive(activatedMenu);
             }
 
-            if (!active)
+            if (!activatedMenu)
                 return;
 
 

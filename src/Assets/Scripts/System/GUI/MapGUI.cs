@@ -88,8 +88,7 @@ public class MapGUI : MonoBehaviour, IDrawable {
 		roomAmountY = (int)(mapSize.y / roomDist) + 1;
 
 		float i = roomAmountX+roomAmountY;
-		float size = Screen.height*1f;
-		size = Screen.height * 0.8f;
+		float size = Screen.height * 0.8f;
 		regionRect = EGUI.CenteredRect( EGUI.screenRect.center, roomAmountX / i * size, roomAmountY / i * size );
 		regionRect = new Rect(Screen.width - 15 - regionRect.width, 35, regionRect.width, regionRect.height);
 		roomSize = regionRect.width / roomAmountX;

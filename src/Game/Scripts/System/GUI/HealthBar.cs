@@ -12,7 +12,7 @@ public class HealthBar : MonoBehaviour, IDrawable {
 
 	public virtual void Awake() {
 		owner = GetComponent<Enemy>();
-		size = new int[]{ (int)owner.health.max*1 + 6  ,14};
+		size = new int[]{ (int)owner.health.max + 6  ,14};
 		posOffset = new Vector3( 0, 2.1f,0.5f );
 		bgColor = new Color( 0,0,0,0.7f );
 		hpBgColor = new Color( 0.2f,0.1f,0,0.5f );

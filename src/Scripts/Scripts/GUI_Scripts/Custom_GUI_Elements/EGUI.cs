@@ -16,17 +16,16 @@ public static class EGUI
     {
         Color inColor = style.normal.textColor;
         style.normal.textColor = outColor;
-        var outW = borderWidth;
-        position.x -= outW;
+        position.x -= borderWidth;
         GUI.Label(position, text, style);
-        position.x += outW * 2;
+        position.x += borderWidth * 2;
         GUI.Label(position, text, style);
-        position.x -= outW;
-        position.y -= outW;
+        position.x -= borderWidth;
+        position.y -= borderWidth;
         GUI.Label(position, text, style);
-        position.y += outW * 2;
+        position.y += borderWidth * 2;
         GUI.Label(position, text, style);
-        position.y -= outW;
+        position.y -= borderWidth;
         style.normal.textColor = inColor;
         GUI.Label(position, text, style);
     }

@@ -12,8 +12,7 @@ namespace NsGUI {
 
         void Update() {
             if (GameC.isBattleScene) {
-                string t = string.Format("Chapter {0} - Part {1}\n{2}\nScore: {3}", Singleton<GameC>.inst.chapterIndex, Singleton<GameC>.inst.nextLevelIndex, Singleton<SettingManager>.inst.settings.difficulty, Singleton<GameC>.inst.score);
-                textComponent.text = t;
+                textComponent.text = string.Format("Chapter {0} - Part {1}\n{2}\nScore: {3}", Singleton<GameC>.inst.chapterIndex, Singleton<GameC>.inst.nextLevelIndex, Singleton<SettingManager>.inst.settings.difficulty, Singleton<GameC>.inst.score);
             }
         }
     }
