@@ -3,7 +3,7 @@ using UnityEngine;
 public abstract class ShopGUI_Base <T> : GUISection where T : NsMap.InteractableObject
 {
 	protected Entity buyer;
-	protected T lp; //owner of the shop
+	protected T shopOwner; //owner of the shop
 	protected Texture2D backGround;
 	protected string[] itemNames;
 	protected string[] itemDescriptions;
@@ -14,7 +14,7 @@ public abstract class ShopGUI_Base <T> : GUISection where T : NsMap.Interactable
 	public ShopGUI_Base(T Owner, Entity interactor)
 	{
 		selectIndex = 0;
-		lp = Owner;
+		shopOwner = Owner;
 		buyer = interactor;
 		drawEnabled = true;
 	}
@@ -84,7 +84,7 @@ public abstract class ShopGUI_Base <T> : GUISection where T : NsMap.Interactable
 
 		if (itemNames.Length > 0)
 		{
-			EGUI.DrawOutlinedText(new Rect(itemWidth * 1.1f, 20, area.width - itemWidth * 1.2f, 40), titleText, (GUIStyle)"label", Color.black, 2);
+			EGUI.DrawOutlinedText(new Rect(itemWidth * 1.1f, 20, area.width - itemWidth * 1.2f, 40), titleText, "label", Color.black, 2);
 			Rect itemDescriptionArea = new Rect(itemWidth * 1.1f, 80,  shopArea.width - 1.4f * itemWidth, shopArea.height - 100);
 			Rect buyButtonArea = new Rect(area.width * 0.5f, area.height - itemHeight, shopArea.width / 3, itemHeight);
 			Rect selGridArea = new Rect(0, 0, itemWidth, itemNames.Length * itemHeight);

@@ -40,21 +40,19 @@ namespace NsGUI
 
         public void ActivateMenu(GameObject activatedMenu)
         {
-            var active = activatedMenu;
-
-            toggledOn = active;
+            toggledOn = activatedMenu;
             //deactivate all, then activate selected one
             foreach (var menu in menues)
             {
                 menu.SetActive(false);
             }
 
-            foreach (var ost in otherStuff)
+            foreach (var other in otherStuff)
             {
-                ost.SetActive(active);
+                other.SetActive(activatedMenu);
             }
 
-            if (!active)
+            if (!activatedMenu)
                 return;
 
 
