@@ -18,7 +18,7 @@ public class ShopGUI : ShopGUI_Base<Vendor> {
 		if(Instance != null) return;
         if (backGround == null)
         {
-            backGround = Singleton<DefaultStuff>.inst.defaultBgImages.shopBg;
+            backGround = DefaultStuff.inst.defaultBgImages.shopBg;
         }
 		itemsForSale = shopOwner.itemList;
         base.Init();

@@ -106,8 +106,8 @@ public class Gear : Item {
 			gearHelpers[i].owningGear = this;
 		}
 		
-		if (icon == null || icon == Singleton<DefaultStuff>.inst.itemIcon) 
-			icon = Singleton<DefaultStuff>.inst.weaponIcon;
+		if (icon == null || icon == DefaultStuff.inst.itemIcon) 
+			icon = DefaultStuff.inst.weaponIcon;
 	}
 	
 	protected virtual void SetSkill() {

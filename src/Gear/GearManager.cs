@@ -161,7 +161,7 @@ public class GearManager : MonoBehaviour {
 		}
 		
 		if (Random.value < 0.05f)
-			EInstantiation.Instantiate (Singleton<DefaultStuff>.inst.healthPotionPrefab, owner.pos, Quaternion.identity);
+			EInstantiation.Instantiate (DefaultStuff.inst.healthPotionPrefab, owner.pos, Quaternion.identity);
 	}
 	
 	public void DropRandomItemFromInventory () {

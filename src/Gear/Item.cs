@@ -60,12 +60,12 @@ public class Item : InteractableObject, IHasID {
 		Transform ep = transform.Find("GroundParticles");
 		if (ep) Destroy (ep.gameObject);
 		
-		groundParticles = Instantiate(Singleton<DefaultStuff>.inst.prefabs.groundParticlesObj).GetComponent<ParticleSystem>();
+		groundParticles = Instantiate(DefaultStuff.inst.prefabs.groundParticlesObj).GetComponent<ParticleSystem>();
 		groundParticles.transform.SetParent(this.transform);
 		groundParticles.transform.localPosition = Vector3.zero;
 		groundParticles.enableEmission = (gearStatus == enGearStatus.ground);
 		
-		if (!icon) icon = Singleton<DefaultStuff>.inst.itemIcon;
+		if (!icon) icon = DefaultStuff.inst.itemIcon;
 	}
 	
 	public virtual void Use () {

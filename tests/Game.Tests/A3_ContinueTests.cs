@@ -31,7 +31,7 @@ public class A3_ContinueTests : System.IDisposable
 		Loot loot = Player.inst.loot;
 		string weapon = Player.inst.gearManager.equippedWeapon.itemName;
 		GameC.inst.score = 11;
-		Singleton<SettingManager>.inst.SetDifficulty((int)enDifficulty.Hard);
+		SettingManager.inst.SetDifficulty((int)enDifficulty.Hard);
 		GameC.inst.NextLevel();
 		int seed = GameC.inst.currentLevelSeed;
 
@@ -40,14 +40,14 @@ public class A3_ContinueTests : System.IDisposable
 		menu = AFlow.UiMenu();
 		Assert.True(menu.continueButton.interactable);
 		Assert.Equal("Available save:\nChapter 1 - Part 2\nCharacter: Warrior\nDifficulty: Hard", menu.continueButton.GetComponent<ToolTip>().tooltip);
-		Singleton<SettingManager>.inst.SetDifficulty((int)enDifficulty.Easy);
+		SettingManager.inst.SetDifficulty((int)enDifficulty.Easy);
 		EngineHost.Click("Continue");
 		Assert.True(Play.StepUntil(AFlow.InLevel, 300));
 		Assert.Equal(1, GameC.inst.chapterIndex);
 		Assert.Equal(2, GameC.inst.nextLevelIndex);
 		Assert.Equal(seed, GameC.inst.currentLevelSeed);
 		Assert.Equal(11, GameC.inst.score);
-		Assert.Equal(enDifficulty.Hard, Singleton<SettingManager>.inst.settings.difficulty);
+		Assert.Equal(enDifficulty.Hard, SettingManager.inst.settings.difficulty);
 		Assert.Equal(loot.money, Player.inst.loot.money);
 		Assert.Equal(loot.essence, Player.inst.loot.essence);
 		Assert.Equal(weapon, Player.inst.gearManager.equippedWeapon.itemName);

@@ -21,7 +21,7 @@ public class A6_SettingsTests
 		Assert.Equal(0.13f, RenderSettings.ambientLight.r, 3);
 
 		Play.Start(folder);
-		SettingManager.Settings s = Singleton<SettingManager>.inst.settings;
+		SettingManager.Settings s = SettingManager.inst.settings;
 		Assert.Equal(0.8f, s.gammaCorrection);
 		Assert.Equal(enDifficulty.Hard, s.difficulty);
 		Assert.Equal(0.13f, RenderSettings.ambientLight.r, 3);

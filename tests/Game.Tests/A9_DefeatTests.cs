@@ -41,7 +41,7 @@ public class A9_DefeatTests
 		Assert.False(File.Exists(Path.Combine(Play.dataFolder, "GameState.xml")));
 		Assert.False(Object.FindObjectOfType<DefeatWindow>().restartButton.interactable);
 		Assert.Contains("Chapter 1 - Part 2\nScore: 0", EngineHost.ScreenTexts());
-		PlayerDataSaving.SavedPlayer record = Singleton<PlayerDataSaving>.inst.playerDatas[0];
+		PlayerDataSaving.SavedPlayer record = PlayerDataSaving.inst.playerDatas[0];
 		Assert.Equal((1, 2), (record.chapter, record.level));
 		Assert.True(File.Exists(Path.Combine(Play.dataFolder, "PlayerDatas.xml")));
 

@@ -17,7 +17,7 @@ public class DialogC : Singleton<DialogC> {
 
 	void Awake()
 	{
-		if (Singleton<DialogC>.inst != this)
+		if (DialogC.inst != this)
 		{
 			Destroy(this);
 		} else

@@ -16,7 +16,7 @@ public class GearShrineGUI : ShopGUI_Base<GearShrine>
 	{
 		if(!backGround)
 		{
-			backGround = Singleton<DefaultStuff>.inst.defaultBgImages.shrineBg;
+			backGround = DefaultStuff.inst.defaultBgImages.shrineBg;
 		}
 		gearForSale = owner.shrineGears;
 		base.Init();

@@ -48,9 +48,9 @@ namespace NsGUI
 		{
 			get 
 			{ 
-				if(Instance == null && Singleton<DefaultStuff>.inst.prefabs.shrineGUI)
+				if(Instance == null && DefaultStuff.inst.prefabs.shrineGUI)
 				{
-					Instance = GameObject.Instantiate(Singleton<DefaultStuff>.inst.prefabs.shrineGUI.gameObject).GetComponent<ShrineGUIn>();
+					Instance = GameObject.Instantiate(DefaultStuff.inst.prefabs.shrineGUI.gameObject).GetComponent<ShrineGUIn>();
 					Instance.transform.SetParent(GameC.inst.transform, false);
 					Instance.name = "Shrine GUI";
 				}

@@ -49,6 +49,6 @@ public class D0_Intro : DialogText {
 
 	public override void AfterDialogActions(int resultIndex, bool cancel)
 	{
-		Singleton<GameC>.inst.NextLevel(false);
+		GameC.inst.NextLevel(false);
 	}
 }

@@ -142,7 +142,7 @@ public class GameC : Singleton<GameC>
 			if (isBattleScene)
 			{
 				PlayerPrefs.Save();
-				Singleton<SettingManager>.inst.SaveSettings();
+				SettingManager.inst.SaveSettings();
 			}
 		}
 	}
@@ -154,14 +154,14 @@ public class GameC : Singleton<GameC>
 
 		isBattleScene = System.Array.IndexOf(notBattleSceneNames, currentLevelName) == -1;
 
-		Singleton<SoundManager>.inst.ChooseMusic(true);
+		SoundManager.inst.ChooseMusic(true);
 		
 		if(!isLoadingScreen && !isMenuScreen)
 		{
 			SceneInitializer.InitScene();
 			if (isBattleScene && currentLevel.roomStartDialogPrefab)
 			{
-				Singleton<DialogC>.inst.StartDialog(currentLevel.roomStartDialogPrefab.dialogText);
+				DialogC.inst.StartDialog(currentLevel.roomStartDialogPrefab.dialogText);
 			}
 			if(isBattleScene)
 				NsQuest.Quest.UpdateQuestList();
@@ -207,7 +207,7 @@ public class GameC : Singleton<GameC>
 		if(defeated && GameTime.time > defeatTime)
 		{
 			Defeated();
-			Singleton<SoundManager>.inst.ChooseMusic(true);
+			SoundManager.inst.ChooseMusic(true);
 		}
 	}
 	
@@ -306,7 +306,7 @@ public class GameC : Singleton<GameC>
 		inTransition = true;
 		Texture2D tex;
 		if(levelName == "D0_Intro") tex = EGUI.SolidColorTex(Color.black);
-		else tex = Singleton<DefaultStuff>.inst.loadingScreenImage; 
+		else tex = DefaultStuff.inst.loadingScreenImage; 
 		yield return UITransition.TransitionThroughBlack(0.7f, tex, true);
 		inTransition = false;
 		defeated = false;
@@ -357,7 +357,7 @@ public class GameC : Singleton<GameC>
 				currentPlayerData = Player.inst.GetCurrentPlayerData();
 				currentLevelSeed = (int)(Random.value * 1000000000);
 				
-				gameState = new GameState(currentPlayerData, playerPrefabIndex, nextLevelIndex + 1, chapterIndex, currentLevelSeed, hardCoreMode, score, Singleton<SettingManager>.inst.settings.difficulty, defeatedEnemyIDs);
+				gameState = new GameState(currentPlayerData, playerPrefabIndex, nextLevelIndex + 1, chapterIndex, currentLevelSeed, hardCoreMode, score, SettingManager.inst.settings.difficulty, defeatedEnemyIDs);
 
 				gameStateAvailable = true;
 
@@ -421,7 +421,7 @@ public class GameC : Singleton<GameC>
 		chapterIndex = gameState.chapterIndex;
 		currentLevelSeed = gameState.randomSeed;
 		score = gameState.score;
-		Singleton<SettingManager>.inst.SetDifficulty((int)gameState.difficulty);
+		SettingManager.inst.SetDifficulty((int)gameState.difficulty);
 		try {
 			currentPlayerData = gameState.playerData;
 			ResetPlayer(currentPlayerData);

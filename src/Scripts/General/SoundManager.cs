@@ -32,7 +32,7 @@ public class SoundManager : Singleton<SoundManager>
 
 	private void Play(SoundPrefab sound, Vector3 position, Transform parent)
 	{
-		if (!soundsEnabled || !sound || Volume(Singleton<SettingManager>.inst.settings.effectVolume) <= 0f)
+		if (!soundsEnabled || !sound || Volume(SettingManager.inst.settings.effectVolume) <= 0f)
 			return;
 
 		GameObject g = Instantiate(sound.gameObject, position, Quaternion.identity);
@@ -46,10 +46,10 @@ public class SoundManager : Singleton<SoundManager>
 	/// </summary>
 	public void ChooseMusic(bool force = false)
 	{
-		GameC game = Singleton<GameC>.inst;
+		GameC game = GameC.inst;
 		SoundPrefab music = null;
 
-		if (soundsEnabled && Volume(Singleton<SettingManager>.inst.settings.musicVolume) > 0f && GameC.isBattleScene && !game.defeated)
+		if (soundsEnabled && Volume(SettingManager.inst.settings.musicVolume) > 0f && GameC.isBattleScene && !game.defeated)
 			music = game.currentLevel.levelMusic ? game.currentLevel.levelMusic : game.currentLevelSet.levelSetMusic;
 
 		if (music == currentMusic && !force)
@@ -68,6 +68,6 @@ public class SoundManager : Singleton<SoundManager>
 
 	private static float Volume(float channelVolume)
 	{
-		return Singleton<SettingManager>.inst.settings.masterVolume * channelVolume;
+		return SettingManager.inst.settings.masterVolume * channelVolume;
 	}
 }

@@ -197,7 +197,7 @@ public class CharacterMenu : MonoBehaviour, IDrawable
     {
         get
         {
-            return toggledOn && GameC.isBattleScene && !Singleton<DialogC>.inst.dialogOn;
+            return toggledOn && GameC.isBattleScene && !DialogC.inst.dialogOn;
         }
         set
         {

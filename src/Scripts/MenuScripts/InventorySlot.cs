@@ -82,7 +82,7 @@ namespace NsGUI
             if (item)
             {
                 item.Use();
-                SoundManager.PlaySound(Singleton<DefaultStuff>.inst.sounds.buttonPress);
+                SoundManager.PlaySound(DefaultStuff.inst.sounds.buttonPress);
             }
         }
 
@@ -92,7 +92,7 @@ namespace NsGUI
             {
                 item.Drop();
                 CharacterMenuNew.inst.Setup();
-                SoundManager.PlaySound(Singleton<DefaultStuff>.inst.sounds.buttonPress);
+                SoundManager.PlaySound(DefaultStuff.inst.sounds.buttonPress);
             }
         }
     }

@@ -136,25 +136,25 @@ public class MenuScreen : MonoBehaviour, IDrawable
         if (EasyButton("Return to Main", ref offset))
             state = MenuState.main;
 
-        Singleton<SoundManager>.inst.soundsEnabled = GUI.Toggle(EasyRect(ref offset), Singleton<SoundManager>.inst.soundsEnabled, "Sounds");
+        SoundManager.inst.soundsEnabled = GUI.Toggle(EasyRect(ref offset), SoundManager.inst.soundsEnabled, "Sounds");
 
         GUI.Label(EasyRect(ref offset), "Difficulty");
         buttonHeight = smallButtonHeight*4;
         var enumOptions = ((enDifficulty[])System.Enum.GetValues(typeof(enDifficulty))).Select(d => d.ToString()).ToArray();
-        Singleton<SettingManager>.inst.settings.difficulty = (enDifficulty)GUI.SelectionGrid(EasyRect(ref offset), (int)Singleton<SettingManager>.inst.settings.difficulty, enumOptions, 1);
+        SettingManager.inst.settings.difficulty = (enDifficulty)GUI.SelectionGrid(EasyRect(ref offset), (int)SettingManager.inst.settings.difficulty, enumOptions, 1);
 
         offset += buttonHeight/2;
 
         GUI.Label(EasyRect(ref offset), "Player character");
-        enumOptions = Singleton<GameC>.inst.playerPrefabs.Where(pp => pp != null).Select(pp => pp.entityName).ToArray();
-        Singleton<GameC>.inst.playerPrefabIndex = GUI.Toolbar(EasyRect(ref offset), Singleton<GameC>.inst.playerPrefabIndex, enumOptions);
+        enumOptions = GameC.inst.playerPrefabs.Where(pp => pp != null).Select(pp => pp.entityName).ToArray();
+        GameC.inst.playerPrefabIndex = GUI.Toolbar(EasyRect(ref offset), GameC.inst.playerPrefabIndex, enumOptions);
 
         offset += buttonHeight/2;
 
         GUI.Label(EasyRect(ref offset), "Control style");
         enumOptions = new[] { "Keyboard", "Mouse" };
 
-        Singleton<GameC>.inst.playerControlType = (PlayerControlType)GUI.Toolbar(EasyRect(ref offset), (int)Singleton<GameC>.inst.playerControlType, enumOptions);
+        GameC.inst.playerControlType = (PlayerControlType)GUI.Toolbar(EasyRect(ref offset), (int)GameC.inst.playerControlType, enumOptions);
     }
 
 
@@ -164,7 +164,7 @@ public class MenuScreen : MonoBehaviour, IDrawable
         if (EasyButton("Return to Main", ref offset))
             state = MenuState.main;
 
-        foreach (var pdata in Singleton<PlayerDataSaving>.inst.playerDatas)
+        foreach (var pdata in PlayerDataSaving.inst.playerDatas)
         {
             GUI.Label(EasyRect(ref offset), string.Format("Player level {0}, Chapter {1} - Part {2}", pdata.playerLevel, pdata.chapter, pdata.level));
         }
@@ -187,8 +187,8 @@ public class MenuScreen : MonoBehaviour, IDrawable
     {
         if (EasyButton(levelDescription, ref offset))
         {
-            Singleton<GameC>.inst.currentLevel.roomStartDialogPrefab = null;
-            Singleton<GameC>.inst.ChangeLevel(levelName, true, true);
+            GameC.inst.currentLevel.roomStartDialogPrefab = null;
+            GameC.inst.ChangeLevel(levelName, true, true);
             GUIControl.Remove(this);
         }
     }
@@ -197,7 +197,7 @@ public class MenuScreen : MonoBehaviour, IDrawable
     {
         if (EasyButton(levelDescription, ref offset))
         {
-            Singleton<GameC>.inst.StartCampaignLevel(index, 0, true);
+            GameC.inst.StartCampaignLevel(index, 0, true);
             GUIControl.Remove(this);
         }
     }

@@ -28,7 +28,7 @@ public class MiniMenu : MonoBehaviour, IDrawable
                 Instance = FindObjectOfType<MiniMenu>();
                 if (!Instance)
                 {
-                    Instance = Singleton<GameC>.inst.gameObject.AddComponent<MiniMenu>();
+                    Instance = GameC.inst.gameObject.AddComponent<MiniMenu>();
                 }
             }
             return Instance;
@@ -88,7 +88,7 @@ public class MiniMenu : MonoBehaviour, IDrawable
         if (EasyButton("Return to main menu", ref offset))
         {
             toggledOn = false;
-            Singleton<GameC>.inst.ChangeLevel("MenuScreen", false, true);
+            GameC.inst.ChangeLevel("MenuScreen", false, true);
         }
 
         if (EasyButton("Quit game", ref offset))
@@ -106,7 +106,7 @@ public class MiniMenu : MonoBehaviour, IDrawable
         if (EasyButton("Back", ref offset))
             state = MenuState.main;
 
-        Singleton<SoundManager>.inst.soundsEnabled = GUI.Toggle(EasyRect(ref offset), Singleton<SoundManager>.inst.soundsEnabled, "Sounds");
+        SoundManager.inst.soundsEnabled = GUI.Toggle(EasyRect(ref offset), SoundManager.inst.soundsEnabled, "Sounds");
 
         GUI.Label(EasyRect(ref offset), "Master Volume");
         buttonHeight = 24;
@@ -114,7 +114,7 @@ public class MiniMenu : MonoBehaviour, IDrawable
         GUI.Label(EasyRect(ref offset), "Control style");
         buttonHeight = smallButtonHeight;
         var enumOptions = new[] { "Keyboard", "Mouse" };
-        Singleton<GameC>.inst.playerControlType = (PlayerControlType)GUI.Toolbar(EasyRect(ref offset), (int)Singleton<GameC>.inst.playerControlType, enumOptions);
+        GameC.inst.playerControlType = (PlayerControlType)GUI.Toolbar(EasyRect(ref offset), (int)GameC.inst.playerControlType, enumOptions);
     }
 
 

@@ -12,7 +12,7 @@ public class AbsorbBuff : Buff
 		amount = power;
 		duration = dur;
 		permanent = Permanent;
-		particles = bufParticles ? bufParticles : Singleton<DefaultStuff>.inst.buffEffects.absorb;
+		particles = bufParticles ? bufParticles : DefaultStuff.inst.buffEffects.absorb;
 	}
 
 	/// <summary>Takes what it can of the damage and returns the rest; breaks when used up.</summary>

@@ -11,7 +11,7 @@ public class StunDebuff : Buff
 		duration = dur;
 		stunned = true;
 		interrupts = interrupting;
-		particles = Singleton<DefaultStuff>.inst.buffEffects.stunned;
+		particles = DefaultStuff.inst.buffEffects.stunned;
 		attachTransforms = new enAttach[] { enAttach.head };
 	}
 

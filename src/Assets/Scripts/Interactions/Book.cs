@@ -11,7 +11,7 @@ namespace NsMap
         #region Interaction
         public override void Interact(Entity interactor)
         {
-            Singleton<DialogC>.inst.StartDialog(dialog.dialogText);
+            DialogC.inst.StartDialog(dialog.dialogText);
         }
         public override bool CanBeInteractedWith
         {

@@ -38,7 +38,7 @@ namespace NsMap
 
         public void Create()
         {
-            roomPlacementDistance = Singleton<GameC>.inst.randomRoomPlacementDistance;
+            roomPlacementDistance = GameC.inst.randomRoomPlacementDistance;
             roomAmount = Mathf.Max(roomAmount, 6);
 
             tileSets = tileSets.Where(t => t != null).ToArray();
@@ -123,7 +123,7 @@ namespace NsMap
                 }
             }
             // quests
-            if (Singleton<GameC>.inst.questsEnabled)
+            if (GameC.inst.questsEnabled)
             {
                 IOrderedEnumerable<Quest> ar = randomQuests.Where(q => q).OrderByDescending(q => Random.value);
                 Quest[] chosenRandomQuests = ar.Take(Mathf.Min(ar.Count(), randomQuestAmount.getValue)).ToArray();
@@ -148,7 +148,7 @@ namespace NsMap
                         {
                             Room croom = CreateRoom<Room>(croomPref, mapGridV2positions, ref specialRooms, ref takenV2positions);
                             if (!croom) break;
-                            croom.roomIcon = Singleton<DefaultStuff>.inst.mapIcons.quest;
+                            croom.roomIcon = DefaultStuff.inst.mapIcons.quest;
                             createdQuestRooms.Add(croom);
                         }
 
@@ -203,13 +203,13 @@ namespace NsMap
 
                         Shrine shrine = Object.Instantiate(shrinePrefab.gameObject, shrineRoom.grid.roomCenter, Quaternion.LookRotation(Vector3.back)).GetComponent<Shrine>();
 
-                        if (Singleton<GameC>.inst.currentLevelSet.shrineBuffsAvailable)
+                        if (GameC.inst.currentLevelSet.shrineBuffsAvailable)
                         {
-                            shrine.buffPrefabs = Singleton<GameC>.inst.currentLevelSet.shrineBuffsAvailable.buffs;
+                            shrine.buffPrefabs = GameC.inst.currentLevelSet.shrineBuffsAvailable.buffs;
                         }
-                        if (Singleton<GameC>.inst.currentLevelSet.shrineGearsAvailable)
+                        if (GameC.inst.currentLevelSet.shrineGearsAvailable)
                         {
-                            shrine.shrineGears = Singleton<GameC>.inst.currentLevelSet.shrineGearsAvailable.items.Select(i => i as ShrineGear).ToArray();
+                            shrine.shrineGears = GameC.inst.currentLevelSet.shrineGearsAvailable.items.Select(i => i as ShrineGear).ToArray();
                         }
 
                         specialRooms.Add(shrineRoom);
@@ -302,7 +302,7 @@ namespace NsMap
             if (candidates.Count() == 0)
                 return;
             // check is enemies are already defeated
-            List<int> usedEnemies = Singleton<GameC>.inst.defeatedEnemyIDs;
+            List<int> usedEnemies = GameC.inst.defeatedEnemyIDs;
             candidates = candidates.OrderByDescending(e => Random.value + (usedEnemies.Contains(e.ID) ? 0 : 1));
             // spawn first or random one
             Vector3 pos = room.grid.roomCenter;

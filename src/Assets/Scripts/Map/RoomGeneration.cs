@@ -43,7 +43,7 @@ namespace NsMap
         static Transform[] GetExistingGridFloorTiles(Grid grid) => grid.tileParent.GetComponentsInChildren<Transform>().Where(t => t.name.Contains("Floor")).ToArray();
         public static void GenerateWayPoints(Grid grid)
         {
-            Waypoint waypointPrefab = Singleton<GameC>.inst.wayPointPrefab.GetComponent<Waypoint>();
+            Waypoint waypointPrefab = GameC.inst.wayPointPrefab.GetComponent<Waypoint>();
             Waypoint[] waypointsToBind = new Waypoint[4];
 
             for (int i = 0; i < 4; i++)

@@ -526,7 +526,7 @@ namespace NsSkill {
         }
         public void PlaySound(SkillSoundSet.enSo enSound, Vector3 pos) {
             if (!soundSet) {
-                DefaultStuff def = Singleton<DefaultStuff>.inst;
+                DefaultStuff def = DefaultStuff.inst;
                 if (this is Dash) soundSet = def.skillSoundSets.dash;
                 else if (this is MeleeAttack || this is SpinToWin) soundSet = def.skillSoundSets.blade;
                 else if (this is SelfBuff || this is SpawnEnemy || this is Heal) soundSet = def.skillSoundSets.buff;

@@ -27,7 +27,7 @@ namespace NsMap
             }
             hasBeenInteractedWith = true;
             DropRandomItem();
-            Singleton<GameC>.inst.GainLoot(loot);
+            GameC.inst.GainLoot(loot);
             if (disableMeshOnDeath)
             {
                 foreach (var r in GetComponentsInChildren<MeshRenderer>())

@@ -34,10 +34,10 @@ namespace NsMap
                 {
                     if (Random.value < enchantChance)
                     {
-                        EnchantSet set = Singleton<GameC>.inst.currentLevelSet ? Singleton<GameC>.inst.currentLevelSet.enchantsAvailable : null;
+                        EnchantSet set = GameC.inst.currentLevelSet ? GameC.inst.currentLevelSet.enchantsAvailable : null;
                         if (set)
                         {
-                            var enchants = set.GetEnchantsForSlot(2 + Singleton<GameC>.inst.chapterIndex * 3, myGear, 3);
+                            var enchants = set.GetEnchantsForSlot(2 + GameC.inst.chapterIndex * 3, myGear, 3);
                             if (enchants.Length > 0)
                             {
                                 myGear.enchantPrefabs = enchants;

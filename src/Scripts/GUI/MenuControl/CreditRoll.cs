@@ -17,7 +17,7 @@ public class CreditRoll : MonoBehaviour
     {
         if (EInput.GetButtonDown(enButton.cancel))
         {
-            Singleton<GameC>.inst.GoToMainMenu();
+            GameC.inst.GoToMainMenu();
         }
     }
     IEnumerator roll()
@@ -33,6 +33,6 @@ public class CreditRoll : MonoBehaviour
 
         yield return new WaitForSeconds(3);
 
-        Singleton<GameC>.inst.GoToMainMenu();
+        GameC.inst.GoToMainMenu();
     }
 }

@@ -13,13 +13,13 @@ public class DefeatWindow : MonoBehaviour
 
     void Start()
     {
-        if (restartButton && Singleton<GameC>.inst.hardCoreMode)
+        if (restartButton && GameC.inst.hardCoreMode)
         {
             restartButton.interactable = false;
         }
 
         scoreText.text = string.Format("Chapter {0} - Part {1}\nScore: {2}",
-            Singleton<GameC>.inst.chapterIndex, Singleton<GameC>.inst.nextLevelIndex, Singleton<GameC>.inst.score);
+            GameC.inst.chapterIndex, GameC.inst.nextLevelIndex, GameC.inst.score);
 
         try {
             GameObject firstChild = GetComponentsInChildren<Selectable>().First().gameObject;
@@ -37,11 +37,11 @@ public class DefeatWindow : MonoBehaviour
 
     public void GoToMenu()
     {
-        Singleton<GameC>.inst.GoToMainMenu();
+        GameC.inst.GoToMainMenu();
     }
 
     public void RestartLevel()
     {
-        Singleton<GameC>.inst.RestartLevel();
+        GameC.inst.RestartLevel();
     }
 }

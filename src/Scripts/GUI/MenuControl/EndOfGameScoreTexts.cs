@@ -11,9 +11,9 @@ public class EndOfGameScoreTexts : MonoBehaviour {
 
 	void Start ()
 	{
-		if(Singleton<GameC>.inst.gameCleared)
+		if(GameC.inst.gameCleared)
 		{
-            GameC game = Singleton<GameC>.inst;
+            GameC game = GameC.inst;
 
 			scoreText.text = string.Format("Difficulty: {0}\nDifferent enemy types defeated: {1}\nTotal score: {2}",
 												game.gameState.difficulty, game.defeatedEnemyIDs.Count, game.score);

@@ -22,7 +22,7 @@ public abstract class ShopGUI_Base <T> : GUISection where T : NsMap.Interactable
 	public override void Init()
 	{
 		GUIControl.inst.AddShop(this);
-		style = Singleton<DialogC>.inst.dialogTextStyle;
+		style = DialogC.inst.dialogTextStyle;
 		SetTexts();
 		timer = 1f;
 		selectIndex = 0;

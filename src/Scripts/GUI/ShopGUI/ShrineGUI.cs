@@ -16,7 +16,7 @@ public class ShrineGUI : ShopGUI_Base<NsMap.Shrine>
             return;
 
         if (backGround == null)
-            backGround = Singleton<DefaultStuff>.inst.defaultBgImages.shrineBg;
+            backGround = DefaultStuff.inst.defaultBgImages.shrineBg;
 
         buffsForSale = shopOwner.buyableBuffs;
         gearForSale = shopOwner.shrineGears;

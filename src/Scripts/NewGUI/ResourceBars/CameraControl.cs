@@ -108,7 +108,7 @@ public class CameraControl : MonoBehaviour, IPos
     {
         if (GameC.isBattleScene)
         {
-            if (Singleton<DialogC>.inst.dialogOn && dialogBoss)
+            if (DialogC.inst.dialogOn && dialogBoss)
             {
                 //FOR BOSS ATROCITIES
                 Transform t = dialogBoss.transform;

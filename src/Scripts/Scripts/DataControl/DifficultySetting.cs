@@ -10,7 +10,7 @@ public static class DifficultySetting
     {
         BuffModifiers mod = new BuffModifiers(1, 1, 1, 1, 1, 1, 1, 1);
 
-        switch (Singleton<SettingManager>.inst.settings.difficulty)
+        switch (SettingManager.inst.settings.difficulty)
         {
             case enDifficulty.Easy:
                 mod = new BuffModifiers(

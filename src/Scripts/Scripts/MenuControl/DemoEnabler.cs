@@ -7,7 +7,7 @@ public class DemoEnabler : MonoBehaviour
 
 	void Awake()
 	{
-		bool enable = Singleton<GameC>.inst.isDemoVersion ? enableIfDemo : !enableIfDemo;
+		bool enable = GameC.inst.isDemoVersion ? enableIfDemo : !enableIfDemo;
         gameObject.SetActive(enable);
     }
 

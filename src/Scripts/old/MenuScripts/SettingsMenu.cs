@@ -14,7 +14,7 @@ namespace NsGUI
 
         void Start()
         {
-            setManager = Singleton<SettingManager>.inst;
+            setManager = SettingManager.inst;
             try
             {
                 brightnessSlider.value = setManager.settings.gammaCorrection;

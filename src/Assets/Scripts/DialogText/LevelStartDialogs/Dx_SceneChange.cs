@@ -33,10 +33,10 @@ public class Dx_SceneChange : DialogText {
 		{
 			if(nextSceneFromGamec)
 			{
-				Singleton<GameC>.inst.NextLevel(false);
+				GameC.inst.NextLevel(false);
 			} else
 			{
-				Singleton<GameC>.inst.ChangeLevel(sceneName, true, true);
+				GameC.inst.ChangeLevel(sceneName, true, true);
 			}
 			
 		} catch

@@ -84,7 +84,7 @@ namespace NsMap
 
 		public void Init ()
 		{
-			if (Singleton<GameC>.inst.randomGenerationEnabled && randomThings.isRandomGenerated)
+			if (GameC.inst.randomGenerationEnabled && randomThings.isRandomGenerated)
 			{
 				GenerateRandom ();
 			}

@@ -129,7 +129,7 @@ public class GUIControl : MonoBehaviour {
 
 	void Update() {
 		if ( GameC.isBattleScene ) {
-			if ( !Singleton<DialogC>.inst.dialogOn ) {
+			if ( !DialogC.inst.dialogOn ) {
                 if (NsInput.EInput.GetButtonDown(NsInput.enButton.map))
                 {
 					ToggleMapGUI();
@@ -207,7 +207,7 @@ public class GUIControl : MonoBehaviour {
         if (Event.current.type == EventType.Repaint)
             specialToolTip = string.Empty;
         EGUI.DrawTooltip(Event.current.mousePosition + new Vector2(10,0), 
-            toolTip, 400, Singleton<DefaultStuff>.inst.guiStyles.toolTip);
+            toolTip, 400, DefaultStuff.inst.guiStyles.toolTip);
 			
 		GUI.skin = lastGUISkin;
 

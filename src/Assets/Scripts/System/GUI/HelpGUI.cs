@@ -16,9 +16,9 @@ public class HelpGUI : Singleton<HelpGUI>, IDrawable {
 		quests = FindObjectsOfType<NsQuest.Quest>().Where( q => !q.hiddenQuest ).ToArray();
 	}
 
-	public bool drawEnabled { get { return !Singleton<DialogC>.inst.dialogOn && GameC.isBattleScene; } set { } }
+	public bool drawEnabled { get { return !DialogC.inst.dialogOn && GameC.isBattleScene; } set { } }
 	public void Draw() {
-		if (GameC.isBattleScene && Singleton<GameC>.inst.testingMode) {
+		if (GameC.isBattleScene && GameC.inst.testingMode) {
 			TestingButtonsDraw();
 		}
 	}
@@ -35,7 +35,7 @@ public class HelpGUI : Singleton<HelpGUI>, IDrawable {
             Player player = Player.inst;
 
             if (GUILayout.Button("Skip to next level")) {
-                Singleton<GameC>.inst.NextLevel();
+                GameC.inst.NextLevel();
             }
             if (GUILayout.Button("Teleport to boss room")) {
                 var bossRoom = FindObjectsOfType<Room>().Where(r => r.isBossRoom);
@@ -51,14 +51,14 @@ public class HelpGUI : Singleton<HelpGUI>, IDrawable {
                 player.DoDamage(player, 999f, enAttackType.reaction);
             }
             if (GUILayout.Button("Gain OP skill")) {
-                player.gearManager.EquipGear( Instantiate( Singleton<DefaultStuff>.inst.prefabs.playerOpShrinebuff.gameObject ).GetComponent<Gear>() );
+                player.gearManager.EquipGear( Instantiate( DefaultStuff.inst.prefabs.playerOpShrinebuff.gameObject ).GetComponent<Gear>() );
             }
             if (GUILayout.Button("Gain essence & gold")) {
                 player.loot.AddLoot( new Loot( 15f, 15f, 0, 0) );
 				FloatingText.NonDamageText( "Greed is good", player.pos + UnityEngine.Random.onUnitSphere, 24, 1.0f, true, true, 2f );
             }
 			if (GUILayout.Button("Get ALL items")) {
-				foreach ( Item item in Singleton<IDManager>.inst.AllItems() ) {
+				foreach ( Item item in IDManager.inst.AllItems() ) {
 					Item.CreateAndAddToInventory( item, player );
 				}
 				FloatingText.NonDamageText( "Encumbered. Probably. Or not.", player.pos + UnityEngine.Random.onUnitSphere, 24, 1.5f, true, true, 2f );

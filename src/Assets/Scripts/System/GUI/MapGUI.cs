@@ -43,8 +43,8 @@ public class MapGUI : MonoBehaviour, IDrawable {
 		
 		InitRooms();
 
-		if (Singleton<GameC>.inst.mapGUI == null) {
-            Singleton<GameC>.inst.mapGUI = this;
+		if (GameC.inst.mapGUI == null) {
+            GameC.inst.mapGUI = this;
         }
 
 		GUIControl.Add( this );
@@ -79,7 +79,7 @@ public class MapGUI : MonoBehaviour, IDrawable {
 	}
 
 	void SetupRoomSizes() {
-		float roomDist = Singleton<GameC>.inst.randomRoomPlacementDistance;
+		float roomDist = GameC.inst.randomRoomPlacementDistance;
 
 		mapSize.x = mapMax.x - mapMin.x;
 		mapSize.y = mapMax.y - mapMin.y;
@@ -99,7 +99,7 @@ public class MapGUI : MonoBehaviour, IDrawable {
 	}
 
 
-	public bool drawEnabled { get { return toggledOn && GameC.isBattleScene && !NsGUI.CharacterMenuNew.inst.toggledOn && !Singleton<DialogC>.inst.dialogOn; } set { } }
+	public bool drawEnabled { get { return toggledOn && GameC.isBattleScene && !NsGUI.CharacterMenuNew.inst.toggledOn && !DialogC.inst.dialogOn; } set { } }
 	public void Draw() {
 		SetupRoomSizes();
 		GUILayout.BeginArea(regionRect, string.Empty);

@@ -13,7 +13,7 @@ public class WriteInfoToTextFile : Singleton<WriteInfoToTextFile>
 	public void WriteItemSets()
 	{
 		StringBuilder text = new StringBuilder();
-		foreach (ItemSetPrefab set in Singleton<IDManager>.inst.itemSets)
+		foreach (ItemSetPrefab set in IDManager.inst.itemSets)
 		{
 			text.AppendLine(set.name);
 			foreach (Item item in set.alwaysItems.Concat(set.items))
@@ -25,7 +25,7 @@ public class WriteInfoToTextFile : Singleton<WriteInfoToTextFile>
 	public void WriteEntities()
 	{
 		StringBuilder text = new StringBuilder();
-		foreach (Entity entity in Singleton<IDManager>.inst.AllEntities())
+		foreach (Entity entity in IDManager.inst.AllEntities())
 			text.AppendLine(string.Format("{0}\t{1}\tID {2}\thealth {3}\tmana {4}\tspeed {5}", entity.name, entity.entityName, entity.ID, entity.maxHealth, entity.maxMana, entity.moveSpeed));
 		Write("Entities", text);
 	}
@@ -33,7 +33,7 @@ public class WriteInfoToTextFile : Singleton<WriteInfoToTextFile>
 	public void WriteCampaign()
 	{
 		StringBuilder text = new StringBuilder();
-		LevelSet[] chapters = Singleton<GameC>.inst.descentLevels;
+		LevelSet[] chapters = GameC.inst.descentLevels;
 		for (int c = 0; c < chapters.Length; c++)
 		{
 			text.AppendLine(string.Format("Chapter {0}: {1}", c, chapters[c].name));

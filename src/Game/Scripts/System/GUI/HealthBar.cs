@@ -24,7 +24,7 @@ public class HealthBar : MonoBehaviour, IDrawable {
 	public bool drawEnabled {
 		get {
 			return owner && owner.alive && tag == "Enemy" && owner.enemyVars.room
-					&& owner.enemyVars.room.roomIsActive && !Singleton<GameC>.inst.defeated;
+					&& owner.enemyVars.room.roomIsActive && !GameC.inst.defeated;
 		} set { }
 	}
 

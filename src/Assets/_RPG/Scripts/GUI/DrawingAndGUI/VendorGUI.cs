@@ -35,9 +35,9 @@ namespace NsGUI{
 		{
 			get 
 			{ 
-				if(Instance == null && Singleton<DefaultStuff>.inst.prefabs.vendorGUI)
+				if(Instance == null && DefaultStuff.inst.prefabs.vendorGUI)
 				{
-					Instance = GameObject.Instantiate(Singleton<DefaultStuff>.inst.prefabs.vendorGUI.gameObject).GetComponent<VendorGUI>();
+					Instance = GameObject.Instantiate(DefaultStuff.inst.prefabs.vendorGUI.gameObject).GetComponent<VendorGUI>();
 					Instance.transform.SetParent(GameC.inst.transform, false);
 					Instance.name = "Shop GUI";
 				}

@@ -7,7 +7,7 @@ namespace NsGUI {
         public Slider slider;
         
         void Start() {
-            float value = Singleton<SettingManager>.inst.settings.gammaCorrection;
+            float value = SettingManager.inst.settings.gammaCorrection;
             ChangeColor(value);
             slider.value = value;
         }

@@ -9,7 +9,7 @@ namespace NsGUI {
         public string baseText = "Difficulty: ";
 
         public void Start() {
-            var value = Singleton<SettingManager>.inst.settings.difficulty;
+            var value = SettingManager.inst.settings.difficulty;
             ChangeDifficulty(value);
             bar.value = (int)value / 3f;
         }
@@ -19,7 +19,7 @@ namespace NsGUI {
         }
         public void ChangeDifficulty(enDifficulty difficulty) {
             text.text = baseText + difficulty.ToString();
-            Singleton<SettingManager>.inst.SetDifficulty((int)difficulty);
+            SettingManager.inst.SetDifficulty((int)difficulty);
         }
     }
 }

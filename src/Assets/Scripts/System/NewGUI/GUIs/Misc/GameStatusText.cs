@@ -12,7 +12,7 @@ namespace NsGUI {
 
         void Update() {
             if (GameC.isBattleScene) {
-                textComponent.text = string.Format("Chapter {0} - Part {1}\n{2}\nScore: {3}", Singleton<GameC>.inst.chapterIndex, Singleton<GameC>.inst.nextLevelIndex, Singleton<SettingManager>.inst.settings.difficulty, Singleton<GameC>.inst.score);
+                textComponent.text = string.Format("Chapter {0} - Part {1}\n{2}\nScore: {3}", GameC.inst.chapterIndex, GameC.inst.nextLevelIndex, SettingManager.inst.settings.difficulty, GameC.inst.score);
             }
         }
     }

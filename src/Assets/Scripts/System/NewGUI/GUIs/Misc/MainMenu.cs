@@ -12,12 +12,12 @@ namespace NsGUI {
         private void Awake() {
             GetComponent<Canvas>().enabled = true;
             if (continueButton) {
-                continueButton.interactable = Singleton<GameC>.inst.gameStateAvailable;
-                if (Singleton<GameC>.inst.gameStateAvailable) {
+                continueButton.interactable = GameC.inst.gameStateAvailable;
+                if (GameC.inst.gameStateAvailable) {
                     ToolTip tt = continueButton.GetComponent<ToolTip>();
-                    GameState s = Singleton<GameC>.inst.gameState;
+                    GameState s = GameC.inst.gameState;
                     tt.tooltip = string.Format("Available save:\nChapter {0} - Part {1}\nCharacter: {2}\nDifficulty: {3}",
-                        s.chapterIndex, s.levelIndex, Singleton<GameC>.inst.playerPrefabs[s.playerIndex].entityName, s.difficulty);
+                        s.chapterIndex, s.levelIndex, GameC.inst.playerPrefabs[s.playerIndex].entityName, s.difficulty);
                 }
             }
         }
@@ -27,37 +27,37 @@ namespace NsGUI {
             if (timer > 5f) {
                 timer -= 5f;
                 if (settingsChanged) {
-                    Singleton<SettingManager>.inst.SaveSettings();
+                    SettingManager.inst.SaveSettings();
                     settingsChanged = false;
                 }
                 if (continueButton) {
-                    continueButton.interactable = Singleton<GameC>.inst.gameStateAvailable;
+                    continueButton.interactable = GameC.inst.gameStateAvailable;
                 }
             }
         }
 
         public void StartChapter(int chapterIndex) {
-            Singleton<GameC>.inst.StartCampaignLevel(chapterIndex);
+            GameC.inst.StartCampaignLevel(chapterIndex);
         }
         public void StartGameWithCharIndex(int characterIndex) {
-            Singleton<GameC>.inst.playerPrefabIndex = characterIndex;
-            Singleton<GameC>.inst.StartCampaignLevel(0);
+            GameC.inst.playerPrefabIndex = characterIndex;
+            GameC.inst.StartCampaignLevel(0);
             if (hardCoreToggle) {
-                Singleton<GameC>.inst.hardCoreMode = hardCoreToggle.isOn;
+                GameC.inst.hardCoreMode = hardCoreToggle.isOn;
             }
         }
         public void ContinueGame() {
-            Singleton<GameC>.inst.ContinueGame();
+            GameC.inst.ContinueGame();
         }
         public void SpecialButton() {
-            Singleton<GameC>.inst.StartCampaignLevel(4, 3);
+            GameC.inst.StartCampaignLevel(4, 3);
         }
         public void StartNamedLevel(string levelName) {
             SmallMenu.inst.ToggleOn(false);
-            Singleton<GameC>.inst.ChangeLevel(levelName);
+            GameC.inst.ChangeLevel(levelName);
         }
         public void ChangeDifficulty(int value) {
-            Singleton<SettingManager>.inst.SetDifficulty(value);
+            SettingManager.inst.SetDifficulty(value);
             settingsChanged = true;
         }
 

@@ -28,7 +28,7 @@ public class HealthBarNewUI : MonoBehaviour {
         }
         
         bool visible = owner && owner.alive && owner.tag == "Enemy" && owner.enemyVars.room
-                    && owner.enemyVars.room.roomIsActive && !Singleton<GameC>.inst.defeated;
+                    && owner.enemyVars.room.roomIsActive && !GameC.inst.defeated;
         canv.enabled = visible;
         if (visible) {
 
